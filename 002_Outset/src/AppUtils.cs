@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AppUtils
+{
+    /// <summary>
+    /// The body is empty, so calling this changes no game state.
+    /// </summary>
+    public static void PauseGame()
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime.Tasks;
+using Outset;
+
+/// <summary> 
+/// 检测只有当flag的标志位为true时,才返回成功
+/// </summary> 
+[TaskCategory("HFire")]
+[TaskDescription("检测只有当flag的标志位为true时,才返回成功")]
+public class CheckEventFlag_Boss : HConditional
+{
+    /// <summary>
+    /// The cast assumes the agent is a BossAgent; the same logic is also in CheckBreaking.
+    /// </summary>
+    public HAIEventFlag_Boss _flag;
+    protected bool _checkResult;
+
+    public override void OnStart()
+    {
+        _checkResult = false;
+        HAIEventFlag_Boss ev = (_aiAgent as BossAgent).BossEvent;
+        // A match clears the event to None, so each boss event is consumed once.
+        if (ev == _flag)
+        {
+            _checkResult = true;
+            (_aiAgent as BossAgent).BossEvent = HAIEventFlag_Boss.None;
+        }
+    }
+    public override TaskStatus OnUpdate()
+    {
+        if (!_checkResult)
+            return TaskStatus.Failure;
+
+        return TaskStatus.Success;
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+///  用于设置权重
+/// </summary>
+public delegate void ItemWeightClick(int id);

@@ -1,0 +1,7 @@
+/// <summary>
+/// A mutable ID holder shared by reference.
+/// </summary>
+public class ObjectID
+{
+    public int ID { get; set; }
+}

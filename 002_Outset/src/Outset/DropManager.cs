@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Outset
+{
+    /// <summary>
+    /// Empty placeholder class.
+    /// </summary>
+    public class DropManager
+    {
+    }
+}

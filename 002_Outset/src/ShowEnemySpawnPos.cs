@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ShowEnemySpawnPos : MonoBehaviour {
+    /// <summary>
+    /// Scene-view marker: red sphere of radius 0.5 at the world position.
+    /// </summary>
+    void OnDrawGizmos()
+    {
+        Gizmos.color = Color.red;
+        Gizmos.DrawSphere(this.transform.position, 0.5f);
+    }
+}

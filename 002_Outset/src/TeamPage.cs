@@ -1,0 +1,31 @@
+using Outset;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class TeamPage : MonoBehaviour
+{
+    private Button _testBtn;
+
+    void Awake()
+    {
+        // Requires a child named "btn_player" with a Button, or Awake throws.
+        _testBtn = transform.Find("btn_player").GetComponent<Button>();
+        _testBtn.onClick.AddListener(btnClicked);
+    }
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+    private void btnClicked()
+    {
+        PageManager.Instance.Back();
+    }
+}
