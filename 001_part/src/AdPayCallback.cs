@@ -51,7 +51,7 @@ public class AdPayCallback : MonoBehaviour
     public void SetCallback(Action<string> action)
     {
         callback_Str = action;
-        if (Evledex4Unity.debug)
+        if (Adunion4Unity.debug)
         {
             callback_Str(_pay);
         }
@@ -60,7 +60,7 @@ public class AdPayCallback : MonoBehaviour
     public void SetCallback(Action<int> action)
     {
         callback_Int = action;
-        if (Evledex4Unity.debug)
+        if (Adunion4Unity.debug)
         {
             callback_Int(_id);
         }

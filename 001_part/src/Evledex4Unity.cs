@@ -3,9 +3,9 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-public class Evledex4Unity
+public class Adunion4Unity
 {
-    private static Evledex4Unity mInstance;
+    private static Adunion4Unity mInstance;
 
     //安卓相关
     public AndroidJavaClass mAndroidGameApiClass;
@@ -53,13 +53,13 @@ public class Evledex4Unity
     public bool startShow =false;
     public bool stopShow = false;
 
-    public static Evledex4Unity Instance
+    public static Adunion4Unity Instance
     {
         get
         {
             if (mInstance == null)
             {
-                mInstance = new Evledex4Unity();
+                mInstance = new Adunion4Unity();
                 mInstance.Init();
             }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using FrameWork;
 using Outset;
 using SDK;
-using SUpdater;
 /// <summary>
 /// 广告管理器ADManager
 /// 使用说明PlayAdvertisement--InsertAdvertisement--IsRandomVideoAdvertisement--IsPlayVideo--PlayVideoAdvertisiment()

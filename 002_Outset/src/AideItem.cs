@@ -1,7 +1,6 @@
 using UnityEngine;
 using Outset;
 using UnityEngine.UI;
-using AdSDK;
 public class AideItem : StoreItem
 {
     public override void Init(Outset.SqlDataBase sdb)

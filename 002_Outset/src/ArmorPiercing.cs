@@ -1,6 +1,5 @@
 using UnityEngine;
 using ACT;
-using ACT.PVE;
 using FrameWork;
 public class ArmorPiercing : HSkillRoutine
 {

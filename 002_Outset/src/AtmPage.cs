@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Outset;
-using Outset.Platfrom.Payment;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

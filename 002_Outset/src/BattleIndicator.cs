@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using FrameWork;
-using FrameWork.Common;
 using Outset;
 using UnityEngine;
 using Random = UnityEngine.Random;

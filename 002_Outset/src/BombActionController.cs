@@ -3,8 +3,6 @@ using Outset;
 using FrameWork;
 using System.Collections.Generic;
 using System;
-using FilmerSystem;
-using AnimFSM;
 
 /// <summary>
 /// A pawn that counts down and explodes, damaging every living pawn within _damageRadius on layers

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Outset;
 using FrameWork;
-using FilmerSystem;
-using AnimFSM;
 
 /// <summary>
 /// An explosive prop with its own HP; its death can set off sibling props within Radius under the

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FilmerSystem;
-using AnimFSM;
 using FrameWork;
 
 /// <summary>

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using LitJson;
 using Outset;
 using UnityEngine;
-public enum LoginType{
-	AutoLogin,
-	ManualLogin
-}
 public enum LoadType{
 	ManualLoad,
 	LoginLoad

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using FrameWork;
 using Outset;
-using Utility;
 
 /// <summary>
 /// Caches every table of the opened database in memory, keyed by table name, with each row as a

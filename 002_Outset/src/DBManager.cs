@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using FrameWork;
 using Outset;
-using Utility;
 
 /// <summary>
 /// Opens the static data store, attaches the player store under the schema name "player" and runs

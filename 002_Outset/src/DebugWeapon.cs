@@ -1,4 +1,3 @@
-using CloudStorageProtocol;
 
 
 /// <summary>

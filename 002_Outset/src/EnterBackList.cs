@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using FrameWork;
 using FrameWork.Commercialization;
 using Outset;
-using Outset.ScriptableObject;
 using DG.Tweening;
 /// <summary>
 /// Page that lays out a chapter's special stages as cards, animates them in one by one, then

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Outset;
-using Outset.Error;
 using DG.Tweening;
-using Memory;
 
 public class EquipPopPage : PopPageBase {
     public Image item1icon;

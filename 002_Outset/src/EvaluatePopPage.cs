@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook.Unity;
 using SDK;
-using UMP;
-using Boomlagoon.JSON;
 
 public class EvaluatePopPage : PopPageBase {
 

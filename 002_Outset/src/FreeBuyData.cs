@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using FrameWork;
-using AdSDK;
 
 /// <summary>
 /// Plain data for free purchases: counters plus limits on duration and count.

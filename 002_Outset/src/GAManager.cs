@@ -1,4 +1,3 @@
-using ADUnion;
 using SDK;
 using Outset;
 

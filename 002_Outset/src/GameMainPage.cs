@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Outset;
 using LitJson;
 using System;
-using Assets.Script;
 using Text = UnityEngine.UI.Text;
 using DG.Tweening;
 using UnityEngine.SceneManagement;

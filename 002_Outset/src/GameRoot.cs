@@ -7,11 +7,8 @@ using System;
 using System.IO;
 
 using Outset;
-using Framework.Record;
 using LitJson;
 using SDK;
-using PVE;
-using FrameWork.Singleton;
 using FrameWork.HotUpdate;
 using FrameWork.Commercialization;
 

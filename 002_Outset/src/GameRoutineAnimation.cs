@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using Outset;
 using UnityEngine;
-using EventDispatcher = FrameWork.EventDispatcher;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LORREZA.Common.Util;
 using Outset;
 using LitJson;
 

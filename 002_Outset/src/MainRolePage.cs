@@ -1,6 +1,5 @@
 using UnityEngine;
 using Outset;
-using NCmd;
 
 using UnityEngine.UI;
 

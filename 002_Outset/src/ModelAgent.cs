@@ -1,5 +1,4 @@
 using UnityEngine;
-using FilmerSystem;
 using Outset;
 
 public class ModelAgent : HObject, HLAgent

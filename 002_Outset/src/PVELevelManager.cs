@@ -2,19 +2,12 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using AdUnion;
 using BehaviorDesigner.Runtime;
 using DG.Tweening;
 using System.Linq;
 using LitJson;
 using SDK;
 
-public enum ResponseType
-{
-    Success,
-    SystemError,
-    LogicError
-};
 public class PVELevelManager : MonoBehaviour
 {
     public AudioClip[] _backgroundMusics;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using SDK;
 using Outset;
-using Assets.Scripts.Mediator;
 using System.Collections.Generic;
 
 public class Packagelweight : WidgetBase

@@ -5,7 +5,6 @@ using DG.Tweening.Core.Easing;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using TDTank;
 using System;
 using DG.Tweening.Plugins.Options;
 using FrameWork;
@@ -290,7 +289,7 @@ public class PageManager : Singleton<PageManager>
 			}
 			_curActivePage.TweenEnter();
 		});
-		EventDispatcher.SendEvent(TDTank.UIEventKeyDef.UI_WeaponSystem_Back);
+		EventDispatcher.SendEvent(UIEventKeyDef.UI_WeaponSystem_Back);
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Client;
 using Outset;
 using FrameWork;
 

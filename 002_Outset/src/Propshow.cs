@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Object = UnityEngine.Object;
-using Outset.GameAnalyst;
 
 /// <summary>
 /// Slot showing a consumable item's icon, owned count, highlight and equipped state.

@@ -2,8 +2,6 @@ using UnityEngine;
 using FrameWork;
 using Outset;
 using System;
-using async;
-using Outset.AI;
 
 
 /// <summary>

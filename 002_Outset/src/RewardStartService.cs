@@ -4,9 +4,7 @@ using Outset;
 using UnityEngine;
 using FrameWork;
 using SDK;
-using SimpleJson;
 using LitJson;
-using Mono.Data.SqliteClient;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// Runs stage starts against the local database instead of a server. Every exit, including errors,

@@ -4,9 +4,7 @@ using Outset;
 using UnityEngine;
 using FrameWork;
 using SDK;
-using SimpleJson;
 using LitJson;
-using Mono.Data.SqliteClient;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// Sells owned items for gold against the local database and answers with the rows to update and

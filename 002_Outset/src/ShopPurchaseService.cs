@@ -4,9 +4,7 @@ using Outset;
 using UnityEngine;
 using FrameWork;
 using SDK;
-using SimpleJson;
 using LitJson;
-using Mono.Data.SqliteClient;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// Buys shop items for gold or diamonds against the local database. It enforces per-item purchase

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using FrameWork;
 using Outset;
-using Outset.EventAction;
 using FrameWork.HotUpdate;
 
 public class StageManager : Singleton<StageManager>

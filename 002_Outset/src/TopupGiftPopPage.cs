@@ -1,5 +1,4 @@
 using UnityEngine;
-using NCmd;
 using Outset;
 using UnityEngine.UI;
 

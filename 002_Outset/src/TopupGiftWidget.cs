@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Outset;
-using NCmd;
 
 using UnityEngine.UI;
 

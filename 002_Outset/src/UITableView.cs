@@ -4,13 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
-public enum CellAlign
-{
-    LeftOrTop,
-    Center,
-    RightOrBot,
-}
-
 /// <summary>
 /// Recycling scroll list: only cells in the visible index range are kept live, keyed by index, and
 /// scrolled-out cells go to a pool for reuse by later indices.

@@ -5,7 +5,6 @@ using Outset;
 using System;
 using System.Collections.Generic;
 using FrameWork.Commercialization;
-using Statistics;
 
 public class UserDataManager : Singleton<UserDataManager>
 {

@@ -4,7 +4,6 @@ using System;
 using Outset;
 using FrameWork.Commercialization;
 using FrameWork;
-using FrameWork.Monetize;
 using SDK;
 
 /// <summary>

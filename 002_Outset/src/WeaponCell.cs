@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Outset;
 using System.Collections.Generic;
 using FrameWork.Commercialization;
-using FrameWork.Monetize;
 
 /// <summary>
 /// Store list cell for one purchase item, showing its icon badge, owned, equipped, new, lock and

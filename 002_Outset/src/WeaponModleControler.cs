@@ -2,11 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using garsato;
 using Outset;
 using FrameWork;
 using UnityEngine.UI;
-using FrameWork.GuideSystem;
 using System.IO;
 using FrameWork.HotUpdate;
 

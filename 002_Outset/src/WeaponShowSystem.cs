@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CloudStorageProtocol;
 
 /// <summary>
 /// 用于武器展示界面的武器数据切换

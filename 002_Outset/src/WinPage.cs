@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using DragonBones;
 using UnityEngine;
 using UnityEngine.UI;
 using Outset;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using SDK;
 using Outset;
-using AdUnion;
 using FrameWork;
 
 /// <summary>

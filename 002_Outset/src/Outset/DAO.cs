@@ -71,7 +71,7 @@ namespace Outset
             return allInfos;
         }
 
-        public static T GetInfoWithCondition(string tableName, object[] options)
+        public static T GetInfoWithCondition(string tableName, params object[] options)
         {
             Assert.Be(options.Length % 2 == 0, "[DAO GetInfoFromTable] options error.");
             
@@ -92,7 +92,7 @@ namespace Outset
             return t;
         }
 
-        public static List<T> GetInfosWithCondition(string tableName, object[] options)
+        public static List<T> GetInfosWithCondition(string tableName, params object[] options)
         {
             Assert.Be(options.Length % 2 == 0, "[DAO GetInfoFromTable] options error.");
            

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Framework.Record;
-using LiUtils;
 using System.Xml.Serialization;
 using System.IO;
 using System;

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using FrameWork;
 
-using SDataType;
 
 namespace FrameWork.HotUpdate
 {

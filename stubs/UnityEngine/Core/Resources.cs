@@ -1,0 +1,150 @@
+// Stand-in for Unity's Resources and asset types: text assets read from the Resources folder beside the program, prefabs as blank placeholders, art as blank named assets.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly string content;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { content = text; }
+        public string text { get { return content; } }
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
+    }
+
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class RenderTexture : Texture { }
+    public class Sprite : Object { }
+    public class Font : Object { }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type type)
+        {
+            string key = path + "|" + type.FullName;
+            if (!loaded.TryGetValue(key, out Object asset) || !asset)
+                loaded[key] = asset = Create(path, type);
+            return asset;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            string dir = Path.Combine(Root, path);
+            if (!Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
+                .Select(n => Load<T>(path + "/" + n)).Where(a => a != null).ToArray();
+        }
+
+        public static ResourceRequest LoadAsync(string path)
+        {
+            return new ResourceRequest { loaded = Load(path), isDone = true, progress = 1f };
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+
+        public static Object GetBuiltinResource(Type type, string path) { return Blank(type, path); }
+
+        static Object Create(string path, Type type)
+        {
+            string name = path.Split('/').Last();
+            string file = FindFile(path);
+            bool wantsObject = typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type);
+            if (file != null && file.EndsWith(".prefab")) return Prefab(name, File.ReadAllLines(file), type);
+            if (file != null && (type == typeof(TextAsset) || type == typeof(Object))) return new TextAsset(File.ReadAllText(file)) { name = name };
+            Type named = TypeByName(name);
+            if (named != null && typeof(ScriptableObject).IsAssignableFrom(named) && type.IsAssignableFrom(named))
+                return ScriptableObject.CreateInstance(named);
+            if (wantsObject || type == typeof(Object)) return Prefab(name, named != null && typeof(Component).IsAssignableFrom(named) ? new[] { named.Name } : new string[0], type);
+            if (type == typeof(TextAsset)) return null;
+            return Blank(type, name);
+        }
+
+        static Object Blank(Type type, string name)
+        {
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            Object o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            return o;
+        }
+
+        static string FindFile(string path)
+        {
+            string full = Path.Combine(Root, path);
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            string name = Path.GetFileName(full);
+            return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileName(f) == name || Path.GetFileNameWithoutExtension(f) == name);
+        }
+
+        // A .prefab placeholder lists the root's component types one a line, and "child/path: TypeA, TypeB" for children.
+        static Object Prefab(string name, IEnumerable<string> lines, Type type)
+        {
+            GameObject root = Placeholder.Create(name);
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                GameObject target = root;
+                int colon = line.IndexOf(':');
+                if (colon >= 0)
+                {
+                    foreach (string part in line.Substring(0, colon).Trim().Split('/'))
+                    {
+                        Transform child = target.transform.Find(part);
+                        if (child == null)
+                        {
+                            GameObject go = Placeholder.Create(part);
+                            go.transform.SetParent(target.transform, false);
+                            child = go.transform;
+                        }
+                        target = child.gameObject;
+                    }
+                    line = line.Substring(colon + 1);
+                }
+                foreach (string typeName in line.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
+                {
+                    Type t = TypeByName(typeName) ?? throw new InvalidOperationException("Prefab " + name + ": no component type " + typeName);
+                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0);
+                }
+            }
+            if (type == typeof(GameObject) || type == typeof(Object)) return root;
+            return root.GetComponent(type);
+        }
+
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        internal static Type TypeByName(string name)
+        {
+            if (types.TryGetValue(name, out Type found)) return found;
+            found = AppDomain.CurrentDomain.GetAssemblies()
+                .OrderBy(a => a == typeof(Object).Assembly ? 1 : 0)
+                .SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .FirstOrDefault(t => (t.Name == name || t.FullName == name) && (typeof(Component).IsAssignableFrom(t) || typeof(ScriptableObject).IsAssignableFrom(t)));
+            return types[name] = found;
+        }
+    }
+}
