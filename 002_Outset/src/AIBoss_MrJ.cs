@@ -41,6 +41,12 @@ public class AIBoss_MrJ : BotAgent
         {
             // When no attack position is given, the point may be cast to null.
             OnMoveEnd(point as AIAttackPosition);
+            if (_currentGroupType == BehaviorTreeGroup.Escape)
+            {
+                TaskEventData data = new TaskEventData();
+                data.victim = AcOwner;
+                TaskManager.Instance.OnBossEscape(data);
+            }
         }
     }
 

@@ -56,9 +56,9 @@ public class AIBoss_Worm : BossAgent
     {
         // The boss takes itself off the alive list before base death handling and before the wave
         // is cleared.
-        if (Outset.Pawn.AlivedPawns.Contains(_acOwner))
+        if (Pawn.AlivedPawns.Contains(_acOwner))
         {
-            Outset.Pawn.AlivedPawns.Remove(_acOwner);
+            Pawn.AlivedPawns.Remove(_acOwner);
         }
         base.OnDie(isSuicide);
         // This event fires before the other pawns are killed.

@@ -1,4 +1,3 @@
-using _2dxFX;
 using DG.Tweening;
 using FrameWork;
 using Outset;

@@ -126,7 +126,7 @@ public class ATMManager : Singleton<ATMManager> {
     {
         Debug.Log("ATMManager(BuyATM)");
         Adunion4Unity.Instance.Pay(0, this.atm.SKU);
-        AdPayCallback.Instance.SetCallback((str) =>
+        AdPayCallback.Instance.SetCallback((string str) =>
         {
             AddAward(pms.int2, delegate
             {

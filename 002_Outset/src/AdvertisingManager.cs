@@ -494,7 +494,7 @@ public class AdvertisingManager : FrameWork.Singleton<AdvertisingManager>
         UnityEngine.Debug.Log("AdvertisingManager(InvalidateInsertAdvertising)");
         //把失效变量设置为true  
         Adunion4Unity.Instance.Pay(0, sku);
-        AdPayCallback.Instance.SetCallback((str) =>
+        AdPayCallback.Instance.SetCallback((string str) =>
         {
             AdVedioCallBack.Instance.AdFree();
             Dictionary<string, string> dict = new Dictionary<string, string>();

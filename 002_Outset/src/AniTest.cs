@@ -19,19 +19,19 @@ public class AniTest : MonoBehaviour
         frameCount++;
         if (_stopPlayBlend)
         {
-            _aniagnet.PlayState("state", 1, 0.0f, 1.0f);
+            _aniagnet.PlayState("state", 1, 0, 1);
             _stopPlayBlend = false;
         }
 
         if (_playBlend)
         {
-            _aniagnet.PlayState(1, 0.0f, 1.0f);
+            _aniagnet.PlayState(1, 0, 1);
             _playBlend = false;
         }
 
         if (_playBlend2)
         {
-            _aniagnet.PlayState(2, 0.0f, 1.0f);
+            _aniagnet.PlayState(2, 0, 1);
             _playBlend2 = false;
         }
 	}

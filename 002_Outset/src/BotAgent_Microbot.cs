@@ -78,7 +78,7 @@ public class BotAgent_Microbot : BotAgent
             // otherwise it keeps the previous animation.
             if (_curAtkBunker != null && Target != null)
             {
-                ChooseShootingPose(EHiddenPoseType.Stand_L, false);
+                ChooseShootingPose(EHiddenPoseType.Stand_L, false, false);
             }
         }
         else if (state == AI_STATE.Bazooka)

@@ -7,6 +7,7 @@ public enum BoxType
     /// PurchaseItem is 0, the default.
     /// </summary>
     PurchaseItem,
-    Props
+    Props,
+    StoreGoods = PurchaseItem
 
 }

@@ -4,6 +4,38 @@ using FrameWork.HotUpdate;
 public class Constant{
     public enum moduleDbStatus { update = 0, insert = 1 }
     /// <summary>
+    /// Reply codes of the weapon upgrade services.
+    /// </summary>
+    public class Code
+    {
+        public const int OK = 0;
+        public const int DATA_WRONG = 10000;
+        public const int NO_GOLD_CANNOT_UPGRADE = 104;
+        public const int USER_WEAPON_NOT_EXIT = 401;
+        public const int CANNOT_UPGRADE_WEAPON_AS_HAVE_MAX = 404;
+        public const int WEAPON_UPGRADE_CONSUME_NUM_WRONG = 405;
+        public const int NOT_SAME_WEAPON_CANNOT_STAR_UPGRADE = 406;
+        public const int Max_Level_Can_Not_Upgrade = 407;
+    }
+    /// <summary>
+    /// Tutorial phases the lobby waits for.
+    /// </summary>
+    public class TutorialKeys
+    {
+        public const TutorialPhase SuperBossTalk = TutorialPhase.TutorialBattle;
+    }
+    /// <summary>
+    /// WeaponInfo.type_desc: Have marks the weapons the shop sells.
+    /// </summary>
+    public enum WeaponState { Have = 0 }
+    /// <summary>
+    /// Keys of a sync entry: {tbl, data}, under sync.update.
+    /// </summary>
+    public const string tbl = "tbl";
+    public const string data = "data";
+    public const string update = "update";
+    public const int zero = 0;
+    /// <summary>
     /// tableName
     /// </summary>
     public static readonly string tbl_player_weapon = ("player_weapon");
@@ -26,7 +58,7 @@ public class Constant{
     public static readonly string tbl_player_material = ("player_material");
     public static readonly string tbl_stage_level = ("player_stage_level");
     public static readonly string tbl_gve_level = ("player_gve_stage");
-    public static readonly string tbl_multiple_level = ("player_gve_stage");
+    public static readonly string tbl_multiple_level = ("player_multiple_stage");
     public static readonly string tbl_player_pvp_rank = ("player_pvp_rank");
     public static readonly int goldFactor = 2;
     public static readonly string tbl_player_daily_task= ("player_daily_task");

@@ -17,4 +17,7 @@ public enum CrosshairType
 
     /**火箭筒*/
     RocketAim,
+
+    ZMAIM_SINPER,
+    M21_SINPER,
 }

@@ -5,4 +5,7 @@ public enum DataStoreEventType
     /// </summary>
     Update = 0,
     Delete = 1,
+    // DataStore sends 0 for every replace, so an insert and a create are updates.
+    Insert = 0,
+    Create = 0,
 }

@@ -147,7 +147,7 @@ public class EnterPage : PageBase {
             }
 
             Dictionary<string, string> ps = new Dictionary<string, string>();
-            UpdatePtimeService.Instance.upTime(ps);
+            UpdatePtimeService.Instance.upTime(ps, null);
 
             GlobalMiscData.TutorialPhase = TutorialPhase.TutorialShoot;
             GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;

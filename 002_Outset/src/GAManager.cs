@@ -318,7 +318,7 @@ public class GAManager
     public void TutorialStageCheck(string GAEventName)
     {
         // Sends only while the tutorial phase is below NONE, and only once per key.
-        if (UnityEngine.PlayerPrefs.GetInt(GAEventName, 0) == 0 && GlobalMiscData.TutorialPhase < Outset.TutorailyPhase.NONE)
+        if (UnityEngine.PlayerPrefs.GetInt(GAEventName, 0) == 0 && GlobalMiscData.TutorialPhase < TutorialPhase.End)
         {
             SDK.GAEventKey.DirectSendEvent(GAEventName, 1);
             UnityEngine.PlayerPrefs.SetInt(GAEventName, 1);

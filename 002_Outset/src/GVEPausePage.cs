@@ -35,7 +35,7 @@ public class GVEPausePage : MonoBehaviour {
 
 	public void OnExitBtnClicked() {
 		// Exit needs confirmation first. Only the confirm callback leaves for CoopPage in UIScene.
-		HudManager.Instance.PopGVEWillExitDialog(() => { FrameWork.PageManager.Instance.GoScene("UIScene", "CoopPage");
+		HudManager.Instance.PopGVEWillExitDialog(() => { PageManager.Instance.GoScene("UIScene", "CoopPage");
 			});
 	}
 

@@ -91,9 +91,9 @@ public class GameRoutineAnimation : MonoBehaviour
                             // stands.
                             player= ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase;
                             player.UnRender();
-                            EventsAnimaoter[a]._animator.gameObject.transform.position = ((ActionController) player).gameObject.transform.position;
+                            EventsAnimaoter[a]._animator.gameObject.transform.position = player.AcOwner.gameObject.transform.position;
                             EventsAnimaoter[a]._animator.gameObject
-                                .transform.eulerAngles = ((ActionController) player).gameObject.transform.eulerAngles;
+                                .transform.eulerAngles = player.AcOwner.gameObject.transform.eulerAngles;
                         }
                         EventsAnimaoter[a]._animator.gameObject.SetActive(true);
                         if (!EventsAnimaoter[a]._animator.enabled)

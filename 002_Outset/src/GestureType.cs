@@ -5,4 +5,5 @@ public enum GestureType
     /// </summary>
     Sender = 0,
     Roger = 1,
+    Threaten = 2,
 }

@@ -32,6 +32,15 @@ public class GlobalMiscData
         Lightning,//电
     }
 
+    /// <summary>
+    /// Tutorial milestones the ads wait for.
+    /// </summary>
+    public class TutorialPhaseType
+    {
+        public const TutorialPhase FirstTimeEnterGame = TutorialPhase.FightGoPass;
+        public const TutorialPhase FirstTimeRobCrystall = TutorialPhase.TutorialShoot;
+    }
+
     private static TutorialPhase _tutorialPahse;
 
     private static GlobalMiscData _instance;

@@ -65,8 +65,19 @@ public enum HAIEventFlag
 
     PlayerAttack,
 
+    PlayerCanAttackTargetPower1,
+    PlayerCanAttackTargetPower2,
+    PlayerCanAttackTargetPower3,
+    LoadTarget,
+    SkillCanAttackTargetSkill1,
+    SkillCanAttackTargetSkill2,
+    SkillCanAttackTargetSkill3,
+    SkillCanAttackTargetSkill4,
+    SkillCanAttackTargetSkill8,
+    CanStartAssault,
+
     /// <summary>
-    /// Max is 29, and PlayerTrigerWarning comes after it as 30, outside any range that ends at Max.
+    /// Max is 39, and PlayerTrigerWarning comes after it as 40, outside any range that ends at Max.
     /// </summary>
     Max,
 
@@ -328,6 +339,8 @@ public enum SceneSoundEffect
     CivilianShockSE,
 
     EnemyShockSE,
+    Character_Alarm,
+    Vehicle_Alarm,
 }
 
 public enum SPawnType
@@ -368,6 +381,7 @@ public enum SPawnType
 public enum BotEvent
 {
     UseSkill = 0,
+    StartLoadTarget,
 
     /// <summary>
     /// Max is 1, the count of events before it.
@@ -388,6 +402,8 @@ public enum AIEntryBehavior
     PATROL,
 
     SPECIFIED_ROUTE,
+
+    Fight,
 }
 
 

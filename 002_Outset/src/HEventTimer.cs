@@ -32,7 +32,7 @@ public class HEventTimer
     public event OnTimeOverDelegate onTimeOver;
 
     public bool IsTrigger { get { return isTriggered; } }
-    public void Enable(bool value)
+    public void Enable(bool value = true)
     {
         isEnable = value;
     }
@@ -45,9 +45,9 @@ public class HEventTimer
     /// <summary>
     /// Overwrites any schedule already set, but does not clear a trigger already in progress.
     /// </summary>
-    public void ScheduleAfterDelay(float seconds, float duration, bool isCyc, Pawn attach = null)
+    public void ScheduleAfterDelay(float seconds, float duration, bool scheduleForever = false, Pawn attach = null)
     {
-        isCycle = isCyc;
+        isCycle = scheduleForever;
         delayStartTime = Time.time;
         delayDuration = seconds;
         triggerDuration = duration;

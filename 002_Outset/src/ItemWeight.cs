@@ -149,7 +149,7 @@ public class ItemWeight : WidgetBase
         }
 
         EventDispatcher.SendEvent(UIEventKeyDef.UI_Item_Click, new object[] { _goodsId, id });
-        Singleton<UIAudioManager>.Instance.PlayEffect(UIAudioDefs.UI_Click);
+        FrameWork.Singleton<UIAudioManager>.Instance.PlayEffect(UIAudioDefs.UI_Click);
     }
 
 

@@ -1,13 +1,8 @@
 using System;
 
-using AppAdapter;
 using Outset;
 using UnityEngine;
-using BitStream;
 using FrameWork;
-using ClientServiceUtility;
-using Assets.Scripts.GameSystem;
-using Foundation.DataProvider;
 
 //在这里处理第一人称下得：
 //1.人物的旋转
@@ -216,7 +211,7 @@ public class PVECameraController : MonoBehaviour
     /// <summary>  
     /// 相机初始化
     /// </summary>  
-    public void Init(float angleOffset)
+    public void Init(float angleOffset = 0f)
     {
         // Needs ActorManager to have a local player already; the drag handler and LateUpdate
         // dereference _player without a null check.

@@ -152,7 +152,7 @@ public class PVELevelManager : MonoBehaviour
             // updates the level and exp.
             _oldExpPercent = (float)currExp / totalExp;
             
-            if (GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.MultiPlayer)
+            if (GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.MultipleHit)
             {
             }else if (GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.SinglePVE ||
                 GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.RewardMode ||

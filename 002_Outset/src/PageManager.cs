@@ -33,6 +33,9 @@ public class PageManager : Singleton<PageManager>
 			isDestroyed = isDestroy;
 			page = pb;
 		}
+		public PageData(string name) : this(name, null, false, null)
+		{
+		}
 	}
 
 	public Image blackMask
@@ -428,7 +431,7 @@ public class PageManager : Singleton<PageManager>
 		// Walks backwards so Close can remove entries from the list without skipping any.
 		for (int i = _popPageArray.Count - 1; i >= 0; i--)
 		{
-			if (_popPageArray[i] is SignPage) {
+			if (_popPageArray[i] is Sign7PopPage) {
 				_popPageArray[i].Close();
 			}
 		}

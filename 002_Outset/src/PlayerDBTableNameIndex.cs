@@ -34,13 +34,12 @@ public enum PlayerDBTableNameIndex
     player_skill,
     player_achivement,
     player_challenge,
-    /// <summary>
-    /// table_count is 27, the number of tables before it. player_multiple_stage comes after it as
-    /// 28.
-    /// </summary>
-    table_count,
     //联合扫荡
     player_multiple_stage,
+    /// <summary>
+    /// The number of tables.
+    /// </summary>
+    table_count,
 
 
 }

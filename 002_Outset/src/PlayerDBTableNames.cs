@@ -50,9 +50,7 @@ public class PlayerDBTableNames
 
     public static string GetTableName(PlayerDBTableNameIndex idx)
     {
-        // The upper bound 27 is hard-coded, while the array has 28 entries, so the last entry
-        // cannot be reached.
-        if ((int)idx < 0 || (int)idx >= 27)
+        if ((int)idx < 0 || (int)idx >= (int)PlayerDBTableNameIndex.table_count)
         {
             Debug.LogError(string.Format("PlayerDBTableNameIndex={0} error", idx));
             return string.Empty;

@@ -21,6 +21,7 @@ public class PlayerModuleStatus
     public int int4;
     public int int5;
     public int int6;
+    public int int7;
 }
 
 public class PlayerTable

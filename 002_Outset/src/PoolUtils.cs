@@ -59,7 +59,7 @@ public class PoolUtils
         return null;
     }
 
-    public static GameObject Spawn(string prefabPath, EPoolType poolType)
+    public static GameObject Spawn(string prefabPath, EPoolType poolType = EPoolType.Default)
     {
         // The path variants load the prefab and register it in the pool before spawning.
         GameObject prefab = LoadPrefab(prefabPath, poolType);

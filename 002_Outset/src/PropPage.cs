@@ -2,11 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using Protocol;
-using Config;
 using Outset;
 using Random = UnityEngine.Random;
-using FrameWork.EffectSystem;
 
 /// <summary>
 /// Store page for consumable items: lists items on sale, shows the selected one, buys it with gold

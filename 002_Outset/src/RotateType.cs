@@ -8,4 +8,5 @@ internal enum RotateType
     up = 2,
     down = 3,
     middle = 4,
+    none = 5,
 }

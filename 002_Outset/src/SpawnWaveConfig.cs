@@ -367,6 +367,7 @@ public class SpawnWaveConfig
                 ActionController aiBehaviorCtrl = spawned.GetComponent<ActionController>();
                 // Passenger AI is switched off while the units ride the vehicle.
                 aiBehaviorCtrl._aiAgent.DisableAI();
+                ctrl.vehicle.LoadPassenger(aiBehaviorCtrl);
             }
 		}
 		VehicleMoveAgent agent = vehicle.VehicleObject.GetComponent<VehicleMoveAgent>();

@@ -410,8 +410,8 @@ public class SpecialActionEndService
                                         int treasureKills = Convert.ToInt32(chestKillNum);
                                         int limbaKills = Convert.ToInt32(limbaKillNum);
                                         int hasHoldBreathInt = Convert.ToInt32(hasHoldBreath);
-                                        ServiceUtil.Instance.updateAchivement(Constant.achieve_headshot, hsCount, playerId: pid, newAchis: newAchiveList);
-                                        ServiceUtil.Instance.updateAchivement(Constant.achieve_kill_enemy, killCount, 0, playerId: pid, newAchis: newAchiveList);
+                                        ServiceUtil.Instance.updateAchivement(Constant.achieve_headshot, hsCount, 0, pid, newAchiveList);
+                                        ServiceUtil.Instance.updateAchivement(Constant.achieve_kill_enemy, killCount, 0, pid, newAchiveList);
                                         DailyTaskService.Instance.UpdateDailyTaskService(DailyTaskType.kDailyTaskType_Daily_Achievement_3, killCount, (jason) =>
                                         {
                                             EventDispatcher.SendEvent(UIEventKeyDef.UI_DailyTask_Red);

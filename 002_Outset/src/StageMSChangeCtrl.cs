@@ -381,7 +381,7 @@ public class StageMSChangeCtrl : MonoBehaviour {
     public void Changedata()
     {
         T_PlayerMouduleStatus t_PlayerMouduleStatus =
-            DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Outset.Constant.tbl_player_module_status, "player_id",
+            DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, "player_id",
                 FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, "type", 101); //引导当前步数
 
         if (t_PlayerMouduleStatus == null)

@@ -140,10 +140,8 @@ public class StageManager : Singleton<StageManager>
 		EventDispatcher.RegEvent(PlayerDBTableNames.GetTableName(PlayerDBTableNameIndex.player_stage_level), OnStageLevelChange);
 		EventDispatcher.RegEvent(PlayerDBTableNames.GetTableName(PlayerDBTableNameIndex.player_gve_stage), OnGveStageLevelChange);
 		EventDispatcher.RegEvent(PlayerDBTableNames.GetTableName(PlayerDBTableNameIndex.player_multiple_stage), OnMultipleStageChange);
-		// Only the stage result dictionary is created here; multipleStageDict is never assigned in
-		// this class, so InitMultipleStageResultData and the multiple-stage handler depend on it
-		// being set before they run.
 		stageResultDict = new Dictionary<int, StageResult>();
+		multipleStageDict = new Dictionary<int, MultipleStage>();
 		return true;
 	}
 
@@ -182,7 +180,7 @@ public class StageManager : Singleton<StageManager>
 
 	public void InitMultipleStageResultData()
 	{
-		List<T_PlayerMultipleStage> pairs = DAO<T_PlayerMultipleStage>.GetAllInfos("player_multiple_stage");
+		List<T_PlayerMultipleStage> pairs = DAO<T_PlayerMultipleStage>.GetInfosWithSqlPrepare("select * from player_multiple_stage");
 		for (int i=0; i<pairs.Count; ++i)
 		{
 			MultipleStage data = new MultipleStage();
@@ -1196,6 +1194,12 @@ public class StageManager : Singleton<StageManager>
 		}
 	}
     #endregion
+
+	// Leaves the battle scene for the stage page, as after a failed stage end.
+	public void DoSkipScene()
+	{
+		FrameWork.Singleton<PageManager>.Instance.GoScene("UIScene", new object[] { "SurvivalModePage" });
+	}
 
 	#endregion
 }

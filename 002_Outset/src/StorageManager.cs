@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using FrameWork;
 using System.Linq;
 using LitJson;
-using GameLogic;
 using Outset;
 
 /// <summary>
@@ -730,7 +729,7 @@ public class StorageManager : Singleton<StorageManager>
 
     
 
-    public void ReqItemSkillChange(int id, int pid, int equiped, int equipedCount, Action succ, Action<int, string> err)
+    public void ReqItemSkillChange(int id, int pid, int equiped, int equipedCount, Action onSuccessed, Action<int, string> onFailed)
     {
         Dictionary<string, string> _para = new Dictionary<string, string>();
         _para.Add("pid", UserRoleManager.Instance.userRoleInfo.srvData.id.ToString());
@@ -739,7 +738,7 @@ public class StorageManager : Singleton<StorageManager>
         _para.Add("equipedCount", string.Empty + equipedCount);
         ChangeItmeSkillService.Instance.ChangeSkill(_para, data =>
         {
-            succ.Invoke();
+            onSuccessed.Invoke();
         });
     }
 

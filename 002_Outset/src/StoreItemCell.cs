@@ -4,8 +4,6 @@ using LitJson;
 using System.Collections.Generic;
 using System;
 using Outset;
-using GameStatisEnum;
-using GameWallet;
 public class StoreItemCell : MonoBehaviour
 {
     public StoreItemTypeNew _thistype;
@@ -361,7 +359,7 @@ public class StoreItemCell : MonoBehaviour
 
 
 
-        AdPayCallback.Instance.SetCallback((str) =>
+        AdPayCallback.Instance.SetCallback((string str) =>
         {
             if (_thistype == StoreItemTypeNew.Gift)
             {
@@ -442,7 +440,7 @@ public class StoreItemCell : MonoBehaviour
 
         Adunion4Unity.Instance.Pay(0, r.google_play);
 
-        AdPayCallback.Instance.SetCallback((str) =>
+        AdPayCallback.Instance.SetCallback((string str) =>
         {
 
             Dictionary<string, string> paramDictp = new Dictionary<string, string>();

@@ -738,7 +738,7 @@ public class SurvivalModePage : PageBase
                 PurchaseLock purchaseLock = FrameWork.Singleton<StoreManager>.Instance.IsLockPurchase(byId.id);
                 // succ can fire several times, once each time a larger purchase id passes the lock
                 // check. It gets that item's order minus one.
-                if (purchaseLock.islock || purchaseLock.UnlockType == PurchaseLockType.None)
+                if (purchaseLock.islock || purchaseLock.UnlockType == UnLockType.NoType)
                 {
                     if (byId.id > temp)
                     {

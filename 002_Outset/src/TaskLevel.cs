@@ -608,7 +608,7 @@ public class TaskLevel : MonoBehaviour
         return vehicleObject;
     }
 
-    public void StartAllDeadCheck(int eventID, bool notifyShowResult, bool notifyShowAwardTime, bool notifyPlayerMove, float notifyPlayerMoveDelayTime)
+    public void StartAllDeadCheck(int eventID, bool notifyShowResult, bool notifyShowAwardTime = false, bool notifyPlayerMove = false, float notifyPlayerMoveDelayTime = 0f)
 	{
 		_checkAllDead = true;
 

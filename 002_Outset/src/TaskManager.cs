@@ -185,7 +185,7 @@ public class TaskManager : FrameWork.Singleton<TaskManager>, PVEGameEvents.GameE
     }
 
     //游戏开始事件
-    public void OnGameStart(TaskEventData eventData)
+    public void OnGameStart(TaskEventData eventData = null)
     {
         _gameStart = true;
         if (onGameStart != null)
@@ -801,7 +801,7 @@ public class TaskManager : FrameWork.Singleton<TaskManager>, PVEGameEvents.GameE
     /// dropped, so a delayed TaskWin or TaskLose cannot report the end a second time. The broadcast
     /// is sent even when no instance exists.
     /// </summary>
-    public static void NotifyGameEnd(TaskEventData eventData)
+    public static void NotifyGameEnd(TaskEventData eventData = null)
     {
         var tm = FrameWork.Singleton<TaskManager>.Instance;
         if (tm != null)

@@ -190,4 +190,6 @@ public class UIEventKeyDef
     public static string UI_SurvivalModePage_MoDoubleKill_CloseClick = "UI_SurvivalModePage_MoDoubleKill_CloseClick";
 
     public static string UI_SurvivalModePage_EPColor = "UI_SurvivalModePage_EPColor";
+    public static string ShowLevelEP = "ShowLevelEP";
+    public static string SurvivalModePage_ReturnChapterid = "SurvivalModePage_ReturnChapterid";
 }

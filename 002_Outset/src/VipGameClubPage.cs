@@ -63,7 +63,7 @@ public class VipGameClubPage : PopPageBase
     }
     public override void Init(params object[] options)
     {
-        List<Recharge> FirstRecharge = DAO<Recharge>.GetAllInfos().FindAll(p => p.type == 4);
+        List<Recharge> FirstRecharge = DAO<Recharge>.GetAllInfos("Recharge").FindAll(p => p.type == 4);
 
         // Table values are scaled by 100 for display as percentages.
         _coindesc.text = string.Format(Localization.Instance.GetText("Member3"), (DAO<StaticValue>.GetById(25).value * 100));

@@ -29,7 +29,7 @@ public class WeaponDiscount : MonoBehaviour
         // Candidates are WeaponInfo rows with type_desc 0.
         infos = DAO<WeaponInfo>.GetInfosWithSql("select * from WeaponInfo where type_desc=" + 0);
         List<PurchaseItem> tt = new List<PurchaseItem>();
-        tt = DAO<PurchaseItem>.GetAllInfos();
+        tt = DAO<PurchaseItem>.GetAllInfos("PurchaseItem");
         tt.RemoveAll(p=>p.shop_type!=1);
 
         // Keeps only the first (shop_type 1 count - 1) weapons; RemoveRange throws if that count

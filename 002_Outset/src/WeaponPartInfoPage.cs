@@ -13,7 +13,7 @@ public class WeaponPartInfoPage : PageBase
 {
     private List<PurchaseItem> pitem = new List<PurchaseItem>();
     public Text LvNum;
-    private WeaponPart wpshow;
+    private wpPartShow wpshow;
 
     public WeaponSystemPro[] WeaponPro;
 
@@ -82,7 +82,7 @@ public class WeaponPartInfoPage : PageBase
     public override void Init(params object[] options)
     {
         bool flag = false;
-        playershow.wpnow = WeaponPart.None;
+        playershow.wpnow = wpPartShow.None;
         li = DAO<Outset.Attribute>.GetAllInfos("Attribute");
 
         bool isCalcWeaponInfo = true;
@@ -273,7 +273,7 @@ public class WeaponPartInfoPage : PageBase
     //显示人物身上部件的
     public void PlayShowAni()
     {
-        playershow.WeaponShowPart((WeaponPart)PartId);
+        playershow.WeaponShowPart((wpPartShow)PartId);
     }
 
     public void _3dShow(int id)

@@ -1585,7 +1585,7 @@ namespace Outset
             _botMoveAgent.EnableNavMesh();
         }
         
-        public virtual void DisableAI()
+        public override void DisableAI()
         {
             if(_curBt != null)
             {
@@ -2368,7 +2368,7 @@ namespace Outset
         }
 
         public override bool CanStrick() {
-            if ( AcOwner.ConfigData.strick.sType != StrikeType.None) {
+            if ( (StrikeType)AcOwner.ConfigData.strick.sType != StrikeType.None) {
                 return true;
             }
             return false;

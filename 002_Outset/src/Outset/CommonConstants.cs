@@ -71,6 +71,9 @@ namespace Outset
         public static readonly string PLAYER_DB_LOCK = "player_lock.db";
         public static string PASSWORD = "YOUR_DB_PASSWORD";
         public static readonly string GAME_NAME = "sniper";
+        public static readonly float SENSITIVITY_MIN = 0f;
+        public static readonly float SENSITIVITY_MAX = 1f;
+        public static readonly int COOP_PREPARE_REVIVAL_X1_DEFAULT = 0;
         public static readonly string STRING_ADJUST_APP_TOKEN = "YOUR_ADJUST_APP_TOKEN";
         public static readonly string STRING_LOADINGBG_SAVEPATH = Application.persistentDataPath + "/Res/LoadingPics/";
         public static readonly string STRING_ADVERTISE_PIC_SAVEPATH = Application.persistentDataPath + "/Res/AdvertisePics/";

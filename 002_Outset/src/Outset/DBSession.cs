@@ -273,9 +273,10 @@ namespace Outset
         public bool BindParamString(IntPtr stmHandle, int idx, string value)
         {
             byte[] utf8 = ToUtf8(value);
-            // The length includes the trailing zero byte. A null destructor pointer means
-            // SQLITE_STATIC, so the array must stay alive until the step.
-            return (SqliteDLL.sqlite3_bind_text(stmHandle, idx, utf8, utf8.Length, IntPtr.Zero) == SqliteDLL.SQLITE_OK);
+            // The length leaves out the trailing zero byte, which would otherwise be part of the
+            // value. A null destructor pointer means SQLITE_STATIC, so the array must stay alive
+            // until the step.
+            return (SqliteDLL.sqlite3_bind_text(stmHandle, idx, utf8, utf8.Length - 1, IntPtr.Zero) == SqliteDLL.SQLITE_OK);
         }
 
         public bool BindParamBytes(IntPtr stmHandle, int idx, byte[] value, int valueLen)

@@ -494,7 +494,7 @@ namespace Outset
         /// Only a weapon with IsIcon set uses the WeaponIcons folder. Every other combination reads
         /// from Textures/Item.
         /// </summary>
-        public static Sprite GetPropIconByIconName(string iconName, bool isWeapon, bool IsIcon = false)
+        public static Sprite GetPropIconByIconName(string iconName, bool isWeapon = false, bool IsIcon = false)
         {
             Sprite icon = null;
             string path = null;

@@ -10,6 +10,8 @@ namespace BehaviorDesigner.Runtime
     public abstract class SharedVariable<T> : SharedVariable
     {
         public T Value { get; set; }
+
+        public void SetValue(object value) { Value = (T)value; }
     }
 
     public class SharedFloat : SharedVariable<float>

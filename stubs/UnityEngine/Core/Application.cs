@@ -18,7 +18,7 @@ namespace UnityEngine
         }
 
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/'); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
+        public static string streamingAssetsPath { get { return Device.StreamingAssetsPath; } }
         public static string persistentDataPath { get { return Device.PersistentDataPath; } }
         public static string temporaryCachePath { get { return Path.Combine(Device.PersistentDataPath, "Cache"); } }
         public static RuntimePlatform platform { get { return Device.Platform; } }
@@ -44,6 +44,7 @@ namespace UnityEngine.StandIn
     {
         public static string PersistentDataPath = Environment.GetEnvironmentVariable("OUTSET_PERSISTENT_DATA")
             ?? Path.Combine(AppContext.BaseDirectory, "PersistentData");
+        public static string StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
         public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage Language = SystemLanguage.English;

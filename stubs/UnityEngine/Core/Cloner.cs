@@ -192,6 +192,7 @@ namespace UnityEngine.StandIn
                     else if (typeof(IList).IsAssignableFrom(ft)) f.SetValue(c, Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
                     else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, Child(c, f.Name).transform);
+                    else if (typeof(Component).IsAssignableFrom(ft) && Owner(c, ft) != null) f.SetValue(c, Owner(c, ft));
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                     {
                         GameObject child = Child(c, f.Name);
@@ -203,6 +204,17 @@ namespace UnityEngine.StandIn
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
+        }
+
+        // A reference to a component the placeholder already carries higher up (its owner page, say) points there.
+        static Component Owner(Component c, Type type)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                Component found = t.gameObject.GetComponent(type);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         static bool EngineTypeOrBase(Type t) { return t.Assembly == typeof(Object).Assembly; }

@@ -73,7 +73,7 @@ namespace UnityEngine
             string name = path.Split('/').Last();
             string file = FindFile(path);
             bool wantsObject = typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type);
-            if (file != null && file.EndsWith(".prefab")) return Prefab(name, File.ReadAllLines(file), type);
+            if (file != null && file.EndsWith(".prefab")) return Prefab(name, PrefabLines(name, File.ReadAllLines(file)), type);
             if (file != null && (type == typeof(TextAsset) || type == typeof(Object))) return new TextAsset(File.ReadAllText(file)) { name = name };
             Type named = TypeByName(name);
             if (named != null && typeof(ScriptableObject).IsAssignableFrom(named) && type.IsAssignableFrom(named))
@@ -98,6 +98,13 @@ namespace UnityEngine
             if (!Directory.Exists(dir)) return null;
             string name = Path.GetFileName(full);
             return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileName(f) == name || Path.GetFileNameWithoutExtension(f) == name);
+        }
+
+        // A .prefab placeholder with no root component line gets the component named like the prefab.
+        static IEnumerable<string> PrefabLines(string name, string[] lines)
+        {
+            bool rootListed = lines.Any(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#") && !l.Contains(":"));
+            return rootListed || TypeByName(name) == null ? lines : lines.Prepend(name);
         }
 
         // A .prefab placeholder lists the root's component types one a line, and "child/path: TypeA, TypeB" for children.

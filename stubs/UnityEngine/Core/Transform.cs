@@ -145,6 +145,9 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+
+        // Moves in the object's own space (Space.Self), as Unity's default.
+        public void Translate(Vector3 translation) { position = position + rotation * translation; }
         public Vector3 InverseTransformDirection(Vector3 d) { return Inverse(rotation) * d; }
 
         public void LookAt(Transform target) { LookAt(target.position); }

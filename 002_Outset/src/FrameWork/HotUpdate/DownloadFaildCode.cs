@@ -1,0 +1,9 @@
+namespace FrameWork.HotUpdate
+{
+    // network state reported while downloading
+    public enum DownloadFaildCode
+    {
+        NetworkSpeedTolower,
+        NetworkNormal,
+    }
+}

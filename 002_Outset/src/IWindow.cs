@@ -1,0 +1,7 @@
+/// <summary>
+/// A window component of a PopView, released with it.
+/// </summary>
+public interface IWindow
+{
+    void Dispose();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Language codes of push notifications.
+/// </summary>
+public class Lan
+{
+    public const string lan_en = "en";
+}

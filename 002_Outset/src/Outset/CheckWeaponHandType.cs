@@ -1,0 +1,9 @@
+namespace Outset
+{
+    public enum CheckWeaponHandType
+    {
+        None,
+        Hiding,
+        StartShooting,
+    }
+}

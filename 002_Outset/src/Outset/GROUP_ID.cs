@@ -1,0 +1,9 @@
+namespace Outset
+{
+    public enum GROUP_ID
+    {
+        LocalPlayer,
+        Enemy,
+        FriendlyForces,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Outset
+{
+    /// <summary>
+    /// Kinds of queued tasks (TaskQueneManager).
+    /// </summary>
+    public enum TaskType
+    {
+        Task_Http,
+    }
+}

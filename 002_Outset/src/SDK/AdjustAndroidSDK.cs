@@ -1,0 +1,6 @@
+namespace SDK
+{
+    public class AdjustAndroidSDK : AdjustSDK
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SDK
+{
+    /// <summary>
+    /// Adjust wrapper. Events are sent through AdjustEventKey.
+    /// </summary>
+    public abstract class AdjustSDK
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace SDK
+{
+    public abstract class FaceBookSDK
+    {
+        public abstract void Share(string url);
+    }
+}

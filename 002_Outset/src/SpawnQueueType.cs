@@ -1,0 +1,5 @@
+public enum SpawnQueueType
+{
+    SQUAD,
+    ONE_BY_ONE,
+}

@@ -1,0 +1,7 @@
+public enum SpawnWaveActiveType
+{
+    AUTO,
+    TIMER,
+    EVENT,
+    EVENT_AUTO,
+}

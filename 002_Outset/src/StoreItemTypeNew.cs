@@ -1,0 +1,9 @@
+/// <summary>
+/// What a real-money store cell sells.
+/// </summary>
+public enum StoreItemTypeNew
+{
+    Gold,
+    Dimond,
+    Gift,
+}

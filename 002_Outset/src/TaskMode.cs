@@ -1,0 +1,8 @@
+/// <summary>
+/// The two task lists of the mission page.
+/// </summary>
+public enum TaskMode
+{
+    Daily,
+    Main,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Events a tutorial prefab sends; the name is the event key (ToString()).
+/// </summary>
+public enum TutorialEventType
+{
+    SubTutorialButtonEvent,
+}

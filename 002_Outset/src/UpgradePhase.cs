@@ -1,0 +1,6 @@
+/// <summary>
+/// State of a WeaponPartUpgrade record; no member is read anywhere.
+/// </summary>
+public enum UpgradePhase
+{
+}

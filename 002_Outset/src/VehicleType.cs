@@ -1,0 +1,6 @@
+public enum VehicleType
+{
+    Truck,
+    Helicopter,
+    Elevator,
+}

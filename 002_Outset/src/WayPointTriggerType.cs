@@ -1,0 +1,6 @@
+public enum WayPointTriggerType
+{
+    MovePathEnd,
+    StartTimmer,
+    TimeTrigger,
+}

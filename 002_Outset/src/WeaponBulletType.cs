@@ -1,0 +1,6 @@
+public enum WeaponBulletType
+{
+    None = 0,
+    ArmorPiercing,
+    ArmorBursting,
+}

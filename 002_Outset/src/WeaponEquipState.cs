@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether a weapon is equipped.
+/// </summary>
+public enum WeaponEquipState
+{
+    NoUse = 0,
+}

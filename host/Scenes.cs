@@ -1,0 +1,48 @@
+// The host's scene builders: the objects each scene of the game holds that its code finds by name.
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public const string First = "Boot";
+
+    public static void Build(string scene)
+    {
+        switch (scene)
+        {
+            case First:
+                Placeholder.Add<Booter>(new GameObject("Booter"));
+                break;
+            case "UIScene":
+                BuildUIScene();
+                break;
+            case "Loading":
+            case "LeaveGame":
+                Placeholder.Add<LoadingPage>(new GameObject("LoadingPage"));
+                break;
+        }
+    }
+
+    static void BuildUIScene()
+    {
+        GameObject root = new GameObject("UIRoot");
+        Child(root, "mask").AddComponent<Image>();
+        GameObject main = Child(root, "MainUIRoot");
+        main.AddComponent<Canvas>();
+        Child(main, "mask").AddComponent<Image>();
+        Child(main, "PopUI");
+        Child(main, "TutorialUI");
+        GameObject topMenu = Child(main, "TopMenu");
+        Child(topMenu, "Up");
+        Child(topMenu, "Down");
+        Placeholder.Add<UISceneRoot>(main);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+}
