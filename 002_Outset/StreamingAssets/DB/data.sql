@@ -175,7 +175,7 @@ INSERT INTO "WeaponInfo" ("id","type","type_desc","prefab_name","name","desc","s
 (102022,1,'0','Weapon_102022','weapon102022','weapon102022_desc',1,1,5,15,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,65,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,65,1,1,'white','1',75),
 (103011,1,'0','Weapon_103011','weapon103011','weapon103011_desc',1,1,5,30,1,'C',3,1,1.2,0.6,4.5,7.62,800,600,4,80,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,80,1,1,'white','1',150),
 (102322,1,'0','Weapon_102322','weapon102322','weapon102322_desc',1,1,5,35,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,85,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,85,1,2,'white','1',175),
-(5101,0,'0','Weapon_5101','skill5101','skill5101_desc',1,1,5,5,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,55,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,55,0,1,'white','1',25);
+(5101,0,'1','Weapon_5101','skill5101','skill5101_desc',1,1,5,5,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,55,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,55,0,1,'white','1',25);
 INSERT INTO "WeaponStar" ("id","weapon_lv_max","lv_add_fire","part_add_fire","fire_factor","hurt_factor","part_factor","exp","star_exp","promote_total_exp","promote_exp") VALUES
 (1,10,2,1,1.1,1.1,1,100,50,200,20),
 (2,20,2,1,1.2,1.2,1,200,100,400,40),
@@ -406,6 +406,7 @@ INSERT INTO "PurchaseItem" ("id","name","desc","effectdesc","icon","price","pric
 (101021,'weapon101021','weapon101021_desc','weapon101021_effect','weapon101021',800,1,0,'1:1_2:0.9',0,0,0,1,1,1,1,100101,101021,1,1101,0,0,0),
 (102022,'weapon102022','weapon102022_desc','weapon102022_effect','weapon102022',20,2,0,'1:1_2:0.9',0,0,0,2,1,1,1,100102,102022,1,1101,0,0,0),
 (103011,'weapon103011','weapon103011_desc','weapon103011_effect','weapon103011',100,2,0,'1:1_2:0.9',0,0,0,3,1,1,1,100105,103011,1,1101,0,0,0),
+(102322,'weapon102322','weapon102322_desc','weapon102322_effect','weapon102322',120,2,0,'1:1_2:0.9',0,0,0,4,1,1,1,100105,102322,1,1101,0,0,0),
 (10001,'gold_buy_one','gold_buy_one_desc','gold_buy_one_effect','gold_buy_one',100,1,0,'1:1_2:0.9',0,0,0,4,7,1,0,0,2201,1,0,0,0,0),
 (10002,'gold_buy_ten','gold_buy_ten_desc','gold_buy_ten_effect','gold_buy_ten',900,1,0,'1:1_2:0.9',0,0,0,5,7,1,0,0,2201,10,0,0,0,0),
 (10003,'diamond_buy_one','diamond_buy_one_desc','diamond_buy_one_effect','diamond_buy_one',10,2,0,'1:1_2:0.9',0,0,0,6,7,1,0,0,2201,1,0,0,0,0),
@@ -547,6 +548,8 @@ INSERT INTO "PropLimit" ("id","pve_limit") VALUES
 (3101,5);
 INSERT INTO "promotion" ("id","discount","istrigger","CNY","USD","diamond","gold","weapon","prop","login","pass","failure","countdown","name","gem","google_play","app_store","level") VALUES
 (1,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion1',100,'com.sniper.promo1','com.sniper.promo1',1),
+(2,0.5,1,6,0.99,0,0,1,0,0,0,0,86400,'promotion2',0,'com.sniper.promo2','com.sniper.promo2',1),
+(5,0.5,1,6,0.99,0,0,2,0,0,0,0,86400,'promotion5',0,'com.sniper.promo5','com.sniper.promo5',1),
 (9,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion9',100,'com.sniper.promo9','com.sniper.promo9',1),
 (11,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion11',100,'com.sniper.promo11','com.sniper.promo11',1);
 INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","power","admob_Andriod","admob_IOS") VALUES

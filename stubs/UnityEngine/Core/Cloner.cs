@@ -179,13 +179,13 @@ namespace UnityEngine.StandIn
             return c;
         }
 
-        internal static void Fill(Component c, int depth)
+        internal static void Fill(Component c, int depth, ICollection<string> unassigned = null)
         {
             for (Type t = c.GetType(); t != null && !EngineTypeOrBase(t); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.Serialized(f) || f.GetValue(c) != null) continue;
+                    if (!Cloner.Serialized(f) || f.GetValue(c) != null || (unassigned != null && unassigned.Contains(f.Name))) continue;
                     Type ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -197,6 +197,8 @@ namespace UnityEngine.StandIn
                     {
                         GameObject child = Child(c, f.Name);
                         Component added = child.AddComponentRaw(ft);
+                        // Unity's UI controls come with the Image they draw.
+                        if (added is UI.Selectable && child.GetComponent<UI.Image>() == null) child.AddComponentRaw(typeof(UI.Image));
                         if (depth < 3) Fill(added, depth + 1);
                         f.SetValue(c, added);
                     }

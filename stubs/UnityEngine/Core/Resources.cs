@@ -107,14 +107,16 @@ namespace UnityEngine
             return rootListed || TypeByName(name) == null ? lines : lines.Prepend(name);
         }
 
-        // A .prefab placeholder lists the root's component types one a line, and "child/path: TypeA, TypeB" for children.
+        // A .prefab placeholder lists the root's component types one a line, "child/path: TypeA, TypeB" for children,
+        // and "-field" for a serialized reference of the root's that the prefab leaves unassigned.
         static Object Prefab(string name, IEnumerable<string> lines, Type type)
         {
             GameObject root = Placeholder.Create(name);
+            HashSet<string> unassigned = new HashSet<string>(lines.Where(l => l.StartsWith("-")).Select(l => l.Substring(1).Trim()));
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (line.Length == 0 || line.StartsWith("#") || line.StartsWith("-")) continue;
                 GameObject target = root;
                 int colon = line.IndexOf(':');
                 if (colon >= 0)
@@ -135,7 +137,7 @@ namespace UnityEngine
                 foreach (string typeName in line.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
                 {
                     Type t = TypeByName(typeName) ?? throw new InvalidOperationException("Prefab " + name + ": no component type " + typeName);
-                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0);
+                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : null);
                 }
             }
             if (type == typeof(GameObject) || type == typeof(Object)) return root;

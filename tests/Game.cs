@@ -1,0 +1,59 @@
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OutsetTests;
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.StandIn;
+using Xunit;
+
+// Starts the game once, as the host starts it, on copies of the stores in a fresh folder, and runs it to the lobby.
+public sealed class Game
+{
+    public readonly List<string> Printed = new List<string>();
+
+    public Game()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "outset-tests-" + Guid.NewGuid().ToString("N"));
+        Device.PersistentDataPath = Path.Combine(dir, "Persistent");
+        Device.StreamingAssetsPath = Path.Combine(dir, "StreamingAssets");
+        Copy(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"), Device.StreamingAssetsPath);
+        Program.Start(Printed.Add);
+        RunUntil(() => Page == "GameMainPage");
+    }
+
+    public static string Page
+    {
+        get { return FrameWork.Singleton<PageManager>.Instance.GetCurPageName(); }
+    }
+
+    // Runs frames until the condition holds; fails after maxFrames.
+    public static void RunUntil(Func<bool> condition, int maxFrames = 900)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (condition()) return;
+            Program.Frame();
+        }
+        Assert.True(condition(), "not reached after " + maxFrames + " frames; exceptions: " + string.Join(" | ", Loop.Exceptions));
+    }
+
+    public static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++) Program.Frame();
+    }
+
+    static void Copy(string from, string to)
+    {
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(to, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+    }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<Game> { }
