@@ -17,6 +17,12 @@ public static class Scenes
             case "UIScene":
                 BuildUIScene();
                 break;
+            case "Level_1":
+            case "Level_2":
+            case "Level_3":
+            case "Level_4":
+                BuildBattleScene();
+                break;
             case "Loading":
             case "LeaveGame":
                 Placeholder.Add<LoadingPage>(new GameObject("LoadingPage"));
@@ -37,6 +43,12 @@ public static class Scenes
         Child(topMenu, "Up");
         Child(topMenu, "Down");
         Placeholder.Add<UISceneRoot>(main);
+    }
+
+    // A battle scene's roots: the level manager; the stage's LevelConfig prefab carries the rest.
+    static void BuildBattleScene()
+    {
+        Placeholder.Add<PVELevelManager>(new GameObject("PVELevelManager"));
     }
 
     static GameObject Child(GameObject parent, string name)

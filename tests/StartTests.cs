@@ -21,4 +21,15 @@ public class StartTests
         Assert.Equal("1000", top.gold.text);
         Assert.Equal("50", top.diamond.text);
     }
+
+    // GoScene passes through the LeaveGame scene, whose LoadingPage loads UIScene; EnterUIScene then shows the page asked for.
+    [Fact]
+    public void SceneChangeReachesItsTargetAndComesBackToThePageAsked()
+    {
+        int printed = game.Printed.Count;
+        FrameWork.Singleton<PageManager>.Instance.GoScene("UIScene", "GameMainPage");
+        Game.RunUntil(() => game.Printed.Count > printed + 1 && Game.Page == "GameMainPage");
+        Assert.Equal(new[] { "scene LeaveGame", "scene UIScene" }, game.Printed.GetRange(printed, 2));
+        Assert.False(PageManager._inLoadingS);
+    }
 }

@@ -110,6 +110,7 @@ public class CloudSaveService
 		SaveJsonObject<T_PlayerDailyTask>(tplayerTaskInfo,Constant.tbl_player_daily_task);
 		SaveJson ["update"] = updateArray;
 		Debug.Log ("Start Save!!!"+SaveJson.ToJson());
+		SDK.SniperSDKMgr.GetInstance ().MyGoogleBillingSDK.Save (SaveJson.ToJson ());
 
 	}
 
@@ -145,6 +146,7 @@ public class CloudSaveService
 		SaveJsonObject<T_PlayerDailyTask>(tplayerTaskInfo,Constant.tbl_player_daily_task);
 		SaveJson ["update"] = updateArray;
 		Debug.Log ("Start Save!!!"+SaveJson.ToJson());
+		SDK.SniperSDKMgr.GetInstance ().MyGoogleBillingSDK.Save (SaveJson.ToJson ());
 
 	}
 
@@ -181,6 +183,7 @@ public class CloudSaveService
 		SaveJsonObject<T_PlayerDailyTask>(tplayerTaskInfo,Constant.tbl_player_daily_task);
 		SaveJson ["update"] = updateArray;
 		Debug.Log ("Start Save!!!"+SaveJson.ToJson());
+		SDK.SniperSDKMgr.GetInstance ().MyGoogleBillingSDK.Save (SaveJson.ToJson ());
 
 	}
 

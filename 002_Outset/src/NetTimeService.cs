@@ -9,6 +9,8 @@ using UnityEngine.Networking;
 public class NetTimeService
 {
     public NetTimeService() { }
+    // the time API's address; a host may point it elsewhere
+    public static string TimeUrl = "https://time-api.example/ServerTime";
     private static NetTimeService _instance;
     LitJson.JsonData _responseData;
     int _errorCode;
@@ -28,7 +30,7 @@ public class NetTimeService
     public DateTime GetNetTime(Action<string> SucceTime, Action<string> FailTime = null)
     {
         DateTime dt = new DateTime();
-        NetWorkHttp.Instance.Get("https://time-api.example/ServerTime",
+        NetWorkHttp.Instance.Get(TimeUrl,
             (string successMsg) =>
             {
                 if (!string.IsNullOrEmpty(successMsg))
@@ -55,7 +57,7 @@ public class NetTimeService
 
     public void GetDateTime(Action<string> SucceTime, Action<string> FailTime = null)
     {
-        UnityWebRequest unityWebRequest = GetData("https://time-api.example/ServerTime",
+        UnityWebRequest unityWebRequest = GetData(TimeUrl,
                 (string data) =>
                 {
                     HudManager.Instance.HideWaitViewFull();

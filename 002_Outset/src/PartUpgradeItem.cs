@@ -40,7 +40,7 @@ public class PartUpgradeItem
     /// </summary>
     public float CureentTime()
     {
-        float left = _startTime + weaponPartInfo.time - ToolUtil.getNowUtcSeconds();
+        float left = (_startTime - ToolUtil.getNowUtcSeconds()) + weaponPartInfo.time;
         return left > 0 ? left : 0;
     }
 

@@ -6,7 +6,9 @@ public class PopPageBase : PageBase
 {
     public override void Init(params object[] options)
     {
-        FrameWork.Singleton<PageManager>.Instance.PushPopPage(this);
+        // Only a pop-up shown under PopUI is listed; a PopPageBase shown as a page (the store) is not.
+        if (transform.parent == FrameWork.Singleton<PageManager>.Instance.popUI)
+            FrameWork.Singleton<PageManager>.Instance.PushPopPage(this);
     }
 
     public override void Close()

@@ -241,7 +241,8 @@ public class WeaponData
 
     public bool IsDownloading()
     {
-        return downloader.isDownloading || Singleton<DownloadMgr>.Instance.IsDownloadingAsset(downloader.AssetName);
+        // a weapon row re-read from the store (StorageManager.OnWeaponChange) has no downloader yet
+        return downloader != null && (downloader.isDownloading || Singleton<DownloadMgr>.Instance.IsDownloadingAsset(downloader.AssetName));
     }
 
     /// <summary>
@@ -249,6 +250,10 @@ public class WeaponData
     /// </summary>
     public MultiDownloader StartWeaponDown()
     {
+        if (downloader == null)
+        {
+            InitWeaponDown();
+        }
         if (!Singleton<DownloadMgr>.Instance.DownloadQueue.Contains(downloader))
         {
             Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(downloader);

@@ -398,8 +398,8 @@ INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name"
 (4101,4,1,2,'fragment4101','fragment4101','Fragment','Fragment_desc','Fragment','Fragment',50,0),
 (205001,8,1,1,'skin205001','skin205001','Skin','Skin_desc','Skin','Skin',50,0),
 (5101,12,1,3,'skill5101','skill5101','Grenade','Grenade_desc','Grenade','Grenade',50,0),
-(2201,22,22,3,'box2201','box2201','Box','Box_desc','Box','Box',50,0),
-(2301,22,23,3,'box2301','box2301','Star box','Star box_desc','Star box','Star box',50,12);
+(2201,3,22,3,'box2201','box2201','Box','Box_desc','Box','Box',50,0),
+(2301,3,23,3,'box2301','box2301','Star box','Star box_desc','Star box','Star box',50,12);
 -- store goods: weapons (shop 1), gacha 10001-10004 (loot packs, shop 7), a gift (6), a consumable (4), a daily sale (8)
 INSERT INTO "PurchaseItem" ("id","name","desc","effectdesc","icon","price","price_type","discount","group_price","limit","start","end","order","shop_type","store_type","unlock_type","unlock_num","item1_id","item1_num","item1_rev_id","item2_id","item2_num","item2_rev_id") VALUES
 (101031,'weapon101031','weapon101031_desc','weapon101031_effect','weapon101031',500,1,0,'1:1_2:0.9',0,0,0,0,1,1,0,0,101031,1,1101,0,0,0),
@@ -454,11 +454,11 @@ INSERT INTO "Recharge" ("id","type","group","google_play","app_store","price_cn"
 (402,4,2,'com.sniper.vip.month','com.sniper.vip.month',68,9.99,0,0,0),
 (403,4,3,'com.sniper.vip.year','com.sniper.vip.year',388,59.99,0,0,0),
 (404,4,4,'com.sniper.vip.test','com.sniper.vip.test',1,0.99,0,0,0),
-(501,5,0,'com.sniper.atm1','com.sniper.atm1',6,0.99,0,0,0),
-(502,5,0,'com.sniper.atm2','com.sniper.atm2',12,1.98,0,0,0),
-(503,5,0,'com.sniper.atm3','com.sniper.atm3',18,2.9699999999999998,0,0,0),
-(504,5,0,'com.sniper.atm4','com.sniper.atm4',24,3.96,0,0,0),
-(505,5,0,'com.sniper.atm5','com.sniper.atm5',30,4.95,0,0,0);
+(501,5,0,'sniper.honor.real3d.shooter.assassin.free.android.bank','com.sniper.atm1',6,0.99,0,0,0),
+(502,5,0,'sniper.honor.real3d.shooter.assassin.free.android.bank','com.sniper.atm2',12,1.98,0,0,0),
+(503,5,0,'sniper.honor.real3d.shooter.assassin.free.android.bank','com.sniper.atm3',18,2.9699999999999998,0,0,0),
+(504,5,0,'sniper.honor.real3d.shooter.assassin.free.android.bank','com.sniper.atm4',24,3.96,0,0,0),
+(505,5,0,'sniper.honor.real3d.shooter.assassin.free.android.bank','com.sniper.atm5',30,4.95,0,0,0);
 -- Achievements: one per type the services update (Constant.achieve_*); param1 is the target, param2 the stage series for type 11. 13 follows 10 (unlock_id).
 INSERT INTO "Achivement" ("id","type","param1","param2","title","unlock_id","item1_id","item1_num","item1_rev_id") VALUES
 (1,2,3,0,'achieve1',0,900002,20,0),
@@ -470,10 +470,10 @@ INSERT INTO "Achivement" ("id","type","param1","param2","title","unlock_id","ite
 (7,10,3,0,'achieve7',0,900002,20,0),
 (8,11,3,1011,'achieve8',0,900002,30,0),
 (9,13,10,0,'achieve9',0,900002,10,0),
-(10,14,20,0,'achieve10',13,900002,20,0),
+(10,14,20,0,'achieve10',0,900002,20,0),
 (11,15,2,0,'achieve11',0,900002,30,0),
 (12,16,3,0,'achieve12',0,900002,10,0),
-(13,14,100,0,'achieve13',0,900002,20,0);
+(13,14,100,0,'achieve13',10,900002,20,0);
 -- Daily tasks: type is the DailyTaskType the services report (47 stages passed, 49 kills, 50 headshots, 51 best single-game kills, 84 gacha, 40 ads, 85 part upgrades); progress_type 0 keeps the best value, 1 adds up.
 INSERT INTO "DailyTask" ("id","type","progress_type","param1","param2","icon","item1_id","item1_num","item1_rev_id") VALUES
 (1,47,1,0,3,'task_stage',900001,300,0),

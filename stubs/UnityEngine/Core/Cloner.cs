@@ -191,14 +191,17 @@ namespace UnityEngine.StandIn
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (typeof(IList).IsAssignableFrom(ft)) f.SetValue(c, Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
+                    // An animation clip a prefab's script points at (a scope animation, say) comes as a blank clip.
+                    else if (ft == typeof(AnimationClip)) f.SetValue(c, new AnimationClip { name = f.Name });
                     else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, Child(c, f.Name).transform);
-                    else if (typeof(Component).IsAssignableFrom(ft) && Owner(c, ft) != null) f.SetValue(c, Owner(c, ft));
+                    else if (typeof(Component).IsAssignableFrom(ft) && Owner(c, ft) != null) f.SetValue(c, WithContent(Owner(c, ft)));
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                     {
                         GameObject child = Child(c, f.Name);
                         Component added = child.AddComponentRaw(ft);
                         // Unity's UI controls come with the Image they draw.
                         if (added is UI.Selectable && child.GetComponent<UI.Image>() == null) child.AddComponentRaw(typeof(UI.Image));
+                        WithContent(added);
                         if (depth < 3) Fill(added, depth + 1);
                         f.SetValue(c, added);
                     }
@@ -206,6 +209,13 @@ namespace UnityEngine.StandIn
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
+        }
+
+        // A scroll view comes with the content it scrolls.
+        static Component WithContent(Component c)
+        {
+            if (c is UI.ScrollRect scroll && scroll.content == null) scroll.content = (RectTransform)Child(c, "Content").transform;
+            return c;
         }
 
         // A reference to a component the placeholder already carries higher up (its owner page, say) points there.

@@ -103,7 +103,7 @@ namespace UnityEngine
         // A .prefab placeholder with no root component line gets the component named like the prefab.
         static IEnumerable<string> PrefabLines(string name, string[] lines)
         {
-            bool rootListed = lines.Any(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#") && !l.Contains(":"));
+            bool rootListed = lines.Any(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#") && !l.Trim().StartsWith("-") && !l.Contains(":"));
             return rootListed || TypeByName(name) == null ? lines : lines.Prepend(name);
         }
 

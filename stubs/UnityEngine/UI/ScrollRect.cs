@@ -11,7 +11,8 @@ namespace UnityEngine.UI
         float horizontalPosition;
         float verticalPosition;
 
-        public RectTransform content { get; set; }
+        [SerializeField] RectTransform m_Content;
+        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public float elasticity { get; set; } = 0.1f;

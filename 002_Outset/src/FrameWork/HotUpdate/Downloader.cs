@@ -25,6 +25,9 @@ namespace FrameWork.HotUpdate
 
         public long currentSize;
 
+        // the resource CDN's address; a host may point it elsewhere
+        public static string CDN_URL = "http://res-cdn.example/";
+
         //在线下载地址
         public string url { get; set; }
 
@@ -33,7 +36,7 @@ namespace FrameWork.HotUpdate
 
         public Downloader(string path, long size)
         {
-            url = "http://res-cdn.example/" + HConstant.SERVIER_GAME_VERSION + "/" + HUtils.GetPlatform() + "/" + path;
+            url = CDN_URL + HConstant.SERVIER_GAME_VERSION + "/" + HUtils.GetPlatform() + "/" + path;
             if (path.Contains("/"))
             {
                 string recordPath = path.Substring(0, path.LastIndexOf('/'));

@@ -183,10 +183,12 @@ namespace FrameWork.HotUpdate
                         }
                     }
 
-                    if (isNew && !filelist.Contains(f))
+                    // MultiDownloader takes "path|size" entries
+                    string entry = f + "|" + keyValue[keyValue.Length - 1];
+                    if (isNew && !filelist.Contains(entry))
                     {
                         totalsize += long.Parse(keyValue[keyValue.Length - 1]);
-                        filelist.Add(f);
+                        filelist.Add(entry);
                     }
 
                 }

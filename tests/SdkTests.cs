@@ -1,0 +1,360 @@
+namespace OutsetTests;
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using FrameWork.Commercialization;
+using FrameWork.HotUpdate;
+using Outset;
+using SDK;
+using StandInServers;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using Assert = Xunit.Assert;
+
+// The SDK layer: ads, payments, billing, analytics, network time, cloud save, hot update and sign-in.
+// Native results arrive only the way the device sends them (UnitySendMessage to the callback objects).
+[Collection("game")]
+public class SdkTests
+{
+    static readonly string Pkg = SDKConstKey.PACKAGENAME;
+
+    public SdkTests(Game game) { }
+
+    static int Pid { get { return UserRoleManager.Instance.userRoleInfo.srvData.id; } }
+
+    static int[] Money()
+    {
+        Dictionary<string, object> row = DBManager.Instance.execute("select gold, diamond from player_money where player_id = ?", Pid)[0];
+        return new[] { Convert.ToInt32(row["gold"]), Convert.ToInt32(row["diamond"]) };
+    }
+
+    static int Module(int type)
+    {
+        List<Dictionary<string, object>> rows = DBManager.Instance.execute("select int1 from player_module_status where player_id = ? and type = ?", Pid, type);
+        return rows.Count == 0 ? 0 : Convert.ToInt32(rows[0]["int1"]);
+    }
+
+    static List<string> CallsSince(int n)
+    {
+        lock (AndroidJavaObject.Calls) return AndroidJavaObject.Calls.Skip(n).ToList();
+    }
+
+    static void Native(string obj, string method, string data = null)
+    {
+        if (data == null) GameObject.Find(obj).SendMessage(method);
+        else GameObject.Find(obj).SendMessage(method, data);
+    }
+
+    // Runs frames until the condition holds or the seconds pass (for work on other threads).
+    static void Until(Func<bool> condition, int seconds = 15)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition() && watch.Elapsed.TotalSeconds < seconds) Game.Run(1);
+        Assert.True(condition(), "not reached; exceptions: " + string.Join(" | ", Loop.Exceptions));
+    }
+
+    static void ModuleState(int type, int int1, int int2 = 0)
+    {
+        Dictionary<string, string> p = new Dictionary<string, string> { { "pid", Pid.ToString() }, { "type", type.ToString() }, { "Int_1", int1.ToString() }, { "Int_2", int2.ToString() }, { "Int_3", "0" } };
+        module_state.Instance.UpdateModule_State(p, null, null, null);
+    }
+
+    // Job 1: the lobby's free video ("20") pays once on a "1,..." result, nothing on another result.
+    [Fact]
+    public void RewardedVideoPaysItsCallerOnceOnAWatchedResult()
+    {
+        GameMainPage page = UnityEngine.Object.FindObjectOfType<GameMainPage>();
+        int n = AndroidJavaObject.Calls.Count;
+        int[] before = Money();
+        page.PlayVideo();
+        Assert.Contains("obey.quiet.ShowApi.showVideo(null, 20)", CallsSince(n));
+
+        Native("AdVedioCallBack", "handleResult", "0,20");
+        Assert.Equal(before, Money());
+        Native("AdVedioCallBack", "handleResult", "1,20");
+        int[] paid = Money();
+        Advertising ad = DAO<Advertising>.GetById((int)AdvertisementType.MainPageExcitation);
+        Assert.True(paid[0] > before[0] || paid[1] > before[1]);
+        Assert.Equal(before[1] + ad.gem, paid[1]);
+        Native("AdVedioCallBack", "handleResult", "1,20");
+        Assert.Equal(paid, Money());
+    }
+
+    // Job 2: full-screen ads reach the bridge; buying ad removal (vendor pay) records module 401 and stops the manager's interstitials.
+    [Fact]
+    public void FullScreenAdsShowUntilAdRemovalIsBought()
+    {
+        AdvertisingManager ads = AdvertisingManager.Instance;
+        int n = AndroidJavaObject.Calls.Count;
+        Adunion4Unity.Instance.ShowFullScreenAd("10");
+        Assert.Contains("obey.quiet.ShowApi.showFullAd(null, 10)", CallsSince(n));
+
+        bool done = false;
+        string sku = Pkg + ".ads";
+        ads.InvalidateInsertAdvertising(sku, () => done = true);
+        Assert.Contains(CallsSince(n), c => c.StartsWith("obey.quiet.PayApi.doCharge(") && c.EndsWith(", " + sku + ")"));
+        Native("PayCallback", "handleResult", "0,21," + sku);
+        Assert.False(done);
+        try
+        {
+            Native("PayCallback", "handleResult", "1,21," + sku);
+            Assert.True(done);
+            Assert.Equal(1, Module(401));
+            ads.IsInvalidate = false;
+            ads.InitInsertInvalidate();
+            Assert.True(ads.IsInvalidate);
+            Assert.Equal(0, PlayerPrefs.GetInt("adfree", -1));
+        }
+        finally
+        {
+            ModuleState(401, 0);
+            ads.InitInsertInvalidate();
+        }
+    }
+
+    // Job 3: vendor pay for the ATM: Pay(0, sku) goes to the native pay API, "1,<id>,<sku>" pays out the ATM's diamonds once.
+    [Fact]
+    public void VendorPayForTheAtmPaysOutItsDiamonds()
+    {
+        ATMManager atm = ATMManager.Instance;
+        ModuleState(Constant.Atm, Math.Max(1, atm.pms.int1), 40);
+        Assert.Equal(40, atm.GetAtmValue());
+        int n = AndroidJavaObject.Calls.Count;
+        int[] before = Money();
+        atm.BuyATM(null);
+        Assert.Contains(CallsSince(n), c => c.StartsWith("obey.quiet.PayApi.doCharge(") && c.EndsWith(", " + atm.ATM.SKU + ")"));
+        Native("PayCallback", "handleResult", "0,1," + atm.ATM.SKU);
+        Assert.Equal(before, Money());
+        Native("PayCallback", "handleResult", "1,1," + atm.ATM.SKU);
+        Assert.Equal(before[1] + 40, Money()[1]);
+        Assert.Equal(0, atm.GetAtmValue());
+        Native("PayCallback", "handleResult", "1,1," + atm.ATM.SKU);
+        Assert.Equal(before[1] + 40, Money()[1]);
+    }
+
+    // Job 4: billing purchase, subscription and restore answer through the UACommunication callbacks only.
+    [Fact]
+    public void BillingPurchaseSubscriptionAndRestoreComeBackThroughUACommunication()
+    {
+        BillingSDK billing = SniperSDKMgr.GetInstance().MyGoogleBillingSDK;
+        string cls = Pkg + ".GoogleBillingSDK";
+        int n = AndroidJavaObject.Calls.Count;
+
+        Recharge pack = DAO<Recharge>.GetAllInfos("Recharge").First(r => r.type != 4 && !string.IsNullOrEmpty(r.google_play));
+        int paid = 0;
+        billing.Buy(pack.google_play, () => paid++);
+        Assert.Contains(cls + ".Buy(" + pack.google_play + ")", CallsSince(n));
+        Native("UACommunication", "PurchaseCallBack", "false|" + pack.google_play);
+        Assert.Equal(0, paid);
+        Native("UACommunication", "PurchaseCallBack", "true|" + pack.google_play + "|pack|0.99|USD|t1");
+        Assert.Equal(1, paid);
+
+        VipController vip = VipController.Instance;
+        string week = vip.Get(VipType.Week).skuID;
+        Assert.False(billing.QuerySubscription(week));
+        vip.Subscribe(VipType.Week);
+        Assert.Contains(cls + ".Subscription(" + week + ")", CallsSince(n));
+        Native("UACommunication", "SubscriptionCallBack", "false|" + week);
+        Assert.NotEqual(VipType.Week, vip.currentCard.type);
+        try
+        {
+            Native("UACommunication", "SubscriptionCallBack", "true|" + week);
+            Assert.Equal(VipType.Week, vip.currentCard.type);
+        }
+        finally { vip.SendMessageToController(VipType.None); }
+
+        billing.Restore();
+        Assert.Contains(CallsSince(n), c => c.StartsWith(cls + ".Restore("));
+        Native("UACommunication", "RecoveryPlayerConsume", pack.google_play);
+        Assert.Contains(pack.google_play, StoreManager.Instance.RecoervySku);
+    }
+
+    // Job 5: GA, Adjust and Umeng events reach their SDK classes on the bridge.
+    [Fact]
+    public void AnalyticsEventsReachTheirSdkClasses()
+    {
+        SniperSDKMgr sdk = SniperSDKMgr.GetInstance();
+        int count = PlayerPrefs.GetInt(GAEventKey.StartCoutDR + 100001, 0);
+        int n = AndroidJavaObject.Calls.Count;
+        sdk.gaManager.StageEnter(100001);
+        sdk.adjustManager.LaunchEvent();
+        sdk.MyUmengSDK.TracePay(0.99, PaySource.Google, 100);
+        List<string> made = CallsSince(n);
+        Assert.Contains(Pkg + ".GASDK.AddDesignEvents(StartCoutDR100001, " + (count + 1) + ")", made);
+        Assert.Contains("com.adjust.sdk.AdjustEvent.addCallbackParameter(LaunchEvent, 1)", made);
+        Assert.Contains(made, c => c.StartsWith("com.adjust.sdk.Adjust.trackEvent("));
+        Assert.Contains(Pkg + ".UmengSDK.TracePay(0.99, 0, 100)", made);
+    }
+
+    // Job 6: GetNetTime goes through NetWorkHttp to the time server; with the server down the failure callback runs.
+    [Fact]
+    public void NetworkTimeComesFromTheTimeServerAndFailsWhenItIsDown()
+    {
+        string saved = NetTimeService.TimeUrl;
+        try
+        {
+            string got = null, failed = null;
+            using (TimeServer server = new TimeServer())
+            {
+                NetTimeService.TimeUrl = server.Url + "ServerTime";
+                NetTimeService.Instance.GetNetTime(t => got = t, f => failed = f);
+                Until(() => got != null || failed != null);
+            }
+            Assert.Null(failed);
+            Assert.InRange(DateTime.Parse(got), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
+
+            got = null;
+            NetTimeService.Instance.GetNetTime(t => got = t, f => failed = f);
+            Until(() => got != null || failed != null);
+            Assert.Null(got);
+            Assert.NotNull(failed);
+        }
+        finally { NetTimeService.TimeUrl = saved; }
+    }
+
+    // Job 7: a manual save hands the tables' JSON to the cloud; loading it back replays it over later changes.
+    [Fact]
+    public void CloudSaveStoresThePlayerTablesAndLoadRestoresThem()
+    {
+        CloudStore cloud = new CloudStore(Path.Combine(Path.GetTempPath(), "outset-cloud-" + Guid.NewGuid().ToString("N") + ".json"));
+        string save = Pkg + ".GoogleBillingSDK.Save";
+        lock (AndroidJavaObject.Answers) AndroidJavaObject.Answers[save] = args => { cloud.Save((string)args[0]); return null; };
+        bool autoSave = CloudSaveService.Instance._IsAutoSave;
+        try
+        {
+            int[] saved = Money();
+            CloudSaveService.Instance.ManualSaveDate();
+            Assert.Contains("\"tbl\":\"player_money\"", cloud.Load());
+
+            DGAddService.Instance.AddReward(7, 3, null);
+            Assert.Equal(saved[0] + 7, Money()[0]);
+            CloudSaveService.Instance.LoadDate();
+            CloudSaveService.Instance.GetData(cloud.Load());
+            Assert.Equal(saved, Money());
+            Assert.Equal(Pid, Convert.ToInt32(DBManager.Instance.execute("select id from player")[0]["id"]));
+        }
+        finally
+        {
+            lock (AndroidJavaObject.Answers) AndroidJavaObject.Answers.Remove(save);
+            CloudSaveService.Instance._IsAutoSave = autoSave;
+        }
+    }
+
+    // Job 8a: a queued chapter download goes DownloadMgr -> MultiDownloader -> HttpDownloadItem, resuming a part file with Range.
+    [Fact]
+    public void QueuedChapterDownloadsFromTheCdnResumingAPartFile()
+    {
+        string name = "chapter_sdktest";
+        string root = Path.Combine(Path.GetTempPath(), "outset-cdn-" + Guid.NewGuid().ToString("N"));
+        string remote = Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), name);
+        Directory.CreateDirectory(remote);
+        byte[] a = new byte[3000], b = new byte[5000];
+        new System.Random(1).NextBytes(a);
+        new System.Random(2).NextBytes(b);
+        File.WriteAllBytes(Path.Combine(remote, "a.ab"), a);
+        File.WriteAllBytes(Path.Combine(remote, "b.ab"), b);
+        string list = Path.Combine(Resources.Root, "DownloadList", name);
+        File.WriteAllText(list, name + "/a.ab|0|3000\r\n" + name + "/b.ab|0|5000");
+        string local = HUtils.DataPath + name + "/";
+        Directory.CreateDirectory(local);
+        File.WriteAllBytes(local + "b.ab.temp", b.Take(1000).ToArray());
+        string cdn = Downloader.CDN_URL;
+        try
+        {
+            using (FileServer server = new FileServer(root))
+            {
+                Downloader.CDN_URL = server.Url;
+                MultiDownloader downloader = new MultiDownloader(name, DownLoadType.Chapter);
+                FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(downloader);
+                Until(() => downloader.isAllDownloadComplete);
+                Assert.Equal(new[] { "bytes=1000-" }, server.Ranges);
+            }
+            Assert.Equal(a, File.ReadAllBytes(local + "a.ab"));
+            Assert.Equal(b, File.ReadAllBytes(local + "b.ab"));
+            Assert.True(HUtils.IsDownloaded(name));
+        }
+        finally
+        {
+            Downloader.CDN_URL = cdn;
+            PlayerPrefs.DeleteKey(name);
+            File.Delete(list);
+            Directory.Delete(local, true);
+            Directory.Delete(root, true);
+        }
+    }
+
+    // Job 8b: GameLauncher takes the version endpoint's answer and fetches that version's hot files.
+    [Fact]
+    public void LauncherTakesTheServerVersionAndFetchesItsHotFiles()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "outset-hot-" + Guid.NewGuid().ToString("N"));
+        string remote = Path.Combine(root, "9.9.9", HUtils.GetPlatform());
+        Directory.CreateDirectory(Path.Combine(remote, "hot_sdktest"));
+        File.WriteAllText(Path.Combine(root, "version"), "9.9.9");
+        File.WriteAllText(Path.Combine(remote, "hot_sdktest", "x.txt"), "hot content");
+        File.WriteAllText(Path.Combine(remote, "hotFiles.txt"), "hot_sdktest/x.txt|0|11\n");
+        string version = HConstant.SERVIER_GAME_VERSION, versionUrl = HConstant.SERVICE_GAME_VERSION_URL;
+        string hotUrl = HConstant.WEB_ASSETS_BUNDLE_URL, cdn = Downloader.CDN_URL;
+        bool hadLocal = PlayerPrefs.HasKey("gameVersion");
+        string localVersion = HUtils.GetLocalGameVersion();
+        try
+        {
+            using (FileServer server = new FileServer(root))
+            {
+                HConstant.SERVICE_GAME_VERSION_URL = server.Url + "version";
+                HConstant.WEB_ASSETS_BUNDLE_URL = server.Url;
+                Downloader.CDN_URL = server.Url;
+                HConstant.SERVIER_GAME_VERSION = string.Empty;
+                FrameWork.AsyncLoadProcess launch = new GameLauncher().StartUp();
+                Until(() => launch.IsDone);
+            }
+            Assert.Equal("9.9.9", HConstant.SERVIER_GAME_VERSION);
+            Assert.Equal("9.9.9", HUtils.GetLocalGameVersion());
+            Assert.Equal("hot content", File.ReadAllText(HUtils.DataPath + "hot_sdktest/x.txt"));
+        }
+        finally
+        {
+            HConstant.SERVIER_GAME_VERSION = version;
+            HConstant.SERVICE_GAME_VERSION_URL = versionUrl;
+            HConstant.WEB_ASSETS_BUNDLE_URL = hotUrl;
+            Downloader.CDN_URL = cdn;
+            if (hadLocal) HUtils.SetLocalGameVersion(localVersion); else PlayerPrefs.DeleteKey("gameVersion");
+            if (Directory.Exists(HUtils.DataPath + "hot_sdktest")) Directory.Delete(HUtils.DataPath + "hot_sdktest", true);
+            Directory.Delete(root, true);
+        }
+    }
+
+    // Job 9: auto-login asks the native side to sign in; the player counts as signed in only once the native side says so,
+    // and an empty cloud save completes the login callback.
+    [Fact]
+    public void SignInWaitsForTheNativeSide()
+    {
+        string cls = Pkg + ".GoogleBillingSDK";
+        int n = AndroidJavaObject.Calls.Count;
+        bool loggedIn = false;
+        bool autoSave = CloudSaveService.Instance._IsAutoSave;
+        Assert.True(LoginManager.Instance.Init());
+        CloudSaveService.Instance.AutoLogin(() => loggedIn = true);
+        Assert.Contains(cls + ".Login()", CallsSince(n));
+        Assert.Equal(LoginType.AutoLogin, CloudSaveService.Instance.GetLoginType());
+        Assert.False(SniperSDKMgr.GetInstance().IsLogin);
+        Native("UACommunication", "LoginSuccessCallBack");
+        lock (AndroidJavaObject.Answers) AndroidJavaObject.Answers[cls + ".IsLogined"] = args => true;
+        try
+        {
+            Assert.True(SniperSDKMgr.GetInstance().IsLogin);
+            Assert.False(loggedIn);
+            CloudSaveService.Instance.GetData(string.Empty);
+            Assert.True(loggedIn);
+        }
+        finally
+        {
+            lock (AndroidJavaObject.Answers) AndroidJavaObject.Answers.Remove(cls + ".IsLogined");
+            CloudSaveService.Instance._IsAutoSave = autoSave;
+        }
+    }
+}
