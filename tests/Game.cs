@@ -13,6 +13,11 @@ public sealed class Game
 {
     public readonly List<string> Printed = new List<string>();
 
+    // What stood at the lobby right after the start: the lines printed, the exceptions caught, the top menu's gold and diamonds.
+    public readonly string[] Started;
+    public readonly int StartExceptions;
+    public readonly string[] StartMoney;
+
     public Game()
     {
         string dir = Path.Combine(Path.GetTempPath(), "outset-tests-" + Guid.NewGuid().ToString("N"));
@@ -21,6 +26,10 @@ public sealed class Game
         Copy(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"), Device.StreamingAssetsPath);
         Program.Start(Printed.Add);
         RunUntil(() => Page == "GameMainPage");
+        Started = Printed.ToArray();
+        StartExceptions = Loop.Exceptions.Count;
+        TopMenu top = FrameWork.Singleton<PageManager>.Instance.topMenu;
+        StartMoney = new[] { top.gold.text, top.diamond.text };
     }
 
     public static string Page

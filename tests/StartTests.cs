@@ -15,11 +15,9 @@ public class StartTests
     [Fact]
     public void SeededPlayerReachesTheLobbyWithItsMoneyShown()
     {
-        Assert.Equal(new[] { "scene Boot", "scene UIScene", "page EnterPage", "page GameMainPage" }, game.Printed);
-        Assert.Empty(Loop.Exceptions);
-        TopMenu top = FrameWork.Singleton<PageManager>.Instance.topMenu;
-        Assert.Equal("1000", top.gold.text);
-        Assert.Equal("50", top.diamond.text);
+        Assert.Equal(new[] { "scene Boot", "scene UIScene", "page EnterPage", "page GameMainPage" }, game.Started);
+        Assert.Equal(0, game.StartExceptions);
+        Assert.Equal(new[] { "1000", "50" }, game.StartMoney);
     }
 
     // GoScene passes through the LeaveGame scene, whose LoadingPage loads UIScene; EnterUIScene then shows the page asked for.

@@ -34,7 +34,7 @@ public class ActorData
     public int mask;
 
     public WeaponData[] playerWeapons;
-    public List<EquipSkill> skills;
+    public List<EquipSkill> skills = new List<EquipSkill>();
     public ActorData[] lansDatas;
 
     public float rewardScoreFactor = 1f;

@@ -269,6 +269,7 @@ public class AdvertisingManager : FrameWork.Singleton<AdvertisingManager>
         else
         {
             module_state.Instance.AddModule_State(Constant.Advertisement);
+            pms = UserRoleManager.Instance.GetPlayerModuleStatus(Constant.Advertisement);
             return true;
         }
     }

@@ -312,6 +312,8 @@ public class CloudSaveService
 
 	public void Login()
 	{
+		SDK.SniperSDKMgr.GetInstance ().MyGoogleBillingSDK.Login ();
+		loginType = LoginType.ManualLogin;
 	}
 
 	public FrameWork.AsyncLoadProcess AutoLogin(System.Action CallBack)

@@ -188,7 +188,7 @@ public class FineWeaponCardWidget : WidgetBase
         }
 
         bool isFree = IsFreeBuy(type);
-        StoreManager.Instance.ReqPurchaseGoods(item.id, isFree, 1, (awards) =>
+        StoreManager.Instance.ReqPurchaseGoods(item.id, isFree, item.price_type, (awards) =>
         {
             StartCoroutine(OnBuySucc(type, awards));
         }, null);

@@ -19,6 +19,10 @@ public class Player3DShow : MonoBehaviour, IDragHandler
     private Transform _propModel;
     private Camera _camera;
     private bool _isRotate;
+    /// <summary>
+    /// The model pool takes the mount while no weapon is shown, so it is found once and kept.
+    /// </summary>
+    private static GameObject mount;
 
     public bool IsRotate
     {
@@ -33,9 +37,23 @@ public class Player3DShow : MonoBehaviour, IDragHandler
         Player3DManager.Instance.Init();
         Transform root = Player3DManager.Instance.Player3Dobj.transform;
         _rotateRoot = root.Find("WeaponModel/RotateRoot");
-        _weaponParent = _rotateRoot.Find("Weaponparent").gameObject;
+        if (mount == null)
+        {
+            mount = _rotateRoot.Find("Weaponparent").gameObject;
+        }
+        _weaponParent = mount;
         _propModel = root.Find("PropModel");
-        _camera = root.GetComponentInChildren<Camera>();
+        _camera = root.GetComponentInChildren<Camera>(true);
+    }
+
+    /// <summary>
+    /// The stage page hides the whole rig, so a page with a preview shows its camera and weapon model
+    /// again.
+    /// </summary>
+    void OnEnable()
+    {
+        _camera.gameObject.SetActive(true);
+        _rotateRoot.parent.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -70,11 +88,12 @@ public class Player3DShow : MonoBehaviour, IDragHandler
     }
 
     /// <summary>
-    /// Gives the parts (and the mount with them) back to the model pool.
+    /// Gives the parts (and the mount with them) back to the model pool; the hidden mount stays on the rig.
     /// </summary>
     public void Deletemodel()
     {
         Singleton<StorageManager>.Instance.weaponModleController.DeletModel();
+        _weaponParent.transform.SetParent(_rotateRoot, false);
     }
 
     /// <summary>

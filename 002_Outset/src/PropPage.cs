@@ -839,11 +839,26 @@ public class PropPage : PageBase
         Value = Convert.ToInt32(value);
         _buyingCount = Value;
     }
+    /// <summary>
+    /// Releasing minus or plus ends the press and changes the buy quantity by one; it never goes
+    /// below 1.
+    /// </summary>
     public void OnClickMinus()
     {
+        minus = false;
+        MinuImage.transform.localScale = Vector3.one;
+        if (_buyingCount > 1)
+        {
+            _buyingCount--;
+        }
+        number.text = _buyingCount.ToString();
     }
     public void OnClickPlus()
     {
+        plus = false;
+        PlusImage.transform.localScale = Vector3.one;
+        _buyingCount++;
+        number.text = _buyingCount.ToString();
     }
     public void OnMinusPress()
     {

@@ -64,7 +64,7 @@ public class ReplacePage : PopPageBase
         if (_type == 1)
         {
             // Same request as the left button but with slot 2.
-            FrameWork.Singleton<StorageManager>.Instance.ReqItemSkillChange(_id, FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, 1, 2,
+            FrameWork.Singleton<StorageManager>.Instance.ReqItemSkillChange(_id, FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, 2, 1,
                 () =>
                 {
                     RefreshUI();

@@ -224,7 +224,7 @@ public class StoreAideItem : WidgetBase
             return;
         }
 
-        StoreManager.Instance.ReqPurchaseGoods(_purchaseItem.id, false, 1, (awards) =>
+        StoreManager.Instance.ReqPurchaseGoods(_purchaseItem.id, false, _purchaseItem.price_type, (awards) =>
         {
             // The count is kept locally; reaching the limit asks the page to remove this item
             // instead of redrawing it.

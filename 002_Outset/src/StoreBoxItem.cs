@@ -140,7 +140,7 @@ public class StoreBoxItem : WidgetBase
             return;
         }
 
-        StoreManager.Instance.ReqPurchaseGoods(_purchaseItem.id, false, 1, (awards) =>
+        StoreManager.Instance.ReqPurchaseGoods(_purchaseItem.id, false, _purchaseItem.price_type, (awards) =>
         {
             if (IsLimitBuyCount())
             {

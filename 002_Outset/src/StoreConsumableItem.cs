@@ -41,7 +41,7 @@ public class StoreConsumableItem : WidgetBase {
             FrameWork.Singleton<StoreManager>.Instance.PopNotEnoughMoneyView((PriceType)_purchaseItem.price_type);
             return;
         }
-        FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(_purchaseItem.id, false, 1, delegate (List<AwardData> awards) { }, delegate (int ec, string em) { });
+        FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(_purchaseItem.id, false, _purchaseItem.price_type, delegate (List<AwardData> awards) { }, delegate (int ec, string em) { });
     }
     public void ItemClicked() {
 

@@ -97,7 +97,7 @@ public class StoreDailyItem : WidgetBase {
             FrameWork.Singleton<StoreManager>.Instance.PopNotEnoughMoneyView((PriceType)_purchaseItem.price_type);
             return;
         }
-        FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(_purchaseItem.id, false, 1, 
+        FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(_purchaseItem.id, false, _purchaseItem.price_type, 
             (awards) => {
                 EventDispatcher.SendEvent(UIEventKeyDef.UI_MONEY_REFRESH, new object[] { _goodsId });
                 // The count is raised only on the success callback, so a failed request leaves the

@@ -38,7 +38,7 @@ public class StoreFragmentItem : WidgetBase {
             FrameWork.Singleton<StoreManager>.Instance.PopNotEnoughMoneyView((PriceType)item.price_type);
             return;
         }
-        FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(item.id, false, 1, (awards) => {
+        FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(item.id, false, item.price_type, (awards) => {
             // Only a successful purchase sends the money refresh event.
             EventDispatcher.SendEvent(UIEventKeyDef.UI_MONEY_REFRESH, new object[] { _purchaseItem.id });
         }, (ec, em) => {

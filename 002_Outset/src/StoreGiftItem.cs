@@ -148,7 +148,7 @@ public class StoreGiftItem : WidgetBase
 		FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(
 			_purchaseItem.id,
 			false,
-			1,
+			_purchaseItem.price_type,
 			(List<AwardData> awards) =>
 			{
 				if (IsLimitBuyCount())

@@ -255,7 +255,7 @@ public class StoreWeaponItem : WidgetBase
         {
             _buyingCount++;
         }
-        StoreManager.Instance.ReqPurchaseGoodswithCount(_purchaseItem.id, _buyingCount, false, 1, (awards) =>
+        StoreManager.Instance.ReqPurchaseGoodswithCount(_purchaseItem.id, _buyingCount, false, _purchaseItem.price_type, (awards) =>
         {
             EventDispatcher.SendEvent(UIEventKeyDef.UI_MONEY_REFRESH, _goodsId);
             if (IsLimitBuyCount())

@@ -8,5 +8,6 @@ public enum UnLockType
     LockType_Achievement = 2,
     LockType_Task = 3,
     LockType_VIP = 4,
-    LockType_None = 5,
+    // WeaponSystemPage's name for NoType: nothing to unlock.
+    LockType_None = NoType,
 }

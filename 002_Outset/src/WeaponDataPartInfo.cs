@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Outset;
 
 /// <summary>
-/// The current WeaponPartInfo of each part of a weapon (parts 1 to 6 under keys 0 to 5), at the
-/// part's level or level 1 when it has none yet.
+/// The current WeaponPartInfo of each part of a weapon (part p at widgets[p], under key p - 1; widgets[0]
+/// is no part), at the part's level or level 1 when it has none yet.
 /// </summary>
 public class WeaponDataPartInfo
 {
@@ -25,9 +25,9 @@ public class WeaponDataPartInfo
 
     private void Fill(int weaponId, int[] widgets)
     {
-        for (int part = 1; part <= widgets.Length; part++)
+        for (int part = 1; part < widgets.Length; part++)
         {
-            WeaponPartInfo wpi = DAO<WeaponPartInfo>.GetById(weaponId * 100 + part * 10 + System.Math.Max(widgets[part - 1], 1));
+            WeaponPartInfo wpi = DAO<WeaponPartInfo>.GetById(weaponId * 100 + part * 10 + System.Math.Max(widgets[part], 1));
             if (wpi != null)
             {
                 CurrentWeaponDataPartInfoDict.Add(CurrentWeaponDataPartInfoDict.Count, wpi);

@@ -89,21 +89,21 @@ INSERT INTO "Chapter" ("id","name","atm_gem_max1","atm_gem_max2","atm_gem_max3",
 (2,'chapter2',20,40,60,80,100,1000),
 (3,'chapter3',30,60,90,120,150,1500);
 -- Stage level ids: 100000 + chapter*100 + no (normal; 100001 is the tutorial), 2xxxxx blacklist, 3xxxxx reward, 4xxxxx target range. Chapters 2 and 3 open when the blacklist stage their first stage requires is won.
-INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","level","series_id","scene_name","req_stage_level_id","req_lv","ep","power","fire","gold_base","gold_max","score_base","time_max","times","award1","award2","award3","award4","award5","award6","exp","rewardlevel","levellimit","music","atm_gem1","atm_gem2","atm_gem3","atm_gem4","atm_gem5","atm_gold","distance","hitheadnum1","hitheadnum2","hitheadnum3","lv_bunker") VALUES
-(100001,100001,0,0,0,1,1001,'Level_1',0,1,0,0,0,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100101,100101,1,1,0,1,1011,'Level_1',0,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100102,100102,1,2,0,1,1011,'Level_1',100101,1,1,15,15,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100103,100103,1,3,0,1,1011,'Level_1',100102,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100104,100104,1,4,0,1,1011,'Level_1',100103,1,1,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100105,100105,1,5,0,1,1011,'Level_1',100104,1,1,30,30,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100201,100201,2,1,0,1,1021,'Level_1',200102,1,1,40,40,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100202,100202,2,2,0,1,1021,'Level_1',100201,1,1,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(100301,100301,3,1,0,1,1031,'Level_1',200201,1,1,60,60,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(200101,200101,1,1,0,1,2011,'Level_2',100102,1,2,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(200102,200102,1,2,0,1,2011,'Level_2',200101,1,2,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(200201,200201,2,1,0,1,2021,'Level_2',100202,1,2,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(300101,300101,1,1,0,1,3011,'Level_3',100103,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1),
-(400101,400101,1,1,0,1,4011,'Level_4',100101,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1);
+INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","level","series_id","scene_name","req_stage_level_id","req_lv","ep","power","fire","gold_base","gold_max","score_base","time_max","times","award1","award2","award3","award4","award5","award6","exp","rewardlevel","levellimit","music","atm_gem1","atm_gem2","atm_gem3","atm_gem4","atm_gem5","atm_gold","distance","hitheadnum1","hitheadnum2","hitheadnum3","lv_bunker","real_fov") VALUES
+(100001,100001,0,0,0,1,1001,'Level_1',0,1,0,0,0,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100101,100101,1,1,0,1,1011,'Level_1',0,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100102,100102,1,2,0,1,1011,'Level_1',100101,1,1,15,15,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100103,100103,1,3,0,1,1011,'Level_1',100102,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100104,100104,1,4,0,1,1011,'Level_1',100103,1,1,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100105,100105,1,5,0,1,1011,'Level_1',100104,1,1,30,30,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100201,100201,2,1,0,1,1021,'Level_1',200102,1,1,40,40,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100202,100202,2,2,0,1,1021,'Level_1',100201,1,1,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100301,100301,3,1,0,1,1031,'Level_1',200201,1,1,60,60,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(200101,200101,1,1,0,1,2011,'Level_2',100102,1,2,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(200102,200102,1,2,0,1,2011,'Level_2',200101,1,2,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(200201,200201,2,1,0,1,2021,'Level_2',100202,1,2,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(300101,300101,1,1,0,1,3011,'Level_3',100103,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(400101,400101,1,1,0,1,4011,'Level_4',100101,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50);
 INSERT INTO "Stage" ("id","chapter_id","no","is_elite","type","name","desc","icon") VALUES
 (100001,0,0,0,1,'stage100001','stage100001_desc','stage_icon'),
 (100101,1,1,0,1,'stage100101','stage100101_desc','stage_icon'),
@@ -129,9 +129,9 @@ INSERT INTO "LevelResult" ("id","level_id","desc","type","param1","param2","scor
 (1,100001,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
 (2,100001,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
 (3,100001,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(11,100101,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(12,100101,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(13,100101,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
+(11,100101,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(12,100101,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
+(13,100101,'task3',3,1,3,100,10,50,0,0,'task_prompt3'),
 (21,100102,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
 (22,100102,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
 (23,100102,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
@@ -370,14 +370,14 @@ INSERT INTO "WeaponPartInfo" ("id","name","desc","icon","weapon_id","type","Leve
 (510164,'part6','part6_desc','part_icon6',5101,6,4,1,400,20,240,4,2.0),
 (510165,'part6','part6_desc','part_icon6',5101,6,5,1,500,25,300,5,2.5);
 INSERT INTO "WeaponBulletInfo" ("id","accu_divisor","up_base","up_max","max_hurt_range","min_hurt_range","head_scale","chest_scale","limb_scale","widget_scale") VALUES
-(101031,1,1,5,500,50,2,1.2,0.8,1),
+(101031,200,1,5,500,50,2,1.2,0.8,1),
 (101021,1,1,5,500,50,2,1.2,0.8,1),
 (102022,1,1,5,500,50,2,1.2,0.8,1),
 (103011,1,1,5,500,50,2,1.2,0.8,1),
 (102322,1,1,5,500,50,2,1.2,0.8,1);
 INSERT INTO "PropsRev" ("id","star","appraise","level","widget_level","lease") VALUES
-(1101,1,1,1,0,0),
-(1011,1,1,1,0,0),
+(1101,1,1,1,1,0),
+(1011,1,1,1,1,0),
 (1201,2,2,1,1,0);
 -- props: currencies (type 0), weapons (1), consumables (3), fragments (4), materials (5), decoration (8), skill items (12), loot packs (22)
 INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name","desc","tname","stname","price","condition") VALUES
@@ -399,21 +399,22 @@ INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name"
 (205001,8,1,1,'skin205001','skin205001','Skin','Skin_desc','Skin','Skin',50,0),
 (5101,12,1,3,'skill5101','skill5101','Grenade','Grenade_desc','Grenade','Grenade',50,0),
 (2201,3,22,3,'box2201','box2201','Box','Box_desc','Box','Box',50,0),
+(2202,3,22,3,'box2202','box2202','Box','Box_desc','Box','Box',50,0),
 (2301,3,23,3,'box2301','box2301','Star box','Star box_desc','Star box','Star box',50,12);
--- store goods: weapons (shop 1), gacha 10001-10004 (loot packs, shop 7), a gift (6), a consumable (4), a daily sale (8)
+-- store goods: weapons (shop 1; each sold once, in the weapon grid by order 1..5), gacha 10001-10004 (loot packs, shop 7; a ten-draw rolls pack 2202 ten times, so it holds only stackable items), a gift (6), a consumable (4), the items page's medkit (store 2, shop 10; like a weapon, its good's id is the prop's), a daily sale (8)
 INSERT INTO "PurchaseItem" ("id","name","desc","effectdesc","icon","price","price_type","discount","group_price","limit","start","end","order","shop_type","store_type","unlock_type","unlock_num","item1_id","item1_num","item1_rev_id","item2_id","item2_num","item2_rev_id") VALUES
-(101031,'weapon101031','weapon101031_desc','weapon101031_effect','weapon101031',500,1,0,'1:1_2:0.9',0,0,0,0,1,1,0,0,101031,1,1101,0,0,0),
-(101021,'weapon101021','weapon101021_desc','weapon101021_effect','weapon101021',800,1,0,'1:1_2:0.9',0,0,0,1,1,1,1,100101,101021,1,1101,0,0,0),
-(102022,'weapon102022','weapon102022_desc','weapon102022_effect','weapon102022',20,2,0,'1:1_2:0.9',0,0,0,2,1,1,1,100102,102022,1,1101,0,0,0),
-(103011,'weapon103011','weapon103011_desc','weapon103011_effect','weapon103011',100,2,0,'1:1_2:0.9',0,0,0,3,1,1,1,100105,103011,1,1101,0,0,0),
-(102322,'weapon102322','weapon102322_desc','weapon102322_effect','weapon102322',120,2,0,'1:1_2:0.9',0,0,0,4,1,1,1,100105,102322,1,1101,0,0,0),
+(101031,'weapon101031','weapon101031_desc','weapon101031_effect','weapon101031',500,1,0,'1:1_2:0.9',1,0,0,1,1,1,0,0,101031,1,1101,0,0,0),
+(101021,'weapon101021','weapon101021_desc','weapon101021_effect','weapon101021',800,1,0,'1:1_2:0.9',1,0,0,2,1,1,1,100101,101021,1,1101,0,0,0),
+(102022,'weapon102022','weapon102022_desc','weapon102022_effect','weapon102022',20,2,0,'1:1_2:0.9',1,0,0,3,1,1,1,100102,102022,1,1101,0,0,0),
+(103011,'weapon103011','weapon103011_desc','weapon103011_effect','weapon103011',100,2,0,'1:1_2:0.9',1,0,0,4,1,1,1,100105,103011,1,1101,0,0,0),
+(102322,'weapon102322','weapon102322_desc','weapon102322_effect','weapon102322',120,2,0,'1:1_2:0.9',1,0,0,5,1,1,1,100105,102322,1,1101,0,0,0),
 (10001,'gold_buy_one','gold_buy_one_desc','gold_buy_one_effect','gold_buy_one',100,1,0,'1:1_2:0.9',0,0,0,4,7,1,0,0,2201,1,0,0,0,0),
-(10002,'gold_buy_ten','gold_buy_ten_desc','gold_buy_ten_effect','gold_buy_ten',900,1,0,'1:1_2:0.9',0,0,0,5,7,1,0,0,2201,10,0,0,0,0),
+(10002,'gold_buy_ten','gold_buy_ten_desc','gold_buy_ten_effect','gold_buy_ten',900,1,0,'1:1_2:0.9',0,0,0,5,7,1,0,0,2202,10,0,0,0,0),
 (10003,'diamond_buy_one','diamond_buy_one_desc','diamond_buy_one_effect','diamond_buy_one',10,2,0,'1:1_2:0.9',0,0,0,6,7,1,0,0,2201,1,0,0,0,0),
-(10004,'diamond_buy_ten','diamond_buy_ten_desc','diamond_buy_ten_effect','diamond_buy_ten',90,2,0,'1:1_2:0.9',0,0,0,7,7,1,0,0,2201,10,0,0,0,0),
+(10004,'diamond_buy_ten','diamond_buy_ten_desc','diamond_buy_ten_effect','diamond_buy_ten',90,2,0,'1:1_2:0.9',0,0,0,7,7,1,0,0,2202,10,0,0,0,0),
 (20001,'gift1','gift1_desc','gift1_effect','gift1',30,2,0,'1:1_2:0.9',0,0,0,8,6,1,0,0,900001,1000,0,3201,2,0),
 (30001,'revive_pack','revive_pack_desc','revive_pack_effect','revive_pack',200,1,0,'1:1_2:0.9',0,0,0,9,4,1,0,0,3201,1,0,0,0,0),
-(30002,'medkit_pack','medkit_pack_desc','medkit_pack_effect','medkit_pack',150,1,0,'1:1_2:0.9',0,0,0,10,10,2,0,0,3101,1,0,0,0,0),
+(3101,'medkit_pack','medkit_pack_desc','medkit_pack_effect','medkit_pack',150,1,0,'1:1_2:0.9',0,0,0,10,10,2,0,0,3101,1,0,0,0,0),
 (40001,'daily_sale','daily_sale_desc','daily_sale_effect','daily_sale',50,1,0,'1:1_2:0.9',5,0,0,11,8,1,0,0,1201,5,0,0,0,0);
 INSERT INTO "LootItem" ("id","pkg_id","item_id","item_rev_id","min","max","mode","chance") VALUES
 (1,2201,900001,0,100,300,0,60),
@@ -422,7 +423,9 @@ INSERT INTO "LootItem" ("id","pkg_id","item_id","item_rev_id","min","max","mode"
 (4,2301,900002,0,5,10,1,100),
 (5,2301,1201,0,1,3,0,100),
 (6,11,900001,0,10,20,1,100),
-(7,11,3201,0,1,1,0,50);
+(7,11,3201,0,1,1,0,50),
+(8,2202,3201,0,1,2,0,50),
+(9,2202,1201,0,1,3,0,50);
 INSERT INTO "NewbieSignAward" ("id","item1_id","item1_num","item1_rev_id","item2_id","item2_num","item2_rev_id") VALUES
 (1,900001,100,0,3201,1,0),
 (2,900001,200,0,900002,10,0),
@@ -447,9 +450,9 @@ INSERT INTO "BunkerConfig" ("id","iPlayerBunkerHP","iEnemyBunkerHP","iBarrelHP",
 (1,1000,800,100,200);
 -- real-money products: diamond packs (type 1), gold packs (type 2), VIP subscriptions (type 4, groups 1-4), ATM withdrawals 501-505
 INSERT INTO "Recharge" ("id","type","group","google_play","app_store","price_cn","price_us","gold","diamond","promotion") VALUES
-(101,1,0,'com.sniper.diamond1','com.sniper.diamond1',6,0.99,0,60,0),
-(102,1,0,'com.sniper.diamond2','com.sniper.diamond2',30,4.99,0,330,0),
-(201,2,0,'com.sniper.gold1','com.sniper.gold1',6,0.99,6000,0,0),
+(101,1,0,'sniper.honor.real3d.shooter.assassin.free.android.d099','com.sniper.diamond1',6,0.99,0,60,0),
+(102,1,0,'sniper.honor.real3d.shooter.assassin.free.android.d499','com.sniper.diamond2',30,4.99,0,330,0),
+(201,2,0,'sniper.honor.real3d.shooter.assassin.free.android.099','com.sniper.gold1',6,0.99,6000,0,0),
 (401,4,1,'com.sniper.vip.week','com.sniper.vip.week',30,4.99,0,0,0),
 (402,4,2,'com.sniper.vip.month','com.sniper.vip.month',68,9.99,0,0,0),
 (403,4,3,'com.sniper.vip.year','com.sniper.vip.year',388,59.99,0,0,0),
@@ -550,13 +553,20 @@ INSERT INTO "promotion" ("id","discount","istrigger","CNY","USD","diamond","gold
 (1,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion1',100,'com.sniper.promo1','com.sniper.promo1',1),
 (2,0.5,1,6,0.99,0,0,1,0,0,0,0,86400,'promotion2',0,'com.sniper.promo2','com.sniper.promo2',1),
 (5,0.5,1,6,0.99,0,0,2,0,0,0,0,86400,'promotion5',0,'com.sniper.promo5','com.sniper.promo5',1),
-(9,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion9',100,'com.sniper.promo9','com.sniper.promo9',1),
-(11,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion11',100,'com.sniper.promo11','com.sniper.promo11',1);
+(9,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion9',100,'sniper.honor.real3d.shooter.assassin.free.android.bweapon','com.sniper.promo9',1),
+(11,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion11',100,'sniper.honor.real3d.shooter.assassin.free.android.ads','com.sniper.promo11',1);
 INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","power","admob_Andriod","admob_IOS") VALUES
 (1,1,300,5,5,100,0,'',''),
 (2,2,600,3,0,200,0,'',''),
 (6,6,600,5,10,0,0,'',''),
-(7,7,600,5,5,100,0,'','');
+(7,7,600,5,5,100,0,'',''),
+(8,8,600,5,0,0,10,'',''),
+(13,13,600,5,0,0,0,'',''),
+(5,5,600,5,0,0,0,'',''),
+(10,10,600,5,0,0,0,'','');
+-- the random video offer (TaskPageRandom): gold when the roll reaches random, else gems
+INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","random") VALUES
+(9,9,600,5,5,100,0.5);
 INSERT INTO "Attribute" ("id","field","color","max_num","units") VALUES
 (1,'attr1',1,100,''),
 (2,'attr2',1,100,''),
@@ -584,8 +594,8 @@ INSERT INTO "BotProp" ("id","fBaseHP","fGrowHP","fBaseDamage","fGrowDamage","fBa
 (1,100,10,10,1,0,0,0.5,1,1);
 INSERT INTO "BotAIConfig" ("id","fSeekEnemyTime","fAimmingTime","fShootingTime","fFireInterval","fStopFireInterval","fEntryBehavior","fAttackPriority","fGuardTime","fCanRetreat") VALUES
 (1,2,1,2,0.5,2,0,0,3,0);
-INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate") VALUES
-(1,1,'Soldier_1',1,'soldier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5);
+INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit") VALUES
+(1,1,'Soldier_1',1,'soldier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5);
 INSERT INTO "BotWeapon" ("id","type","weaponid","power") VALUES
 (1,1,1,10);
 INSERT INTO "LeveLScore" ("id","iSoldierLevel","fKilledScore","fShootHeadScore","fMultiKilledScore") VALUES

@@ -34,7 +34,7 @@ INSERT INTO "player_money" (player_id,gold,diamond) VALUES (39,1000,50);
 INSERT INTO "player_force" (player_id,"primary") VALUES (39,101031);
 INSERT INTO "player_team" (player_id) VALUES (39);
 INSERT INTO "player_pvp_rank" (player_id) VALUES (39);
-INSERT INTO "player_weapon" (id,player_id,weapon_id,star,level,appraise,rev_id,equiped) VALUES (101031,39,101031,1,1,1,1101,1);
+INSERT INTO "player_weapon" (id,player_id,weapon_id,star,level,appraise,lv_crit,lv_rof,lv_ammo,lv_precise,lv_penetrate,lv_recoil,rev_id,equiped) VALUES (101031,39,101031,1,1,1,1,1,1,1,1,1,1101,1);
 INSERT INTO "player_consumable" (player_id,prop_id,count) VALUES (39,3201,1);
 INSERT INTO "player_decoration" (player_id,prop_id,count) VALUES (39,205001,1);
 INSERT INTO "player_daily_stats" (player_id) VALUES (39);

@@ -97,6 +97,7 @@ namespace SDK
         public void LoginSuccessCallBack()
         {
             Debug.Log("Login_Succeed");
+            EventDispatcher.SendEvent(UIEventKeyDef.UI_Setting_Login);
         }
         //login fail
         public void LoginFailCallBack()

@@ -179,13 +179,15 @@ namespace UnityEngine.StandIn
             return c;
         }
 
-        internal static void Fill(Component c, int depth, ICollection<string> unassigned = null)
+        internal static void Fill(Component c, int depth, ICollection<string> unassigned = null, IDictionary<string, int> sizes = null)
         {
             for (Type t = c.GetType(); t != null && !EngineTypeOrBase(t); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.Serialized(f) || f.GetValue(c) != null || (unassigned != null && unassigned.Contains(f.Name))) continue;
+                    if (!Cloner.Serialized(f) || (unassigned != null && unassigned.Contains(f.Name))) continue;
+                    if (sizes != null && sizes.ContainsKey(f.Name)) f.SetValue(c, Elements(c, f, depth, sizes[f.Name]));
+                    if (f.GetValue(c) != null) continue;
                     Type ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -202,13 +204,43 @@ namespace UnityEngine.StandIn
                         // Unity's UI controls come with the Image they draw.
                         if (added is UI.Selectable && child.GetComponent<UI.Image>() == null) child.AddComponentRaw(typeof(UI.Image));
                         WithContent(added);
-                        if (depth < 3) Fill(added, depth + 1);
+                        if (depth < 3) Fill(added, depth + 1, Inner(unassigned, f.Name));
                         f.SetValue(c, added);
                     }
                     else if (!typeof(Object).IsAssignableFrom(ft) && !ft.IsValueType && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
+        }
+
+        // An array or list the prefab gives N elements holds N blank ones, each on a child of its own.
+        static IList Elements(Component c, FieldInfo f, int depth, int count)
+        {
+            Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            IList items = f.FieldType.IsArray ? Array.CreateInstance(et, count) : (IList)Activator.CreateInstance(f.FieldType);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject child = Child(c, f.Name + i);
+                object item = null;
+                if (et == typeof(GameObject)) item = child;
+                else if (typeof(Transform).IsAssignableFrom(et)) item = child.transform;
+                else if (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract)
+                {
+                    Component added = child.AddComponentRaw(et);
+                    if (added is UI.Selectable) child.AddComponentRaw(typeof(UI.Image));
+                    if (depth < 3) Fill(added, depth + 1);
+                    item = added;
+                }
+                if (f.FieldType.IsArray) items[i] = item;
+                else items.Add(item);
+            }
+            return items;
+        }
+
+        // "-child/field" leaves a serialized reference of the component on that child unassigned.
+        static ICollection<string> Inner(ICollection<string> unassigned, string field)
+        {
+            return unassigned?.Where(u => u.StartsWith(field + "/")).Select(u => u.Substring(field.Length + 1)).ToList();
         }
 
         // A scroll view comes with the content it scrolls.

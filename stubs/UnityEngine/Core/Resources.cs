@@ -73,6 +73,7 @@ namespace UnityEngine
             string name = path.Split('/').Last();
             string file = FindFile(path);
             bool wantsObject = typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type);
+            if (file == null && (wantsObject || type == typeof(Object))) file = FolderPlaceholder(path);
             if (file != null && file.EndsWith(".prefab")) return Prefab(name, PrefabLines(name, File.ReadAllLines(file)), type);
             if (file != null && (type == typeof(TextAsset) || type == typeof(Object))) return new TextAsset(File.ReadAllText(file)) { name = name };
             Type named = TypeByName(name);
@@ -100,23 +101,41 @@ namespace UnityEngine
             return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileName(f) == name || Path.GetFileNameWithoutExtension(f) == name);
         }
 
+        // A model with no placeholder of its own takes the "_.prefab" of the nearest folder above it that has one.
+        static string FolderPlaceholder(string path)
+        {
+            for (string dir = Path.GetDirectoryName(Path.Combine(Root, path)); dir != null && dir.Length > Root.Length; dir = Path.GetDirectoryName(dir))
+                if (File.Exists(Path.Combine(dir, "_.prefab"))) return Path.Combine(dir, "_.prefab");
+            return null;
+        }
+
         // A .prefab placeholder with no root component line gets the component named like the prefab.
         static IEnumerable<string> PrefabLines(string name, string[] lines)
         {
-            bool rootListed = lines.Any(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#") && !l.Trim().StartsWith("-") && !l.Contains(":"));
+            bool rootListed = lines.Any(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#") && !l.Trim().StartsWith("-") && !l.Contains(":") && !l.Trim().EndsWith("]") && !l.Contains(">") && !l.Contains("="));
             return rootListed || TypeByName(name) == null ? lines : lines.Prepend(name);
         }
 
         // A .prefab placeholder lists the root's component types one a line, "child/path: TypeA, TypeB" for children,
-        // and "-field" for a serialized reference of the root's that the prefab leaves unassigned.
+        // "-field" (or "-child/field") for a serialized reference of the root's (or its child's) that the prefab leaves unassigned, and "field[N]" for a serialized
+        // array of the root's that holds N blank elements; "child > path" moves a child under a path made before;
+        // "[child/path:] Type.field[i].field = value" sets a serialized value (a reference's value: a path under the root).
         static Object Prefab(string name, IEnumerable<string> lines, Type type)
         {
             GameObject root = Placeholder.Create(name);
             HashSet<string> unassigned = new HashSet<string>(lines.Where(l => l.StartsWith("-")).Select(l => l.Substring(1).Trim()));
+            Dictionary<string, int> sizes = lines.Select(l => l.Trim()).Where(l => l.EndsWith("]") && !l.Contains(":"))
+                .ToDictionary(l => l.Substring(0, l.IndexOf('[')), l => int.Parse(l.Substring(l.IndexOf('[') + 1).TrimEnd(']')));
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#") || line.StartsWith("-")) continue;
+                if (line.Length == 0 || line.StartsWith("#") || line.StartsWith("-") || line.EndsWith("]") || line.Contains("=")) continue;
+                if (line.Contains(">"))
+                {
+                    string[] move = line.Split('>');
+                    root.transform.Find(move[0].Trim()).SetParent(root.transform.Find(move[1].Trim()), false);
+                    continue;
+                }
                 GameObject target = root;
                 int colon = line.IndexOf(':');
                 if (colon >= 0)
@@ -137,11 +156,78 @@ namespace UnityEngine
                 foreach (string typeName in line.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
                 {
                     Type t = TypeByName(typeName) ?? throw new InvalidOperationException("Prefab " + name + ": no component type " + typeName);
-                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : null);
+                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : null, target == root ? sizes : null);
                 }
             }
+            foreach (string line in lines.Select(l => l.Trim()).Where(l => !l.StartsWith("#") && l.Contains("="))) Assign(root, line);
             if (type == typeof(GameObject) || type == typeof(Object)) return root;
             return root.GetComponent(type);
+        }
+
+        static void Assign(GameObject root, string line)
+        {
+            int eq = line.IndexOf('='), colon = line.IndexOf(':');
+            if (colon > eq) colon = -1;
+            GameObject target = colon >= 0 ? root.transform.Find(line.Substring(0, colon).Trim()).gameObject : root;
+            string[] path = line.Substring(colon + 1, eq - colon - 1).Trim().Split('.');
+            object owner = target.GetComponent(TypeByName(path[0]));
+            for (int i = 1; i < path.Length; i++)
+            {
+                string member = path[i];
+                int index = member.Contains("[") ? int.Parse(member.Substring(member.IndexOf('[') + 1).TrimEnd(']')) : -1;
+                if (index >= 0) member = member.Substring(0, member.IndexOf('['));
+                System.Reflection.FieldInfo f = null;
+                for (Type t = owner.GetType(); f == null && t != null; t = t.BaseType)
+                    f = t.GetField(member, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                System.Reflection.PropertyInfo p = f == null ? owner.GetType().GetProperty(member) : null;
+                Type ft = p != null ? p.PropertyType : index >= 0 ? f.FieldType.GetElementType() : f.FieldType;
+                object value = i == path.Length - 1 ? Value(root, ft, line.Substring(eq + 1).Trim()) : null;
+                if (p != null) { p.SetValue(owner, value); continue; }
+                if (index >= 0)
+                {
+                    Array items = (Array)f.GetValue(owner) ?? Array.CreateInstance(ft, 0);
+                    if (items.Length <= index)
+                    {
+                        Array grown = Array.CreateInstance(ft, index + 1);
+                        Array.Copy(items, grown, items.Length);
+                        for (int k = items.Length; k <= index; k++) grown.SetValue(Serialized(ft), k);
+                        f.SetValue(owner, items = grown);
+                    }
+                    if (i == path.Length - 1) items.SetValue(value, index);
+                    else owner = items.GetValue(index);
+                }
+                else if (i == path.Length - 1) f.SetValue(owner, value);
+                else
+                {
+                    if (f.GetValue(owner) == null) f.SetValue(owner, Serialized(ft));
+                    owner = f.GetValue(owner);
+                }
+            }
+        }
+
+        static object Value(GameObject root, Type type, string value)
+        {
+            if (type == typeof(GameObject)) return root.transform.Find(value).gameObject;
+            if (typeof(Component).IsAssignableFrom(type)) return root.transform.Find(value).GetComponent(type);
+            if (type.IsEnum) return Enum.Parse(type, value);
+            float[] v = type == typeof(Vector3) ? value.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
+            if (v != null) return new Vector3(v[0], v[1], v[2]);
+            return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // A serializable class as Unity deserializes it: its strings, arrays and nested serializable classes are never null.
+        static object Serialized(Type type)
+        {
+            if (type == typeof(string)) return "";
+            if (typeof(Object).IsAssignableFrom(type) || type.IsValueType) return null;
+            object o = Activator.CreateInstance(type, true);
+            foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (!Cloner.Serialized(f) || f.GetValue(o) != null || f.FieldType == type) continue;
+                if (f.FieldType.IsArray) f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (!typeof(Object).IsAssignableFrom(f.FieldType) && !f.FieldType.IsValueType) f.SetValue(o, Serialized(f.FieldType));
+            }
+            return o;
         }
 
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
