@@ -75,7 +75,6 @@ public class BattleTests
         if (PVEUIManager.Instance != null) win.OnClickOK();
         Game.RunUntil(() => PVEUIManager.Instance == null && (Game.Page == "SurvivalModePage" || Game.Page == "WeaponDisplayPage"), 1200);
         Lobby();
-        System.Console.WriteLine("EXC " + string.Join("\n", UnityEngine.StandIn.Loop.Exceptions.Where(e => e.StackTrace.Contains("Bunker")).Select(e => e.StackTrace).Distinct()));
     }
 
     [Fact]
