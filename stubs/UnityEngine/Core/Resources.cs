@@ -98,7 +98,9 @@ namespace UnityEngine
             string dir = Path.GetDirectoryName(full);
             if (!Directory.Exists(dir)) return null;
             string name = Path.GetFileName(full);
-            return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileName(f) == name || Path.GetFileNameWithoutExtension(f) == name);
+            // Unity's Resources paths ignore case.
+            return Directory.GetFiles(dir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase));
         }
 
         // A model with no placeholder of its own takes the "_.prefab" of the nearest folder above it that has one.
