@@ -21,6 +21,7 @@ public static class Scenes
             case "Level_2":
             case "Level_3":
             case "Level_4":
+            case "scenes_city00_01":
                 BuildBattleScene();
                 break;
             case "Loading":
@@ -45,10 +46,11 @@ public static class Scenes
         Placeholder.Add<UISceneRoot>(main);
     }
 
-    // A battle scene's roots: the level manager; the stage's LevelConfig prefab carries the rest.
+    // A battle scene's roots: the level manager and the cutscene player; the stage's LevelConfig prefab carries the rest.
     static void BuildBattleScene()
     {
         Placeholder.Add<PVELevelManager>(new GameObject("PVELevelManager"));
+        Placeholder.Add<GameRoutineAnimation>(new GameObject("GameRoutineAnimation"));
     }
 
     static GameObject Child(GameObject parent, string name)

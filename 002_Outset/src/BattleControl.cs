@@ -303,9 +303,11 @@ public class BattleControl : MonoBehaviour
         ShowAmmo(cur, total);
     }
 
+    // The reload button, hidden while reloading or working the bolt, comes back.
     public void OnReloadOver(HWeapon weapon)
     {
         ShowAmmo(weapon.CurrAmmo, weapon.CurrAmmoTotal);
+        SetActive(bottom.btn_Reload, true);
     }
 
     private void ShowAmmo(int cur, int total)
@@ -329,6 +331,13 @@ public class BattleControl : MonoBehaviour
         if (bottom.node_Skill != null)
         {
             bottom.node_Skill.SetActive(canShoot);
+        }
+        // Standing out of cover opens the scope (the view narrows to StandFOV); taking cover closes it.
+        PVECameraController cam = PVECameraController.Instance;
+        if (cam != null && (state == AI_STATE.Std || state == AI_STATE.Hiding))
+        {
+            _scopeOpen = state == AI_STATE.Std;
+            cam.ChangeFOV(_scopeOpen ? cam.StandFOV : cam.DefaultFOV, false, 0f);
         }
     }
 

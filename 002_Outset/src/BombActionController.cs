@@ -169,6 +169,9 @@ public class BombActionController : ActionController
 		Boom();
 		killSelf();
 		PVEGameManager.Instance.OnKilled(targ._aiAgent, this, type, hitPoint);
+		TaskEventData data = new TaskEventData();
+		data.victim = this;
+		FrameWork.Singleton<TaskManager>.Instance.OnBombBoom(data);
 	}
 
 	protected virtual void ShowExplodeEffect()

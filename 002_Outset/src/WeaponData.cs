@@ -98,12 +98,15 @@ public class WeaponData
     }
 
     /// <summary>
-    /// The weapon lent in the target range: the player's primary weapon at its highest levels.
+    /// The weapon lent in the target range, at its highest levels: the first store weapon (PurchaseItem shop_type 1)
+    /// the player does not own, which the battle names and a win offers at a discount; the player's primary weapon
+    /// once every store weapon is owned.
     /// </summary>
     public static WeaponData GetTargetRangeWeaponData()
     {
+        PurchaseItem item = DAO<PurchaseItem>.GetAllInfos("PurchaseItem").Find(p => p.shop_type == 1 && Singleton<StorageManager>.Instance.GetWeaponData(p.id) == null);
         WeaponData primary = Singleton<StorageManager>.Instance.GetWeaponData(Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.primary);
-        WeaponData weapon = GetMaxLvWeaponDataWithId(primary.weaponInfo.id, primary.props.rev_id, primary.props.appraise);
+        WeaponData weapon = item != null ? GetMaxLvWeaponDataWithId(item.id, item.item1_rev_id, 1) : GetMaxLvWeaponDataWithId(primary.weaponInfo.id, primary.props.rev_id, primary.props.appraise);
         weapon.InitWeaponDown();
         return weapon;
     }

@@ -98,12 +98,15 @@ INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","le
 (100105,100105,1,5,0,1,1011,'Level_1',100104,1,1,30,30,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100201,100201,2,1,0,1,1021,'Level_1',200102,1,1,40,40,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100202,100202,2,2,0,1,1021,'Level_1',100201,1,1,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100203,100203,2,3,0,1,1021,'Level_1',100202,1,1,50,50,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100301,100301,3,1,0,1,1031,'Level_1',200201,1,1,60,60,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (200101,200101,1,1,0,1,2011,'Level_2',100102,1,2,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (200102,200102,1,2,0,1,2011,'Level_2',200101,1,2,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (200201,200201,2,1,0,1,2021,'Level_2',100202,1,2,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
-(300101,300101,1,1,0,1,3011,'Level_3',100103,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
-(400101,400101,1,1,0,1,4011,'Level_4',100101,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50);
+(300101,300101,1,1,0,1,3011,'Level_3',100103,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50);
+-- the target range stage also holds its discount offer: headshot bands and the price in tenths for each
+INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","level","series_id","scene_name","req_stage_level_id","req_lv","ep","power","fire","gold_base","gold_max","score_base","time_max","times","award1","award2","award3","award4","award5","award6","exp","rewardlevel","levellimit","music","atm_gem1","atm_gem2","atm_gem3","atm_gem4","atm_gem5","atm_gold","distance","hitheadnum1","hitheadnum2","hitheadnum3","lv_bunker","real_fov","discount1","discount2","discount3") VALUES
+(400101,400101,1,1,0,1,4011,'Level_4',100101,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'0_1','1_3','3',1,50,9,8,7);
 INSERT INTO "Stage" ("id","chapter_id","no","is_elite","type","name","desc","icon") VALUES
 (100001,0,0,0,1,'stage100001','stage100001_desc','stage_icon'),
 (100101,1,1,0,1,'stage100101','stage100101_desc','stage_icon'),
@@ -113,6 +116,7 @@ INSERT INTO "Stage" ("id","chapter_id","no","is_elite","type","name","desc","ico
 (100105,1,5,0,1,'stage100105','stage100105_desc','stage_icon'),
 (100201,2,1,0,1,'stage100201','stage100201_desc','stage_icon'),
 (100202,2,2,0,1,'stage100202','stage100202_desc','stage_icon'),
+(100203,2,3,0,1,'stage100203','stage100203_desc','stage_icon'),
 (100301,3,1,0,1,'stage100301','stage100301_desc','stage_icon'),
 (200101,1,1,0,2,'stage200101','stage200101_desc','stage_icon'),
 (200102,1,2,0,2,'stage200102','stage200102_desc','stage_icon'),
@@ -126,30 +130,36 @@ INSERT INTO "RewardLevel" ("id","difficulty","clearing","levelcd") VALUES
 (4,1.8,0.4,600),
 (5,2.0,0.5,600);
 INSERT INTO "LevelResult" ("id","level_id","desc","type","param1","param2","score","exp","gold","ctype","task_phase","desc_prompt") VALUES
-(1,100001,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(2,100001,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(3,100001,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
+(1,100001,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(2,100001,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
+(3,100001,'task3',3,1,3,100,10,50,0,0,'task_prompt3'),
 (11,100101,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
 (12,100101,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
 (13,100101,'task3',3,1,3,100,10,50,0,0,'task_prompt3'),
-(21,100102,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(22,100102,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(23,100102,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(31,100103,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(32,100103,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(33,100103,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(41,100104,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(42,100104,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(43,100104,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(51,100105,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(52,100105,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(53,100105,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(61,100201,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(62,100201,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(63,100201,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(71,100202,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(72,100202,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(73,100202,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
+(21,100102,'task1',13,5,1,100,10,50,1,0,'task_prompt1'),
+(22,100102,'task2',2,120,0,100,10,50,0,0,'task_prompt2'),
+(23,100102,'task3',17,1,1,100,10,50,2,0,'task_prompt3'),
+(31,100103,'task1',13,0,1,100,10,50,0,1,'task_prompt1'),
+(32,100103,'task2',21,10,0,100,10,50,2,2,'task_prompt2'),
+(33,100103,'task3',1,1,1,100,10,50,1,2,'task_prompt3'),
+(41,100104,'task1',13,5,1,100,10,50,1,0,'task_prompt1'),
+(42,100104,'task2',30,5,1,100,10,50,2,0,'task_prompt2'),
+(43,100104,'task3',27,6,1,100,10,50,2,0,'task_prompt3'),
+(51,100105,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(52,100105,'task2',4,2,0,100,10,50,0,0,'task_prompt2'),
+(53,100105,'task3',32,0,1,100,10,50,0,0,'task_prompt3'),
+(54,100105,'task4',28,1,0,100,10,50,0,0,'task_prompt4'),
+(55,100105,'task5',3,2,0,100,10,50,0,0,'task_prompt5'),
+(56,100105,'task6',29,1,0,100,10,50,0,0,'task_prompt6'),
+(61,100201,'task1',5,1,0,100,10,50,1,0,'task_prompt1'),
+(62,100201,'task2',6,1,0,100,10,50,0,0,'task_prompt2'),
+(63,100201,'task3',17,1,1,100,10,50,2,0,'task_prompt3'),
+(71,100202,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(72,100202,'task2',20,1,0,100,10,50,0,0,'task_prompt2'),
+(73,100202,'task3',17,1,1,100,10,50,2,0,'task_prompt3'),
+(74,100203,'task1',15,1,0,100,10,50,1,0,'task_prompt1'),
+(75,100203,'task2',14,1,0,100,10,50,0,0,'task_prompt2'),
+(76,100203,'task3',16,1,0,100,10,50,0,0,'task_prompt3'),
 (81,100301,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
 (82,100301,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
 (83,100301,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
@@ -159,23 +169,23 @@ INSERT INTO "LevelResult" ("id","level_id","desc","type","param1","param2","scor
 (101,200102,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
 (102,200102,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
 (103,200102,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(111,200201,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(112,200201,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(113,200201,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(121,300101,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(122,300101,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(123,300101,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
-(131,400101,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
-(132,400101,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
-(133,400101,'task3',3,1,3,100,10,50,1,1,'task_prompt3');
+(111,200201,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(112,200201,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
+(113,200201,'task3',3,1,3,100,10,50,0,0,'task_prompt3'),
+(121,300101,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(122,300101,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
+(123,300101,'task3',3,1,3,100,10,50,0,0,'task_prompt3'),
+(131,400101,'task1',1,1,1,100,10,50,1,0,'task_prompt1'),
+(132,400101,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
+(133,400101,'task3',3,1,3,100,10,50,0,0,'task_prompt3');
 -- skill items are held like weapons (WeaponSkillData) and have a WeaponInfo row too
-INSERT INTO "WeaponInfo" ("id","type","type_desc","prefab_name","name","desc","status","star_min","star_max","fire","fire_ratio","appraise","s_type","buts_per_fire","gun_length","gunbarrel_length","gun_weight","gunbarrel_caliber","muzzle_velocity","effective_range","sights","hurt","hurt_growth","part_hurt_growth","crit","crit_growth","reload_time","reload_growth","accurate","accurate_growth","clip","clip_growth","fire_speed","fire_speed_growth","fire_range","fire_range_growth","penetrate","recoil","recoil_growth","cd_time","camera_move_speed","breath_time","breath_cd","realhurt","isbolt","chapter_id","colour","chaptershow","firemax") VALUES
-(101031,2,'0','Weapon_101031','weapon101031','weapon101031_desc',1,1,5,10,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,60,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,60,0,1,'white','1',50),
-(101021,0,'0','Weapon_101021','weapon101021','weapon101021_desc',1,1,5,12,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,62,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,62,0,1,'white','1',60),
-(102022,1,'0','Weapon_102022','weapon102022','weapon102022_desc',1,1,5,15,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,65,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,65,1,1,'white','1',75),
-(103011,1,'0','Weapon_103011','weapon103011','weapon103011_desc',1,1,5,30,1,'C',3,1,1.2,0.6,4.5,7.62,800,600,4,80,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,80,1,1,'white','1',150),
-(102322,1,'0','Weapon_102322','weapon102322','weapon102322_desc',1,1,5,35,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,85,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,85,1,2,'white','1',175),
-(5101,0,'1','Weapon_5101','skill5101','skill5101_desc',1,1,5,5,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,55,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,55,0,1,'white','1',25);
+INSERT INTO "WeaponInfo" ("id","type","type_desc","prefab_name","name","desc","status","star_min","star_max","fire","fire_ratio","appraise","s_type","buts_per_fire","gun_length","gunbarrel_length","gun_weight","gunbarrel_caliber","muzzle_velocity","effective_range","sights","hurt","hurt_growth","part_hurt_growth","crit","crit_growth","reload_time","reload_growth","accurate","accurate_growth","clip","clip_growth","fire_speed","fire_speed_growth","fire_range","fire_range_growth","penetrate","recoil","recoil_growth","cd_time","camera_move_speed","breath_time","breath_cd","realhurt","isbolt","chapter_id","colour","chaptershow","firemax","skewing_y","skewing_x","skewing_k") VALUES
+(101031,2,'0','Weapon_101031','weapon101031','weapon101031_desc',1,1,5,10,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,60,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,60,0,1,'white','1',50,0,0,0),
+(101021,0,'0','Weapon_101021','weapon101021','weapon101021_desc',1,1,5,12,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,62,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,62,0,1,'white','1',60,0,0,0),
+(102022,1,'0','Weapon_102022','weapon102022','weapon102022_desc',1,1,5,15,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,65,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,65,1,1,'white','1',75,0.05,1,0.1),
+(103011,1,'0','Weapon_103011','weapon103011','weapon103011_desc',1,1,5,30,1,'C',3,1,1.2,0.6,4.5,7.62,800,600,4,80,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,80,1,1,'white','1',150,0.05,1,0.1),
+(102322,1,'0','Weapon_102322','weapon102322','weapon102322_desc',1,1,5,35,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,85,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,85,1,2,'white','1',175,0.05,1,0.1),
+(5101,0,'1','Weapon_5101','skill5101','skill5101_desc',1,1,5,5,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,55,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,55,0,1,'white','1',25,0,0,0);
 INSERT INTO "WeaponStar" ("id","weapon_lv_max","lv_add_fire","part_add_fire","fire_factor","hurt_factor","part_factor","exp","star_exp","promote_total_exp","promote_exp") VALUES
 (1,10,2,1,1.1,1.1,1,100,50,200,20),
 (2,20,2,1,1.2,1.2,1,200,100,400,40),
@@ -589,13 +599,19 @@ INSERT INTO "Attribute" ("id","field","color","max_num","units") VALUES
 (19,'attr19',1,100,''),
 (20,'attr20',1,100,'');
 INSERT INTO "SkillBase" ("id","type","szPrefab","szIconName","iItemResId","fCoolDown","fDuration","iPlayerBaseDamage","fPlayerSkillFactor","fSkillRange","fSkillDamageRange") VALUES
-(1,1,'Skill_Grenade','skill5101',5101,10,1,100,1,30,5);
+(1,1,'Skill_Grenade','skill5101',5101,10,1,100,1,30,5),
+(2,2,'Skill_Medkit','skill3101',3101,10,1,0,1,0,0);
 INSERT INTO "BotProp" ("id","fBaseHP","fGrowHP","fBaseDamage","fGrowDamage","fBaseArmor","fGrowArmor","fHitPercent","fDamagePercent","fEnergyFactor") VALUES
 (1,100,10,10,1,0,0,0.5,1,1);
 INSERT INTO "BotAIConfig" ("id","fSeekEnemyTime","fAimmingTime","fShootingTime","fFireInterval","fStopFireInterval","fEntryBehavior","fAttackPriority","fGuardTime","fCanRetreat") VALUES
 (1,2,1,2,0.5,2,0,0,3,0);
 INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit") VALUES
-(1,1,'Soldier_1',1,'soldier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5);
+(1,1,'Soldier_1',1,'soldier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5),
+(11,1,'Bomb_1',1,'bomb carrier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5);
+INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit","iTag") VALUES
+(2,1,'Soldier_1',10,'boss','bot_icon',1,1,3,1,3,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5,5),
+(3,1,'Soldier_1',1,'hostage','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,0,0,2,1,0.8,0.5,6),
+(4,1,'Soldier_1',1,'elite','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,20,1,0.8,0.5,0);
 INSERT INTO "BotWeapon" ("id","type","weaponid","power") VALUES
 (1,1,1,10);
 INSERT INTO "LeveLScore" ("id","iSoldierLevel","fKilledScore","fShootHeadScore","fMultiKilledScore") VALUES
@@ -603,7 +619,8 @@ INSERT INTO "LeveLScore" ("id","iSoldierLevel","fKilledScore","fShootHeadScore",
 INSERT INTO "VehicleBase" ("id","fBaseSpeed","iBaseHP","iBaseDamage") VALUES
 (1,5,1000,50);
 INSERT INTO "VehicleInfo" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","iAttrType","fMoveSpeed","fHealthFactor","fDamageFactor") VALUES
-(1,1,'Truck_1',2,'truck',1,5,1,1);
+(1,1,'Truck_1',2,'truck',1,5,1,1),
+(2,1,'Truck_1',2,'truck',1,5,0.1,1);
 INSERT INTO "Pulse" ("id","value") VALUES
 (1,60),
 (2,90),

@@ -25,6 +25,8 @@ namespace NetBase
 
         private void Handle(JsonData reply, bool applySync, Action<JsonData> succ, Action<int> fail, Action<JsonData> sync)
         {
+            // The reply closes the wait view its request opened (the services pop it and never hide it).
+            HudManager.Instance.HideWaitView();
             IDictionary fields = reply;
             int ec = (int)reply["ec"];
             if (ec != 0)

@@ -67,7 +67,6 @@ namespace amazing
 
         /// <summary>
         /// Hurts each living unit in the radius once; units of the thrower's group are spared.
-        /// A bomb blown up this way counts for the bomb goals.
         /// </summary>
         protected void TakeDamage(PropManager.PropType type)
         {
@@ -90,12 +89,6 @@ namespace amazing
             {
                 Vector3 dir = p.transform.position - _boomPosition;
                 p.OnHit(_acOwner, _damage, p.transform.position, dir, BodyType.None, null, false);
-                if (!p.IsAlived && p is BombActionController)
-                {
-                    TaskEventData data = new TaskEventData();
-                    data.victim = p;
-                    FrameWork.Singleton<TaskManager>.Instance.OnBombBoom(data);
-                }
             }
         }
 

@@ -1,0 +1,166 @@
+namespace OutsetTests;
+
+using System.Collections.Generic;
+using System.Reflection;
+using Outset;
+using UnityEngine;
+using Xunit;
+using Assert = Xunit.Assert;
+
+// Issue 8: stage goals (LevelResult rows of chapter 1 stages 100102-100105) decided in a real battle
+// started from the stage page's fight button, the player's weapon firing at the bots' hit colliders.
+[Collection("game")]
+public class BattleGoalTests
+{
+    public BattleGoalTests(Game game) { }
+
+    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
+    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
+
+    static void Lobby()
+    {
+        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
+        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
+        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
+        Game.RunUntil(() => Game.Page == "GameMainPage");
+        Game.Run(2);
+    }
+
+    // Chapter 1's stage `no` from SurvivalModePage's fight button (energy topped up through the game's
+    // energy service first); returns once the first wave stands.
+    static void EnterStage(int no, int bots)
+    {
+        Lobby();
+        if (Role.ep < 1) AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "5" }, { "pid", Role.id.ToString() } }, null);
+        PM.GoPage("SurvivalModePage", new StageSelect(1, StageSelect.Default.cType, no, StageSelect.Default.lType));
+        Game.RunUntil(() => Game.Page == "SurvivalModePage");
+        GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;
+        Object.FindObjectOfType<SurvivalModePage>().AttackBtnClicked();
+        Game.RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && Pawn.AlivedPawns.FindAll(p => p != null).Count == bots, 1200);
+    }
+
+    static Pawn Bot(int tag)
+    {
+        return Pawn.AlivedPawns.Find(p => p != null && p.ConfigData.tag == tag && p != ActorManager.Instance.LocalPlayer);
+    }
+
+    // The fire button pressed and let go until the condition holds.
+    static void FireUntil(System.Func<bool> done)
+    {
+        BattleControl control = PVEUIManager.Instance.control;
+        for (int i = 0; i < 60 && !done(); i++)
+        {
+            control.OnFireDown();
+            control.OnFireUp();
+            Game.Run(20);
+        }
+        Assert.True(done());
+    }
+
+    static string Stars(int stage)
+    {
+        List<Dictionary<string, object>> rows = DataStore.Instance.Query("select stars from player_stage_level where stage_level_id = " + stage);
+        return rows.Count == 0 ? "" : rows[0]["stars"].ToString();
+    }
+
+    static WinPage Won()
+    {
+        Game.RunUntil(() => Object.FindObjectOfType<WinPage>() != null, 600);
+        Assert.Null(Object.FindObjectOfType<LosePage>());
+        return Object.FindObjectOfType<WinPage>();
+    }
+
+    // As BattleTests: the win page's OK button leaves unless its own flow has already gone back.
+    static void LeaveWin(WinPage win)
+    {
+        Game.Run(10);
+        if (PVEUIManager.Instance != null) win.OnClickOK();
+        Game.RunUntil(() => PVEUIManager.Instance == null && (Game.Page == "SurvivalModePage" || Game.Page == "WeaponDisplayPage"), 1200);
+        Lobby();
+    }
+
+    // The lose page names the goal that failed; its continue button leaves.
+    static void Lost(int goal)
+    {
+        Game.RunUntil(() => Object.FindObjectOfType<LosePage>() != null, 900);
+        LosePage lose = Object.FindObjectOfType<LosePage>();
+        Assert.Null(Object.FindObjectOfType<WinPage>());
+        Game.Run(5);
+        Assert.Equal(goal, FrameWork.Singleton<TaskManager>.Instance.CurFailtask.ID);
+        Assert.Equal(Localization.Instance.GetText("task" + goal % 10), lose.WhyLose.Text);
+        typeof(LosePage).GetMethod("OnContinue", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lose, null);
+        Game.RunUntil(() => Game.Page == "WeaponDisplayPage", 1200);
+        Lobby();
+    }
+
+    // Job 4: the boss (tag 5) in the line of fire dies; the goal counts only it, the soldier aside lives on.
+    [Fact]
+    public void KillingTheMarkedBossWinsTheStage()
+    {
+        EnterStage(2, 2);
+        Pawn boss = Bot(5), soldier = Bot(0);
+        Assert.Equal(10, boss.ConfigData.iUnitype);
+        FireUntil(() => !boss.IsAlived);
+        WinPage win = Won();
+        Assert.True(soldier.IsAlived);
+        // Stars: the kill goal (21) and the 120-second time limit (22).
+        Assert.Equal("{\"21\":1,\"22\":1}", Stars(100102));
+        LeaveWin(win);
+    }
+
+    // Job 5: the boss (tag 5) reaches its escape point; its retreat tree would end in BotAgent.OnRetreatSuccess
+    // (trees do not run here), which is called for it. The escape goal (42) is a fail row.
+    [Fact]
+    public void TheTargetEscapingLosesTheStage()
+    {
+        EnterStage(4, 2);
+        Pawn boss = Bot(5);
+        ((BotAgent)boss._aiAgent).OnRetreatSuccess();
+        Assert.False(boss.gameObject.activeSelf);
+        Lost(42);
+    }
+
+    // Job 6: the hostage (tag 6, friendly) stands in the line of fire; shooting it down fails the protect goal (43).
+    [Fact]
+    public void ShootingTheHostageLosesTheStage()
+    {
+        EnterStage(4, 2);
+        Pawn hostage = Bot(6), boss = Bot(5);
+        Assert.Equal(GROUP_ID.FriendlyForces, hostage._aiAgent._groupId);
+        FireUntil(() => !hostage.IsAlived);
+        Assert.True(boss.IsAlived);
+        Lost(43);
+    }
+
+    // Job 7: one soldier a wave, each nearer: the first shows its head in the line of fire, the second its
+    // legs, the third its chest, the fourth (head 20x weak) its head again, so the hit is an execution.
+    [Fact]
+    public void PrecisionKillsEarnTheirGoals()
+    {
+        EnterStage(5, 1);
+        FireUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
+        WinPage win = Won();
+        Assert.Equal(2, LevelScoreManager.HeadShootCount);
+        Assert.Equal(1, LevelScoreManager.LimbaKillCount);
+        Assert.Equal(1, LevelScoreManager.ChestkillCount);
+        // Stars: kill all (51), 2 headshots (52), a limb shot (53), an execution (54), a combo of 2 (55), rank B (56).
+        Assert.Equal("{\"51\":1,\"52\":1,\"53\":1,\"54\":1,\"55\":1,\"56\":1}", Stars(100105));
+        LeaveWin(win);
+    }
+
+    // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2, whose 10-second
+    // countdown (32, a fail row) runs out on the battle timer while its soldier stands.
+    [Fact]
+    public void TheCountdownRunningOutInPhaseTwoLosesTheStage()
+    {
+        EnterStage(3, 1);
+        Pawn first = Bot(0);
+        FireUntil(() => !first.IsAlived);
+        BattleControl control = PVEUIManager.Instance.control;
+        Game.RunUntil(() => control.btn_Move.gameObject.activeSelf);
+        typeof(BattleControl).GetMethod("OnClickMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
+        Game.RunUntil(() => FrameWork.Singleton<TaskManager>.Instance.CurTaskPhase == 2 && Bot(0) != null, 600);
+        Game.RunUntil(() => PVEUIManager.Instance.indicator.timmer.text == "00:09");
+        Lost(32);
+    }
+}

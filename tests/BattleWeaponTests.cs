@@ -1,0 +1,250 @@
+namespace OutsetTests;
+
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Outset;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using Assert = Xunit.Assert;
+
+// Issue 8: skills, scope, weapon handling and explosives in a chapter-2 stage started from the fight button.
+[Collection("game")]
+public class BattleWeaponTests
+{
+    public BattleWeaponTests(Game game) { }
+
+    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
+    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
+
+    static void Lobby()
+    {
+        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
+        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
+        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
+        Game.RunUntil(() => Game.Page == "GameMainPage");
+        Game.Run(2);
+    }
+
+    // Chapter 2's stage n from SurvivalModePage's fight button, with energy for it; returns the wave's first bot.
+    static Pawn EnterStage(int n)
+    {
+        Lobby();
+        if (Role.ep < 1) AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "5" }, { "pid", Role.id.ToString() } }, null);
+        PM.GoPage("SurvivalModePage", new StageSelect(2, StageSelect.Default.cType, n, StageSelect.Default.lType));
+        Game.RunUntil(() => Game.Page == "SurvivalModePage");
+        GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;
+        Object.FindObjectOfType<SurvivalModePage>().AttackBtnClicked();
+        Game.RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && Pawn.AlivedPawns.Exists(p => p != null), 1200);
+        // The stage briefing is shown at the first wave; the player taps it away.
+        Game.RunUntil(() => PVEUIManager.Instance.indicator.isShowedTargetTask);
+        PVEUIManager.Instance.indicator.CloseTaskShow();
+        Game.RunUntil(() => Player.StateMech.CurrentState == AI_STATE.Std && Player.IsStanded(), 600);
+        return Pawn.AlivedPawns.Find(p => p != null);
+    }
+
+    static AIPlayer Player { get { return (AIPlayer)ActorManager.Instance.LocalPlayer._aiAgent; } }
+
+    static void Equip(int item, int slot, int count)
+    {
+        FrameWork.Singleton<StorageManager>.Instance.ReqItemSkillChange(item, Role.id, slot, count, () => { }, null);
+    }
+
+    static int Owned(int item)
+    {
+        return System.Convert.ToInt32(DataStore.Instance.Query("select count from player_consumable where player_id = ? and prop_id = ?", Role.id, item)[0]["count"]);
+    }
+
+    static T Goal<T>() where T : Task
+    {
+        return (T)TaskManager.CurrentStageTaskList.Find(t => t is T);
+    }
+
+    // Ends a won stage: the win page's OK (if the page has not moved on by itself), back to the lobby.
+    static void LeaveWin()
+    {
+        Game.RunUntil(() => Object.FindObjectOfType<WinPage>() != null, 600);
+        Game.Run(10);
+        if (PVEUIManager.Instance != null) Object.FindObjectOfType<WinPage>().OnClickOK();
+        Game.RunUntil(() => PVEUIManager.Instance == null && (Game.Page == "SurvivalModePage" || Game.Page == "WeaponDisplayPage"), 1200);
+        Lobby();
+    }
+
+    // Shoots the stage's waves down and leaves the won stage.
+    static void LeaveStage()
+    {
+        BattleControl control = PVEUIManager.Instance.control;
+        for (int i = 0; i < 200 && !FrameWork.Singleton<TaskManager>.Instance.GameOverChecked; i++)
+        {
+            control.OnFireDown();
+            control.OnFireUp();
+            Game.Run(20);
+        }
+        LeaveWin();
+    }
+
+    // Job 9: the grenade and medkit equipped in the two item slots show as the battle's item buttons; each tap
+    // spends one, the stage's "use a grenade" goal wins it, "use a medkit" counts, and the store pays for what was used.
+    [Fact]
+    public void SkillItemButtonsSpendItemsAndFeedTheirGoals()
+    {
+        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,5101,3)", Role.id);
+        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3101,2)", Role.id);
+        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
+        Equip(5101, 1, 3);
+        Equip(3101, 2, 2);
+        EnterStage(1);
+        SkillUIItem grenade = PVEUIManager.Instance.control.skillItems[0], medkit = PVEUIManager.Instance.control.skillItems[1];
+        Assert.Equal(new[] { "3", "2" }, new[] { grenade.countText.text, medkit.countText.text });
+
+        medkit.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Game.Run(2);
+        Assert.Equal("1", medkit.countText.text);
+        Assert.True(Goal<TaskUseMedkit>().IsComplete);
+        Assert.False(Goal<TaskUseGrenade>().IsComplete);
+        medkit.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();  // still cooling down
+        Assert.Equal("1", medkit.countText.text);
+
+        grenade.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal("2", grenade.countText.text);
+        LeaveWin();
+        Assert.Equal(2, Owned(5101));
+        Assert.Equal(1, Owned(3101));
+        Equip(5101, 1, 0);
+        Equip(3101, 2, 0);
+    }
+
+    // A sniper's shot: wait for the bolt and the recoil to settle and for a target, hold the breath a moment, release.
+    static void Shoot()
+    {
+        BattleControl control = PVEUIManager.Instance.control;
+        Game.RunUntil(() => control.bottom.btn_Fire.gameObject.activeSelf && PVECameraController.Instance.WeaponPunchAngle.magnitude < 0.5f
+            && Pawn.AlivedPawns.Exists(p => p != null && p.IsAlived), 600);
+        control.OnFireDown();
+        Game.Run(3);
+        control.OnFireUp();
+    }
+
+    // Job 10: with a sniper rifle (bought and equipped), standing opens the scope and taking cover closes it; the scope
+    // sways; a press from cover holds the breath (slow time) and the release only stands up; each shot cycles the bolt;
+    // three headshots fill bullet time, whose button slows time for its span; the rifle-only goal counts.
+    [Fact]
+    public void SnipingThroughTheScopeWithHeldBreathAndBulletTime()
+    {
+        StorageManager storage = FrameWork.Singleton<StorageManager>.Instance;
+        PromotionService.Instance.PromotionPurchase(new Dictionary<string, string> { { "playerId", Role.id.ToString() }, { "weapon", "102022" } }, null);
+        storage.ReqEquipWeaponChange(0, WeaponPosType.Primary, 102022, () => { }, null);
+        try
+        {
+            EnterStage(2);
+            BattleControl control = PVEUIManager.Instance.control;
+            PVECameraController view = PVECameraController.Instance;
+            HWeapon rifle = Player._weaponManager.MasterWeapon;
+            Assert.IsType<Weapon_Snipe>(rifle);
+            Game.Run(20);
+            Assert.Equal(view.StandFOV, view.Core.fieldOfView);
+            Vector3 aim = view.transform.eulerAngles;
+            Game.Run(30);
+            Assert.NotEqual(aim, view.transform.eulerAngles);
+            Player.Crouch();
+            Game.Run(20);
+            Assert.Equal(view.DefaultFOV, view.Core.fieldOfView);
+
+            control.OnFireDown();
+            Game.Run(2);
+            Assert.True(HeartCD.Instance.Isbx);
+            Assert.Equal(0.1f, Time.timeScale);
+            Assert.Equal(1, LevelScoreManager.HoldBreath);
+            control.OnFireUp();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(AI_STATE.Std, Player.StateMech.CurrentState);
+            Assert.Equal(5, rifle.CurrAmmo);
+            Game.Run(20);
+            Assert.Equal(view.StandFOV, view.Core.fieldOfView);
+
+            for (int kills = 1; kills <= 3; kills++)
+            {
+                Shoot();
+                Game.RunUntil(() => !control.bottom.btn_Fire.gameObject.activeSelf);  // the bolt is worked
+                Assert.Equal(5 - kills, rifle.CurrAmmo);
+                Assert.Equal(kills, LevelScoreManager.HeadShootCount);
+            }
+            Game.RunUntil(() => control.btn_Bt.gameObject.activeSelf);
+            control.btn_Bt.onClick.Invoke();
+            Assert.True(BtManager.Instance.isInBt);
+            Assert.Equal(0.1f, Time.timeScale);
+            Game.RunUntil(() => !BtManager.Instance.isInBt, 200);
+            Assert.Equal(1f, Time.timeScale);
+
+            Shoot();
+            Game.RunUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
+            Assert.True(Goal<TaskOnlyUseWeapon>().IsComplete);
+            LeaveWin();
+        }
+        finally
+        {
+            storage.ReqEquipWeaponChange(0, WeaponPosType.Primary, 101031, () => { }, null);
+        }
+    }
+
+    // Job 11, with the shotgun: a shot spends a round and counts the shotgun as used, so the rifle-only goal stays open;
+    // the reload button hides the fire and reload buttons while the magazine fills from the reserve; a shot from cover
+    // stands up and fires at once; the player steps to the bunker on his right and back (the side-step gesture has no
+    // handler in the tree, so its methods are called as it would call them).
+    [Fact]
+    public void ReloadTakeCoverAndChangeBunkers()
+    {
+        EnterStage(2);
+        BattleControl control = PVEUIManager.Instance.control;
+        HWeapon gun = Player._weaponManager.MasterWeapon;
+        Assert.Equal(WeaponType.Shotgun, (WeaponType)gun.WeaponInfo.type);
+        control.OnFireDown();
+        control.OnFireUp();
+        Game.Run(10);
+        Assert.Equal("4/5", control.ammoText.text);
+        Assert.False(Goal<TaskOnlyUseWeapon>().IsComplete);
+
+        control.bottom.btn_Reload.onClick.Invoke();
+        Assert.True(gun.IsReloading);
+        Assert.False(control.bottom.btn_Fire.gameObject.activeSelf || control.bottom.btn_Reload.gameObject.activeSelf);
+        Game.RunUntil(() => !gun.IsReloading, 600);
+        Assert.Equal("5/4", control.ammoText.text);
+        Assert.True(control.bottom.btn_Fire.gameObject.activeSelf && control.bottom.btn_Reload.gameObject.activeSelf);
+
+        Player.Crouch();
+        Assert.False(Player.IsStanded());
+        control.OnFireDown();
+        control.OnFireUp();
+        Game.Run(10);
+        Assert.Equal(AI_STATE.Std, Player.StateMech.CurrentState);
+        Assert.Equal("4/4", control.ammoText.text);
+
+        Bunker start = Player.CurrentBunker;
+        Player.GoRightBunker();
+        Assert.Equal(AI_STATE.Moveing, Player.StateMech.CurrentState);
+        Game.RunUntil(() => Player.StateMech.CurrentState == AI_STATE.Std, 600);
+        Assert.Equal(start._rightBunker, Player.CurrentBunker);
+        Assert.Equal(start._rightBunker.transform.position, Player.transform.position);
+        Player.GoLeftBunker();
+        Game.RunUntil(() => Player.StateMech.CurrentState == AI_STATE.Std, 600);
+        Assert.Equal(start, Player.CurrentBunker);
+        LeaveStage();
+    }
+
+    [Fact]
+    public void Explore12()
+    {
+        EnterStage(3);
+        Game.Run(30);
+        foreach (Pawn p in Pawn.AlivedPawns) System.Console.WriteLine("pawn " + p + " hp " + p._hitPoint.Value + " pos " + p.transform.position);
+        BattleControl control = PVEUIManager.Instance.control;
+        for (int i = 0; i < 60 && !FrameWork.Singleton<TaskManager>.Instance.GameOverChecked; i++)
+        {
+            control.OnFireDown(); control.OnFireUp(); Game.Run(20);
+            System.Console.WriteLine("alive " + string.Join(",", Pawn.AlivedPawns.Where(p => p != null).Select(p => p.name + ":" + p.IsAlived + ":" + p._hitPoint.Value)) + " boom " + Goal<TaskBombboom>().IsComplete + " veh " + Goal<TaskDestroyVehicle>().IsComplete);
+        }
+        System.Console.WriteLine("exc: " + string.Join(" | ", Loop.Exceptions.Select(x => x.GetType().Name + x.StackTrace.Split('\n')[0])));
+        LeaveWin();
+    }
+}
