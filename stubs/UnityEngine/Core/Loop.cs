@@ -109,7 +109,12 @@ namespace UnityEngine.StandIn
         {
             if (obj is GameObject go)
             {
+                if (go.destroyed) return;
                 Transform[] tree = go.transform.SelfAndDescendants().ToArray();
+                // As in Unity, the whole tree gets OnDisable before any OnDestroy.
+                foreach (Transform t in tree)
+                    foreach (Component c in t.gameObject.components.ToArray())
+                        Lifecycle.Deactivate(c);
                 foreach (Transform t in tree)
                     foreach (Component c in t.gameObject.components.ToArray())
                         Lifecycle.Remove(c);
@@ -211,7 +216,7 @@ namespace UnityEngine.StandIn
             }
         }
 
-        static void Deactivate(Component c)
+        internal static void Deactivate(Component c)
         {
             if (!(c is MonoBehaviour mb) || !mb.enableSent) return;
             mb.enableSent = false;
