@@ -46,10 +46,11 @@ public static class Scenes
         Placeholder.Add<UISceneRoot>(main);
     }
 
-    // A battle scene's roots: the level manager and the cutscene player; the stage's LevelConfig prefab carries the rest.
+    // A battle scene's roots: the level manager, the cutscene player and the scene's sound effects; the stage's LevelConfig prefab carries the rest.
     static void BuildBattleScene()
     {
         Placeholder.Add<PVELevelManager>(new GameObject("PVELevelManager"));
+        Placeholder.Add<SceneSoundEffectManager>(new GameObject("SceneSoundEffectManager"));
         Placeholder.Add<GameRoutineAnimation>(new GameObject("GameRoutineAnimation"));
     }
 

@@ -1,11 +1,9 @@
 namespace OutsetTests;
 
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using Outset;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -27,8 +25,8 @@ public class BattleWeaponTests
         Game.Run(2);
     }
 
-    // Chapter 2's stage n from SurvivalModePage's fight button, with energy for it; returns the wave's first bot.
-    static Pawn EnterStage(int n)
+    // Chapter 2's stage n from SurvivalModePage's fight button, with energy for it, up to the player standing at his bunker.
+    static void EnterStage(int n)
     {
         Lobby();
         if (Role.ep < 1) AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "5" }, { "pid", Role.id.ToString() } }, null);
@@ -41,7 +39,6 @@ public class BattleWeaponTests
         Game.RunUntil(() => PVEUIManager.Instance.indicator.isShowedTargetTask);
         PVEUIManager.Instance.indicator.CloseTaskShow();
         Game.RunUntil(() => Player.StateMech.CurrentState == AI_STATE.Std && Player.IsStanded(), 600);
-        return Pawn.AlivedPawns.Find(p => p != null);
     }
 
     static AIPlayer Player { get { return (AIPlayer)ActorManager.Instance.LocalPlayer._aiAgent; } }
@@ -71,16 +68,22 @@ public class BattleWeaponTests
         Lobby();
     }
 
-    // Shoots the stage's waves down and leaves the won stage.
-    static void LeaveStage()
+    static void FireUntil(System.Func<bool> done)
     {
         BattleControl control = PVEUIManager.Instance.control;
-        for (int i = 0; i < 200 && !FrameWork.Singleton<TaskManager>.Instance.GameOverChecked; i++)
+        for (int i = 0; i < 200 && !done(); i++)
         {
             control.OnFireDown();
             control.OnFireUp();
             Game.Run(20);
         }
+        Assert.True(done());
+    }
+
+    // Shoots the stage's waves down and leaves the won stage.
+    static void LeaveStage()
+    {
+        FireUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
         LeaveWin();
     }
 
@@ -113,6 +116,36 @@ public class BattleWeaponTests
         Assert.Equal(1, Owned(3101));
         Equip(5101, 1, 0);
         Equip(3101, 2, 0);
+    }
+
+    // Job 9: an ammo box keeps the magazine full for its span (shots spend nothing), then the magazine is as it was
+    // (less what was fired since).
+    [Fact]
+    public void AnAmmoBoxGivesEndlessAmmoForItsSpan()
+    {
+        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3102,2)", Role.id);
+        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,5101,2)", Role.id);
+        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
+        Equip(3102, 1, 2);
+        Equip(5101, 2, 2);
+        EnterStage(1);
+        BattleControl control = PVEUIManager.Instance.control;
+        HWeapon gun = Player._weaponManager.MasterWeapon;
+        control.skillItems[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal("999/999", control.ammoText.text);
+        control.OnFireDown();
+        control.OnFireUp();
+        Game.Run(30);
+        Assert.True(gun.IsFiring);
+        Assert.Equal(999, gun.CurrAmmo);
+        Game.RunUntil(() => !gun._NotReduceAmmo, 120);
+        Assert.Equal(5, gun.CurrAmmoTotal);
+        Assert.InRange(gun.CurrAmmo, 0, 5);
+        control.skillItems[1].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();  // the grenade wins the stage
+        LeaveWin();
+        Assert.Equal(1, Owned(3102));
+        Equip(3102, 1, 0);
+        Equip(5101, 2, 0);
     }
 
     // A sniper's shot: wait for the bolt and the recoil to settle and for a target, hold the breath a moment, release.
@@ -232,19 +265,39 @@ public class BattleWeaponTests
         LeaveStage();
     }
 
+    // Job 12: a bomb carrier stands in front of a truck that drove in. A shot blows the carrier up (the bomb goal, a
+    // star) and he is gone; then the truck is shot to a wreck: the vehicle goal wins the stage.
     [Fact]
-    public void Explore12()
+    public void BlowingUpTheBombCarrierAndTheTruckWinsTheStage()
     {
         EnterStage(3);
-        Game.Run(30);
-        foreach (Pawn p in Pawn.AlivedPawns) System.Console.WriteLine("pawn " + p + " hp " + p._hitPoint.Value + " pos " + p.transform.position);
-        BattleControl control = PVEUIManager.Instance.control;
-        for (int i = 0; i < 60 && !FrameWork.Singleton<TaskManager>.Instance.GameOverChecked; i++)
-        {
-            control.OnFireDown(); control.OnFireUp(); Game.Run(20);
-            System.Console.WriteLine("alive " + string.Join(",", Pawn.AlivedPawns.Where(p => p != null).Select(p => p.name + ":" + p.IsAlived + ":" + p._hitPoint.Value)) + " boom " + Goal<TaskBombboom>().IsComplete + " veh " + Goal<TaskDestroyVehicle>().IsComplete);
-        }
-        System.Console.WriteLine("exc: " + string.Join(" | ", Loop.Exceptions.Select(x => x.GetType().Name + x.StackTrace.Split('\n')[0])));
+        Pawn truck = Pawn.AlivedPawns.Find(p => p is VehicleController), bomb = Pawn.AlivedPawns.Find(p => p is BombActionController);
+        FireUntil(() => bomb == null);  // blown up and gone
+        Assert.True(Goal<TaskBombboom>().IsComplete);
+        Assert.True(truck.IsAlived);
+        Assert.False(Goal<TaskDestroyVehicle>().IsComplete);
+        FireUntil(() => !truck.IsAlived);
+        Assert.True(Goal<TaskDestroyVehicle>().IsComplete);
         LeaveWin();
+    }
+
+    // Job 12: the bomber reaches his spot (the spot's trigger calls him as he walks in; bots do not walk here), his
+    // countdown runs out and the barrel he carries blows: the barrel goal is a fail row, the stage is lost.
+    [Fact]
+    public void TheBomberBlowingHisBarrelLosesTheStage()
+    {
+        EnterStage(3);
+        Pawn bomber = Pawn.AlivedPawns.Find(p => p._aiAgent is BotAgent_FixBomb);
+        WayPoint spot = GameObject.Find("BombSpot").GetComponent<WayPoint>();
+        bomber._aiAgent.OnWayPointTrigger(spot.triggerType, spot, spot.seconds);
+        Assert.Equal(spot.transform.position, bomber.transform.position);
+        Game.Run(30);
+        Assert.False(FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
+        Game.RunUntil(() => Object.FindObjectOfType<LosePage>() != null, 600);
+        Assert.IsType<TaskBarrelExplosion>(FrameWork.Singleton<TaskManager>.Instance.CurFailtask);
+        Game.Run(30);
+        typeof(LosePage).GetMethod("OnContinue", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Object.FindObjectOfType<LosePage>(), null);
+        Game.RunUntil(() => Game.Page == "WeaponDisplayPage", 1200);
+        Lobby();
     }
 }

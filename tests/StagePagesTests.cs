@@ -180,4 +180,26 @@ public class StagePagesTests : IDisposable
             Assert.True(overlay == null);
         }
     }
+
+    // The chapter carousel builds its pages on open; swiping left shows chapter 2, swiping right brings chapter 1 back.
+    [Fact]
+    public void ChapterCarouselSwipesBetweenChapters()
+    {
+        int n = UnityEngine.StandIn.Loop.Exceptions.Count;
+        Go("SurvivalModePage");
+        SurvivalModePage page = (SurvivalModePage)PM.CurActivePage;
+        StageAniCtrl sac = page.Sac;
+        Assert.Equal(1, sac.chaper);
+        foreach (int chapter in new[] { 2, 1 })
+        {
+            sac.sr.content.localPosition = new Vector3(chapter == 2 ? -200 : 200, 0, 0);
+            sac.OnPointerUp(null);
+            Game.Run(30);
+            Assert.Equal(Localization.Instance.GetText("chapter" + chapter), sac.name.text);
+            Assert.Equal(chapter, page._stageSelected.cIndex);
+            Assert.Equal(chapter, page.infowidget._stageLevel.chapter_id);
+            Assert.Equal(chapter, sac.trans.Single(t => t.gameObject.activeSelf).GetComponent<StageMSChangeCtrl>().chaper);
+        }
+        Assert.DoesNotContain(UnityEngine.StandIn.Loop.Exceptions.Skip(n), e => e.ToString().Contains("StageAniCtrl"));
+    }
 }

@@ -21,6 +21,7 @@ public class VehicleController : Pawn
     protected override void Awake()
     {
         base.Awake();
+        _aiAgent = GetComponent<AIAgent>();
         vehicle = GetComponent<Vehicle>();
         _moveAgent = GetComponent<VehicleMoveAgent>();
         _uiAgent = GetComponentInChildren<UIAgent>();
@@ -47,9 +48,12 @@ public class VehicleController : Pawn
         InitWithData(data);
     }
 
+    // Its hit-point panel goes on the battle UI, as a bot's does.
     public override void Spawn()
     {
         base.Spawn();
+        _uiAgent.CanvasTransfrom = PVEUIManager.Instance.GetComponent<RectTransform>();
+        _uiAgent.Init(this);
         if (vehicle != null)
         {
             vehicle.Born();

@@ -158,7 +158,7 @@ INSERT INTO "LevelResult" ("id","level_id","desc","type","param1","param2","scor
 (72,100202,'task2',20,1,0,100,10,50,0,0,'task_prompt2'),
 (73,100202,'task3',17,1,1,100,10,50,2,0,'task_prompt3'),
 (74,100203,'task1',15,1,0,100,10,50,1,0,'task_prompt1'),
-(75,100203,'task2',14,1,0,100,10,50,0,0,'task_prompt2'),
+(75,100203,'task2',14,1,0,100,10,50,2,0,'task_prompt2'),
 (76,100203,'task3',16,1,0,100,10,50,0,0,'task_prompt3'),
 (81,100301,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
 (82,100301,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
@@ -404,6 +404,7 @@ INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name"
 (102322,1,1,2,'weapon102322','weapon102322','weapon102322','weapon102322_desc','weapon102322','weapon102322',50,0),
 (3201,3,1,2,'revive','revive','Revive','Revive_desc','Revive','Revive',50,0),
 (3101,3,2,2,'medkit','medkit','Medkit','Medkit_desc','Medkit','Medkit',50,0),
+(3102,3,3,2,'ammobox','ammobox','Ammo box','Ammo box_desc','Ammo box','Ammo box',50,0),
 (1201,5,1,1,'material1201','material1201','Material','Material_desc','Material','Material',50,0),
 (4101,4,1,2,'fragment4101','fragment4101','Fragment','Fragment_desc','Fragment','Fragment',50,0),
 (205001,8,1,1,'skin205001','skin205001','Skin','Skin_desc','Skin','Skin',50,0),
@@ -600,14 +601,16 @@ INSERT INTO "Attribute" ("id","field","color","max_num","units") VALUES
 (20,'attr20',1,100,'');
 INSERT INTO "SkillBase" ("id","type","szPrefab","szIconName","iItemResId","fCoolDown","fDuration","iPlayerBaseDamage","fPlayerSkillFactor","fSkillRange","fSkillDamageRange") VALUES
 (1,1,'Skill_Grenade','skill5101',5101,10,1,100,1,30,5),
-(2,2,'Skill_Medkit','skill3101',3101,10,1,0,1,0,0);
+(2,2,'Skill_Medkit','skill3101',3101,10,1,0,1,0,0),
+(3,0,'AmmoBox','skill3102',3102,10,2,0,1,0,0);
 INSERT INTO "BotProp" ("id","fBaseHP","fGrowHP","fBaseDamage","fGrowDamage","fBaseArmor","fGrowArmor","fHitPercent","fDamagePercent","fEnergyFactor") VALUES
 (1,100,10,10,1,0,0,0.5,1,1);
 INSERT INTO "BotAIConfig" ("id","fSeekEnemyTime","fAimmingTime","fShootingTime","fFireInterval","fStopFireInterval","fEntryBehavior","fAttackPriority","fGuardTime","fCanRetreat") VALUES
 (1,2,1,2,0.5,2,0,0,3,0);
 INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit") VALUES
 (1,1,'Soldier_1',1,'soldier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5),
-(11,1,'Bomb_1',1,'bomb carrier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5);
+(11,1,'Bomb_1',1,'bomb carrier','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5),
+(12,1,'Bomber_1',1,'bomber','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5);
 INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit","iTag") VALUES
 (2,1,'Soldier_1',10,'boss','bot_icon',1,1,3,1,3,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5,5),
 (3,1,'Soldier_1',1,'hostage','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,0,0,2,1,0.8,0.5,6),

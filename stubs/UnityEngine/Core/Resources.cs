@@ -140,6 +140,7 @@ namespace UnityEngine
                 }
                 GameObject target = root;
                 int colon = line.IndexOf(':');
+                string at = colon >= 0 ? line.Substring(0, colon).Trim() + "/" : "";
                 if (colon >= 0)
                 {
                     foreach (string part in line.Substring(0, colon).Trim().Split('/'))
@@ -158,7 +159,7 @@ namespace UnityEngine
                 foreach (string typeName in line.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
                 {
                     Type t = TypeByName(typeName) ?? throw new InvalidOperationException("Prefab " + name + ": no component type " + typeName);
-                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : null, target == root ? sizes : null);
+                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : unassigned.Where(u => u.StartsWith(at)).Select(u => u.Substring(at.Length)).ToList(), target == root ? sizes : null);
                 }
             }
             foreach (string line in lines.Select(l => l.Trim()).Where(l => !l.StartsWith("#") && l.Contains("="))) Assign(root, line);
@@ -172,6 +173,8 @@ namespace UnityEngine
             if (colon > eq) colon = -1;
             GameObject target = colon >= 0 ? root.transform.Find(line.Substring(0, colon).Trim()).gameObject : root;
             string[] path = line.Substring(colon + 1, eq - colon - 1).Trim().Split('.');
+            // "child: GameObject.activeSelf = false": an object the prefab keeps inactive (a template that is copied).
+            if (path[0] == "GameObject") { target.SetActive(bool.Parse(line.Substring(eq + 1).Trim())); return; }
             object owner = target.GetComponent(TypeByName(path[0]));
             for (int i = 1; i < path.Length; i++)
             {
@@ -182,10 +185,16 @@ namespace UnityEngine
                 for (Type t = owner.GetType(); f == null && t != null; t = t.BaseType)
                     f = t.GetField(member, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
                 System.Reflection.PropertyInfo p = f == null ? owner.GetType().GetProperty(member) : null;
-                Type ft = p != null ? p.PropertyType : index >= 0 ? f.FieldType.GetElementType() : f.FieldType;
+                Type ft = p != null ? p.PropertyType : index >= 0 ? f.FieldType.GetElementType() ?? f.FieldType.GetGenericArguments()[0] : f.FieldType;
                 object value = i == path.Length - 1 ? Value(root, ft, line.Substring(eq + 1).Trim()) : null;
                 if (p != null) { p.SetValue(owner, value); continue; }
-                if (index >= 0)
+                if (index >= 0 && f.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
+                {
+                    while (list.Count <= index) list.Add(Serialized(ft));
+                    if (i == path.Length - 1) list[index] = value;
+                    else owner = list[index];
+                }
+                else if (index >= 0)
                 {
                     Array items = (Array)f.GetValue(owner) ?? Array.CreateInstance(ft, 0);
                     if (items.Length <= index)
@@ -209,7 +218,7 @@ namespace UnityEngine
 
         static object Value(GameObject root, Type type, string value)
         {
-            if (type == typeof(GameObject)) return root.transform.Find(value).gameObject;
+            if (type == typeof(GameObject) || type == typeof(Object)) return root.transform.Find(value).gameObject;
             if (typeof(Component).IsAssignableFrom(type)) return root.transform.Find(value).GetComponent(type);
             if (type.IsEnum) return Enum.Parse(type, value);
             float[] v = type == typeof(Vector3) ? value.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
