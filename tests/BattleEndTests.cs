@@ -6,6 +6,7 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issues 7 and 8: what the player does when a stage ends or is paused: retry or continue after a loss,
 // the win page's buttons, pause and abort, and the first-play tutorial battle.
@@ -13,18 +14,6 @@ using Assert = Xunit.Assert;
 public class BattleEndTests
 {
     public BattleEndTests(Game game) { }
-
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
-
-    static void Lobby()
-    {
-        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
-        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
-        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
-        Game.RunUntil(() => Game.Page == "GameMainPage");
-        Game.Run(2);
-    }
 
     // Sets the energy through the game's energy service.
     static void Energy(int ep)

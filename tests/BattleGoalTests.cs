@@ -6,6 +6,7 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 8: stage goals (LevelResult rows of chapter 1 stages 100102-100105) decided in a real battle
 // started from the stage page's fight button, the player's weapon firing at the bots' hit colliders.
@@ -13,18 +14,6 @@ using Assert = Xunit.Assert;
 public class BattleGoalTests
 {
     public BattleGoalTests(Game game) { }
-
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
-
-    static void Lobby()
-    {
-        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
-        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
-        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
-        Game.RunUntil(() => Game.Page == "GameMainPage");
-        Game.Run(2);
-    }
 
     // Chapter 1's stage `no` from SurvivalModePage's fight button (energy topped up through the game's
     // energy service first); returns once the first wave stands.

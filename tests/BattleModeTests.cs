@@ -6,6 +6,7 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 8: the bounty, blacklist and target range modes, each from its own fight button through a won battle (the
 // player's weapon shooting the wave down) to its end service, its result page and back to the lobby.
@@ -13,18 +14,6 @@ using Assert = Xunit.Assert;
 public class BattleModeTests
 {
     public BattleModeTests(Game game) { }
-
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
-
-    static void Lobby()
-    {
-        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
-        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
-        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
-        Game.RunUntil(() => Game.Page == "GameMainPage");
-        Game.Run(2);
-    }
 
     // Test setup: energy for a fight, and stage 100101 won (the state BattleTests' win leaves): the modes' tabs open
     // only after story wins, and the bounty and target range end services settle on the highest won stage's record.

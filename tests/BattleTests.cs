@@ -7,24 +7,13 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 8: a story stage played from the stage page's fight button to its result page and back to the lobby.
 [Collection("game")]
 public class BattleTests
 {
     public BattleTests(Game game) { }
-
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
-
-    static void Lobby()
-    {
-        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
-        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
-        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
-        Game.RunUntil(() => Game.Page == "GameMainPage");
-        Game.Run(2);
-    }
 
     // Energy for one fight, granted through the game's energy service.
     static void Refuel()

@@ -6,24 +6,13 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 8: skills, scope, weapon handling and explosives in a chapter-2 stage started from the fight button.
 [Collection("game")]
 public class BattleWeaponTests
 {
     public BattleWeaponTests(Game game) { }
-
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
-
-    static void Lobby()
-    {
-        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
-        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
-        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
-        Game.RunUntil(() => Game.Page == "GameMainPage");
-        Game.Run(2);
-    }
 
     // Chapter 2's stage n from SurvivalModePage's fight button, with energy for it, up to the player standing at his bunker.
     static void EnterStage(int n)
@@ -116,6 +105,34 @@ public class BattleWeaponTests
         Assert.Equal(1, Owned(3101));
         Equip(5101, 1, 0);
         Equip(3101, 2, 0);
+    }
+
+    // Job 9: an RPG (the bazooka item, 3021) and a focus item in the two slots: the focus counts the stage's focus
+    // goal and not the RPG goal, the RPG then counts its own; both are star goals, so the fight goes on (it is then
+    // aborted from the pause page, unscored).
+    [Fact]
+    public void RpgAndFocusItemsFeedTheirGoals()
+    {
+        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3021,2)", Role.id);
+        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3103,2)", Role.id);
+        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
+        Equip(3021, 1, 2);
+        Equip(3103, 2, 2);
+        EnterStage(2);
+        SkillUIItem rpg = PVEUIManager.Instance.control.skillItems[0], focus = PVEUIManager.Instance.control.skillItems[1];
+        focus.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.True(Goal<TaskUseFocus>().IsComplete);
+        Assert.False(Goal<TaskUseRPG>().IsComplete);
+        rpg.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.True(Goal<TaskUseRPG>().IsComplete);
+        Assert.Equal(new[] { "1", "1" }, new[] { rpg.countText.text, focus.countText.text });
+        Assert.False(FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
+        GameRoot.Instance.SendMessage("OnApplicationPause", true);
+        PVEUIManager.Instance.pausePage.OnClickAbort();
+        Game.RunUntil(() => Game.Page == "WeaponDisplayPage", 1200);
+        Lobby();
+        Equip(3021, 1, 0);
+        Equip(3103, 2, 0);
     }
 
     // Job 9: an ammo box keeps the magazine full for its span (shots spend nothing), then the magazine is as it was

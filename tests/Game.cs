@@ -32,6 +32,19 @@ public sealed class Game
         StartMoney = new[] { top.gold.text, top.diamond.text };
     }
 
+    public static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
+    public static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
+
+    // Closes the pop-ups and goes back to the lobby, where each test begins and ends.
+    public static void Lobby()
+    {
+        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
+        RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
+        if (Page != "GameMainPage") PM.BackToPage("GameMainPage");
+        RunUntil(() => Page == "GameMainPage");
+        Run(2);
+    }
+
     public static string Page
     {
         get { return FrameWork.Singleton<PageManager>.Instance.GetCurPageName(); }

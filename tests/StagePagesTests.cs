@@ -7,6 +7,7 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 7: stage select, the blacklist intro, the energy pop-up and the sub-tutorials, driven through their buttons' handlers.
 // No battle is started: every fight is tried without the energy it needs.
@@ -25,8 +26,6 @@ public class StagePagesTests : IDisposable
         AddEp(1000);
     }
 
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
     static int Diamond { get { return Convert.ToInt32(DBManager.Instance.execute("select diamond from player_money where player_id=?", Role.id)[0]["diamond"]); } }
 
     // Test setup only: adds (or takes) energy the way the game's energy service does.

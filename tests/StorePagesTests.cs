@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 7, shop side: the store, piggy bank, VIP, gift-pack and offer pop-ups, each driven through the handler its button calls.
 [Collection("game")]
@@ -14,7 +15,6 @@ public class StorePagesTests
 {
     public StorePagesTests(Game game) { Lobby(); }
 
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
     static int Pid { get { return UserRoleManager.Instance.userRoleInfo.srvData.id; } }
 
     static void Lobby()

@@ -7,6 +7,7 @@ using Outset;
 using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
+using static OutsetTests.Game;
 
 // Issue 7, the weapon side: the pre-battle hub, the weapon system, the part upgrade page (with its
 // sub-tutorial) and the items page, each driven through the handler its button calls.
@@ -15,18 +16,7 @@ public class WeaponPagesTests
 {
     public WeaponPagesTests(Game game) { Lobby(); }
 
-    static PageManager PM { get { return FrameWork.Singleton<PageManager>.Instance; } }
-    static UserRoleSrvData Role { get { return FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; } }
     static StorageManager Storage { get { return FrameWork.Singleton<StorageManager>.Instance; } }
-
-    static void Lobby()
-    {
-        foreach (PopPageBase pop in PM.popUI.GetComponentsInChildren<PopPageBase>()) pop.Close();
-        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PopPageBase>().Length == 0);
-        if (Game.Page != "GameMainPage") PM.BackToPage("GameMainPage");
-        Game.RunUntil(() => Game.Page == "GameMainPage");
-        Game.Run(2);
-    }
 
     static T Go<T>(string page) where T : PageBase
     {

@@ -160,6 +160,8 @@ INSERT INTO "LevelResult" ("id","level_id","desc","type","param1","param2","scor
 (74,100203,'task1',15,1,0,100,10,50,1,0,'task_prompt1'),
 (75,100203,'task2',14,1,0,100,10,50,2,0,'task_prompt2'),
 (76,100203,'task3',16,1,0,100,10,50,0,0,'task_prompt3'),
+(77,100202,'task4',7,1,0,100,10,50,0,0,'task_prompt1'),
+(78,100202,'task5',8,1,0,100,10,50,0,0,'task_prompt2'),
 (81,100301,'task1',1,1,1,100,10,50,1,1,'task_prompt1'),
 (82,100301,'task2',2,1,2,100,10,50,1,1,'task_prompt2'),
 (83,100301,'task3',3,1,3,100,10,50,1,1,'task_prompt3'),
@@ -405,6 +407,9 @@ INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name"
 (3201,3,1,2,'revive','revive','Revive','Revive_desc','Revive','Revive',50,0),
 (3101,3,2,2,'medkit','medkit','Medkit','Medkit_desc','Medkit','Medkit',50,0),
 (3102,3,3,2,'ammobox','ammobox','Ammo box','Ammo box_desc','Ammo box','Ammo box',50,0),
+(3021,3,4,2,'rpg','rpg','RPG','RPG_desc','RPG','RPG',50,0),
+(3103,3,5,2,'focus','focus','Focus','Focus_desc','Focus','Focus',50,0),
+(3104,3,6,2,'plane','plane','Plane','Plane_desc','Plane','Plane',50,0),
 (1201,5,1,1,'material1201','material1201','Material','Material_desc','Material','Material',50,0),
 (4101,4,1,2,'fragment4101','fragment4101','Fragment','Fragment_desc','Fragment','Fragment',50,0),
 (205001,8,1,1,'skin205001','skin205001','Skin','Skin_desc','Skin','Skin',50,0),
@@ -602,7 +607,10 @@ INSERT INTO "Attribute" ("id","field","color","max_num","units") VALUES
 INSERT INTO "SkillBase" ("id","type","szPrefab","szIconName","iItemResId","fCoolDown","fDuration","iPlayerBaseDamage","fPlayerSkillFactor","fSkillRange","fSkillDamageRange") VALUES
 (1,1,'Skill_Grenade','skill5101',5101,10,1,100,1,30,5),
 (2,2,'Skill_Medkit','skill3101',3101,10,1,0,1,0,0),
-(3,0,'AmmoBox','skill3102',3102,10,2,0,1,0,0);
+(3,0,'AmmoBox','skill3102',3102,10,2,0,1,0,0),
+(5,3,'','skill3021',3021,10,1,100,1,30,5),
+(6,6,'','skill3103',3103,10,5,0,1,0,0),
+(7,9,'','skill3104',3104,10,1,100,1,30,5);
 INSERT INTO "BotProp" ("id","fBaseHP","fGrowHP","fBaseDamage","fGrowDamage","fBaseArmor","fGrowArmor","fHitPercent","fDamagePercent","fEnergyFactor") VALUES
 (1,100,10,10,1,0,0,0.5,1,1);
 INSERT INTO "BotAIConfig" ("id","fSeekEnemyTime","fAimmingTime","fShootingTime","fFireInterval","fStopFireInterval","fEntryBehavior","fAttackPriority","fGuardTime","fCanRetreat") VALUES
