@@ -110,6 +110,8 @@ public class BattleEndTests
     public void TheWinPageDoublesTheGoldByVideoAndLeavesForMissionsOrTheHub()
     {
         DBManager.Instance.executeUpdate("update player_achivement set status=2 where player_id=? and achive_id=13", Role.id);
+        // No level-up on these wins (its view would hold the task button), whatever the tests before have won.
+        DBManager.Instance.executeUpdate("update player set exp=0 where id=?", Role.id);
         WinPage win = Win(EnterStage());
         Assert.NotNull(PVEUIManager.Instance);
         GameObject doubler = win.button;

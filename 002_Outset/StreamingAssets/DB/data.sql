@@ -96,6 +96,8 @@ INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","le
 (100103,100103,1,3,0,1,1011,'Level_1',100102,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100104,100104,1,4,0,1,1011,'Level_1',100103,1,1,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100105,100105,1,5,0,1,1011,'Level_1',100104,1,1,30,30,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100106,100106,1,6,0,1,1011,'Level_1',100105,1,1,35,35,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(100107,100107,1,7,0,1,1011,'Level_1',100106,1,1,40,40,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100201,100201,2,1,0,1,1021,'Level_1',200102,1,1,40,40,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100202,100202,2,2,0,1,1021,'Level_1',100201,1,1,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (100203,100203,2,3,0,1,1021,'Level_1',100202,1,1,50,50,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
@@ -114,6 +116,8 @@ INSERT INTO "Stage" ("id","chapter_id","no","is_elite","type","name","desc","ico
 (100103,1,3,0,1,'stage100103','stage100103_desc','stage_icon'),
 (100104,1,4,0,1,'stage100104','stage100104_desc','stage_icon'),
 (100105,1,5,0,1,'stage100105','stage100105_desc','stage_icon'),
+(100106,1,6,0,1,'stage100106','stage100106_desc','stage_icon'),
+(100107,1,7,0,1,'stage100107','stage100107_desc','stage_icon'),
 (100201,2,1,0,1,'stage100201','stage100201_desc','stage_icon'),
 (100202,2,2,0,1,'stage100202','stage100202_desc','stage_icon'),
 (100203,2,3,0,1,'stage100203','stage100203_desc','stage_icon'),
@@ -151,6 +155,10 @@ INSERT INTO "LevelResult" ("id","level_id","desc","type","param1","param2","scor
 (54,100105,'task4',28,1,0,100,10,50,0,0,'task_prompt4'),
 (55,100105,'task5',3,2,0,100,10,50,0,0,'task_prompt5'),
 (56,100105,'task6',29,1,0,100,10,50,0,0,'task_prompt6'),
+(1061,100106,'task1',13,5,1,100,10,50,1,0,'task_prompt1'),
+(1062,100106,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
+(1071,100107,'task1',31,0,0,100,10,50,1,0,'task_prompt1'),
+(1072,100107,'task2',17,1,1,100,10,50,2,0,'task_prompt2'),
 (61,100201,'task1',5,1,0,100,10,50,1,0,'task_prompt1'),
 (62,100201,'task2',6,1,0,100,10,50,0,0,'task_prompt2'),
 (63,100201,'task3',17,1,1,100,10,50,2,0,'task_prompt3'),
@@ -623,6 +631,9 @@ INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName",
 (2,1,'Soldier_1',10,'boss','bot_icon',1,1,3,1,3,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5,5),
 (3,1,'Soldier_1',1,'hostage','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,0,0,2,1,0.8,0.5,6),
 (4,1,'Soldier_1',1,'elite','bot_icon',1,1,3,1,1,1,1,1,1,10,100,150,11,0.5,20,1,0.8,0.5,0);
+-- the boss agent of stage 100106: strike type 1 with no strike points, so its shield is down from the first hit
+INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit","iTag","iStrickType","iStrickValue","iStrickValueFactor","iStrickDamageFactor","iStrickDuration") VALUES
+(5,1,'Boss_1',10,'boss','bot_icon',1,1,3,1,3,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5,5,1,0,1,2,5);
 INSERT INTO "BotWeapon" ("id","type","weaponid","power") VALUES
 (1,1,1,10);
 INSERT INTO "LeveLScore" ("id","iSoldierLevel","fKilledScore","fShootHeadScore","fMultiKilledScore") VALUES
