@@ -103,7 +103,8 @@ public class BattleModeTests
     }
 
     // The daily trial lends the first store weapon the player does not own: the battle opens on its bubble (paused until
-    // closed), the player fights with it, and the win offers it at the stage's discount; the daily tab then waits a day.
+    // closed), the player fights with it, and the win offers it at the stage's discount, bought from the offer; the daily
+    // tab then waits a day.
     [Fact]
     public void TargetRangeLendsAWeaponAndOffersItAfterTheWin()
     {
@@ -128,6 +129,21 @@ public class BattleModeTests
         Assert.Equal(DAO<PurchaseItem>.GetById(lent.weaponInfo.id).price.ToString(), offer.Yuanjia.text);
         Assert.Null(FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.TargetRangeTempWapon);
         Assert.Equal(TimeState.Update, FrameWork.Singleton<StageManager>.Instance.GetTargetRangeTime().timeState);
+        // Its buy button: with too few diamonds it points to the store's diamond tab; with enough it charges the
+        // discounted price it shows (in diamonds) and adds the weapon to the player's.
+        int price = DAO<PurchaseItem>.GetById(lent.weaponInfo.id).price;
+        DGAddService.Instance.AddReward(0, -Role.diamond, null);   // test setup: no diamonds, then the full price
+        offer.Buy();
+        PM.popUI.GetComponentInChildren<SimplePopPage>().mBtn.onClick.Invoke();
+        Assert.True(PM.popUI.GetComponentInChildren<StorePopPage>().Domin.activeSelf);
+        DGAddService.Instance.AddReward(0, price, null);
+        offer.Buy();
+        int charged = price - Role.diamond;
+        Assert.Equal(offer.Xianjia.text, charged.ToString());
+        Assert.True(charged < price);
+        Assert.Single(DBManager.Instance.execute("select id from player_weapon where player_id=? and weapon_id=?", Role.id, lent.weaponInfo.id));
+        Assert.NotNull(PM.popUI.GetComponentInChildren<AchievementsPopPage>());
+        FrameWork.Singleton<StorageManager>.Instance.ReqWeaponSell(lent.weaponInfo.id, () => { }, null);   // test cleanup: not owned again
         Leave(win);
         FrameWork.Singleton<TimeManager>.Instance.InitTime(Constant.DailyTaskModTimeID, 0);   // test cleanup: a new day
     }
