@@ -198,15 +198,7 @@ namespace UnityEngine.StandIn
                     else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, Child(c, f.Name).transform);
                     else if (typeof(Component).IsAssignableFrom(ft) && Owner(c, ft) != null) f.SetValue(c, WithContent(Owner(c, ft)));
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
-                    {
-                        GameObject child = Child(c, f.Name);
-                        Component added = child.AddComponentRaw(ft);
-                        // Unity's UI controls come with the Image they draw.
-                        if (added is UI.Selectable && child.GetComponent<UI.Image>() == null) child.AddComponentRaw(typeof(UI.Image));
-                        WithContent(added);
-                        if (depth < 3) Fill(added, depth + 1, Inner(unassigned, f.Name));
-                        f.SetValue(c, added);
-                    }
+                        f.SetValue(c, Blank(Child(c, f.Name), ft, depth, Inner(unassigned, f.Name)));
                     else if (!typeof(Object).IsAssignableFrom(ft) && !ft.IsValueType && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
@@ -224,21 +216,26 @@ namespace UnityEngine.StandIn
                 object item = null;
                 if (et == typeof(GameObject)) item = child;
                 else if (typeof(Transform).IsAssignableFrom(et)) item = child.transform;
-                else if (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract)
-                {
-                    Component added = child.AddComponentRaw(et);
-                    if (added is UI.Selectable) child.AddComponentRaw(typeof(UI.Image));
-                    if (depth < 3) Fill(added, depth + 1);
-                    item = added;
-                }
+                else if (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract) item = Blank(child, et, depth, null);
                 if (f.FieldType.IsArray) items[i] = item;
                 else items.Add(item);
             }
             return items;
         }
 
+        // A blank component on its own child, filled in turn (three levels deep at most).
+        static Component Blank(GameObject child, Type type, int depth, ICollection<string> unassigned)
+        {
+            Component added = child.AddComponentRaw(type);
+            // Unity's UI controls come with the Image they draw.
+            if (added is UI.Selectable && child.GetComponent<UI.Image>() == null) child.AddComponentRaw(typeof(UI.Image));
+            WithContent(added);
+            if (depth < 3) Fill(added, depth + 1, unassigned);
+            return added;
+        }
+
         // "-child/field" leaves a serialized reference of the component on that child unassigned.
-        static ICollection<string> Inner(ICollection<string> unassigned, string field)
+        internal static ICollection<string> Inner(ICollection<string> unassigned, string field)
         {
             return unassigned?.Where(u => u.StartsWith(field + "/")).Select(u => u.Substring(field.Length + 1)).ToList();
         }

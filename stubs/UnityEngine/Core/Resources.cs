@@ -114,8 +114,15 @@ namespace UnityEngine
         // A .prefab placeholder with no root component line gets the component named like the prefab.
         static IEnumerable<string> PrefabLines(string name, string[] lines)
         {
-            bool rootListed = lines.Any(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#") && !l.Trim().StartsWith("-") && !l.Contains(":") && !l.Trim().EndsWith("]") && !l.Contains(">") && !l.Contains("="));
+            bool rootListed = lines.Select(l => l.Trim()).Any(l => !ReadApart(l) && !l.Contains(">") && !l.Contains(":"));
             return rootListed || TypeByName(name) == null ? lines : lines.Prepend(name);
+        }
+
+        // Blank lines, comments, and the "-field", "field[N]" and "... = value" lines, which are read apart from the
+        // lines that name components or move a child.
+        static bool ReadApart(string line)
+        {
+            return line.Length == 0 || line.StartsWith("#") || line.StartsWith("-") || line.EndsWith("]") || line.Contains("=");
         }
 
         // A .prefab placeholder lists the root's component types one a line, "child/path: TypeA, TypeB" for children,
@@ -131,7 +138,7 @@ namespace UnityEngine
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#") || line.StartsWith("-") || line.EndsWith("]") || line.Contains("=")) continue;
+                if (ReadApart(line)) continue;
                 if (line.Contains(">"))
                 {
                     string[] move = line.Split('>');
@@ -140,10 +147,10 @@ namespace UnityEngine
                 }
                 GameObject target = root;
                 int colon = line.IndexOf(':');
-                string at = colon >= 0 ? line.Substring(0, colon).Trim() + "/" : "";
+                string childPath = colon >= 0 ? line.Substring(0, colon).Trim() : null;
                 if (colon >= 0)
                 {
-                    foreach (string part in line.Substring(0, colon).Trim().Split('/'))
+                    foreach (string part in childPath.Split('/'))
                     {
                         Transform child = target.transform.Find(part);
                         if (child == null)
@@ -159,7 +166,7 @@ namespace UnityEngine
                 foreach (string typeName in line.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
                 {
                     Type t = TypeByName(typeName) ?? throw new InvalidOperationException("Prefab " + name + ": no component type " + typeName);
-                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : unassigned.Where(u => u.StartsWith(at)).Select(u => u.Substring(at.Length)).ToList(), target == root ? sizes : null);
+                    if (target.GetComponent(t) == null) Placeholder.Fill(target.AddComponentRaw(t), 0, target == root ? unassigned : Placeholder.Inner(unassigned, childPath), target == root ? sizes : null);
                 }
             }
             foreach (string line in lines.Select(l => l.Trim()).Where(l => !l.StartsWith("#") && l.Contains("="))) Assign(root, line);
