@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using LitJson;
 using Outset;
 using UnityEngine;
 
@@ -42,7 +43,6 @@ namespace SDK
         internal abstract void SubscriptionCallBack(string data);
         internal abstract void PurchaseCallBack(string data);
         public abstract void Subscription(string sku);
-        public abstract void PurchaseSuccessCallBack(string sku);
         public abstract bool QuerySubscription(string sku);
         public abstract void OpenEmail();
         public abstract void OpenAPPMarket();
@@ -52,6 +52,35 @@ namespace SDK
         public abstract void Login();
         public abstract bool IsLogined();
         public abstract void Restore();
+
+        // A paid sku: the caller's own reward (PaySucceed) if it set one, else the pack's diamonds, doubled on the
+        // first purchase of the sku.
+        public virtual void PurchaseSuccessCallBack(string sku)
+        {
+            Debug.Log("购买成功后的回调--------------");
+            if (this.PaySucceed != null)
+            {
+                this.PaySucceed();
+                this.PaySucceed = null;
+                FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
+                return;
+            }
+
+            Dictionary<string, string> queryInfo = new Dictionary<string, string>();
+            queryInfo.Add("playerId", FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString());
+            queryInfo.Add("gp", sku);
+            if (PlayerPrefs.GetString(sku, "0") == "1")
+            {
+                queryInfo.Add("isFirstTime", "0");
+            }
+            else
+            {
+                queryInfo.Add("isFirstTime", "1");
+                PlayerPrefs.SetString(sku, "1");
+            }
+
+            DBuyService.Instance.dBuy(queryInfo, (JsonData data) => { FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull(); }, (int ec) => { FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull(); }, null);
+        }
 
         public virtual void SubscriptionSuccessCallBack(string sku)
         {
