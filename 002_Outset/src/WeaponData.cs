@@ -244,7 +244,7 @@ public class WeaponData
 
     public bool IsDownloading()
     {
-        // a weapon row re-read from the store (StorageManager.OnWeaponChange) has no downloader yet
+        // a weapon gets its downloader when its download is first asked for (StartWeaponDown)
         return downloader != null && (downloader.isDownloading || Singleton<DownloadMgr>.Instance.IsDownloadingAsset(downloader.AssetName));
     }
 
