@@ -7,6 +7,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
+using static OutsetTests.Battle;
 
 // Issues 7 and 8: what the player does when a stage ends or is paused: retry or continue after a loss,
 // the win page's buttons, pause and abort, and the first-play tutorial battle.
@@ -26,30 +27,7 @@ public class BattleEndTests
     {
         Lobby();
         Energy(5);
-        PM.GoPage("SurvivalModePage", new StageSelect(1, StageSelect.Default.cType, 1, StageSelect.Default.lType));
-        Game.RunUntil(() => Game.Page == "SurvivalModePage");
-        GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;
-        Object.FindObjectOfType<SurvivalModePage>().AttackBtnClicked();
-        return Fighting();
-    }
-
-    static Pawn Fighting()
-    {
-        Game.RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && Pawn.AlivedPawns.Exists(p => p != null), 1200);
-        return Pawn.AlivedPawns.Find(p => p != null);
-    }
-
-    static LosePage Die(Pawn bot)
-    {
-        ActionController player = ActorManager.Instance.LocalPlayer;
-        for (int i = 0; i < 100 && player.IsAlived; i++)
-        {
-            player.OnHit(bot, bot.ConfigData.weaponDamage, player.transform.position, -Vector3.forward, BodyType.Chest);
-            Game.Run(5);
-        }
-        Game.RunUntil(() => Object.FindObjectOfType<LosePage>() != null, 600);
-        Game.Run(30);
-        return Object.FindObjectOfType<LosePage>();
+        return Fight(1, 1);
     }
 
     static void Call(object target, string method)

@@ -7,6 +7,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
+using static OutsetTests.Battle;
 
 // Issue 8: stage goals (LevelResult rows of chapter 1 stages 100102-100105) decided in a real battle
 // started from the stage page's fight button, the player's weapon firing at the bots' hit colliders.
@@ -19,13 +20,7 @@ public class BattleGoalTests
     // energy service first); returns once the first wave stands.
     static void EnterStage(int no, int bots)
     {
-        Lobby();
-        if (Role.ep < 1) AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "5" }, { "pid", Role.id.ToString() } }, null);
-        PM.GoPage("SurvivalModePage", new StageSelect(1, StageSelect.Default.cType, no, StageSelect.Default.lType));
-        Game.RunUntil(() => Game.Page == "SurvivalModePage");
-        GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;
-        Object.FindObjectOfType<SurvivalModePage>().AttackBtnClicked();
-        Game.RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && Pawn.AlivedPawns.FindAll(p => p != null).Count == bots, 1200);
+        Fight(1, no, () => Pawn.AlivedPawns.FindAll(p => p != null).Count == bots);
     }
 
     static Pawn Bot(int tag)
@@ -33,39 +28,10 @@ public class BattleGoalTests
         return Pawn.AlivedPawns.Find(p => p != null && p.ConfigData.tag == tag && p != ActorManager.Instance.LocalPlayer);
     }
 
-    // The fire button pressed and let go until the condition holds.
-    static void FireUntil(System.Func<bool> done)
-    {
-        BattleControl control = PVEUIManager.Instance.control;
-        for (int i = 0; i < 60 && !done(); i++)
-        {
-            control.OnFireDown();
-            control.OnFireUp();
-            Game.Run(20);
-        }
-        Assert.True(done());
-    }
-
     static string Stars(int stage)
     {
         List<Dictionary<string, object>> rows = DataStore.Instance.Query("select stars from player_stage_level where stage_level_id = " + stage);
         return rows.Count == 0 ? "" : rows[0]["stars"].ToString();
-    }
-
-    static WinPage Won()
-    {
-        Game.RunUntil(() => Object.FindObjectOfType<WinPage>() != null, 600);
-        Assert.Null(Object.FindObjectOfType<LosePage>());
-        return Object.FindObjectOfType<WinPage>();
-    }
-
-    // As BattleTests: the win page's OK button leaves unless its own flow has already gone back.
-    static void LeaveWin(WinPage win)
-    {
-        Game.Run(10);
-        if (PVEUIManager.Instance != null) win.OnClickOK();
-        Game.RunUntil(() => PVEUIManager.Instance == null && (Game.Page == "SurvivalModePage" || Game.Page == "WeaponDisplayPage"), 1200);
-        Lobby();
     }
 
     // The lose page names the goal that failed; its continue button leaves.
@@ -89,7 +55,7 @@ public class BattleGoalTests
         EnterStage(2, 2);
         Pawn boss = Bot(5), soldier = Bot(0);
         Assert.Equal(10, boss.ConfigData.iUnitype);
-        FireUntil(() => !boss.IsAlived);
+        FireUntil(() => !boss.IsAlived, 60);
         WinPage win = Won();
         Assert.True(soldier.IsAlived);
         // Stars: the kill goal (21) and the 120-second time limit (22).
@@ -116,7 +82,7 @@ public class BattleGoalTests
         EnterStage(4, 2);
         Pawn hostage = Bot(6), boss = Bot(5);
         Assert.Equal(GROUP_ID.FriendlyForces, hostage._aiAgent._groupId);
-        FireUntil(() => !hostage.IsAlived);
+        FireUntil(() => !hostage.IsAlived, 60);
         Assert.True(boss.IsAlived);
         Lost(43);
     }
@@ -127,7 +93,7 @@ public class BattleGoalTests
     public void PrecisionKillsEarnTheirGoals()
     {
         EnterStage(5, 1);
-        FireUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
+        FireUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked, 60);
         WinPage win = Won();
         Assert.Equal(2, LevelScoreManager.HeadShootCount);
         Assert.Equal(1, LevelScoreManager.LimbaKillCount);
@@ -144,7 +110,7 @@ public class BattleGoalTests
     {
         EnterStage(3, 1);
         Pawn first = Bot(0);
-        FireUntil(() => !first.IsAlived);
+        FireUntil(() => !first.IsAlived, 60);
         BattleControl control = PVEUIManager.Instance.control;
         Game.RunUntil(() => control.btn_Move.gameObject.activeSelf);
         typeof(BattleControl).GetMethod("OnClickMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);

@@ -7,6 +7,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
+using static OutsetTests.Battle;
 
 // Issue 8: the bounty, blacklist and target range modes, each from its own fight button through a won battle (the
 // player's weapon shooting the wave down) to its end service, its result page and back to the lobby.
@@ -43,20 +44,10 @@ public class BattleModeTests
     // button and returns the result page.
     static WinPage Win(int ep)
     {
-        Game.RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && Pawn.AlivedPawns.Exists(p => p != null), 1200);
+        Pawn bot = Fighting();
         Assert.Equal(ep, Role.ep);
-        Pawn bot = Pawn.AlivedPawns.Find(p => p != null);
-        BattleControl control = PVEUIManager.Instance.control;
-        for (int i = 0; i < 40 && bot.IsAlived; i++)
-        {
-            control.OnFireDown();
-            control.OnFireUp();
-            Game.Run(20);
-        }
-        Assert.False(bot.IsAlived);
-        Game.RunUntil(() => UnityEngine.Object.FindObjectOfType<WinPage>() != null, 600);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<LosePage>());
-        return UnityEngine.Object.FindObjectOfType<WinPage>();
+        FireUntil(() => !bot.IsAlived, 40);
+        return Won();
     }
 
     static void Leave(WinPage win)

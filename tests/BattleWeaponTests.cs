@@ -7,6 +7,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
+using static OutsetTests.Battle;
 
 // Issue 8: skills, scope, weapon handling and explosives in a chapter-2 stage started from the fight button.
 [Collection("game")]
@@ -17,13 +18,7 @@ public class BattleWeaponTests
     // Chapter 2's stage n from SurvivalModePage's fight button, with energy for it, up to the player standing at his bunker.
     static void EnterStage(int n)
     {
-        Lobby();
-        if (Role.ep < 1) AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "5" }, { "pid", Role.id.ToString() } }, null);
-        PM.GoPage("SurvivalModePage", new StageSelect(2, StageSelect.Default.cType, n, StageSelect.Default.lType));
-        Game.RunUntil(() => Game.Page == "SurvivalModePage");
-        GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;
-        Object.FindObjectOfType<SurvivalModePage>().AttackBtnClicked();
-        Game.RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && Pawn.AlivedPawns.Exists(p => p != null), 1200);
+        Fight(2, n);
         // The stage briefing is shown at the first wave; the player taps it away.
         Game.RunUntil(() => PVEUIManager.Instance.indicator.isShowedTargetTask);
         PVEUIManager.Instance.indicator.CloseTaskShow();
@@ -37,6 +32,16 @@ public class BattleWeaponTests
         FrameWork.Singleton<StorageManager>.Instance.ReqItemSkillChange(item, Role.id, slot, count, () => { }, null);
     }
 
+    // Test setup: the player holds `firstCount` of the first item and `secondCount` of the second, equipped in item slots 1 and 2.
+    static void Stock(int first, int firstCount, int second, int secondCount)
+    {
+        foreach (int[] item in new[] { new[] { first, firstCount }, new[] { second, secondCount } })
+            DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,?,?)", Role.id, item[0], item[1]);
+        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
+        Equip(first, 1, firstCount);
+        Equip(second, 2, secondCount);
+    }
+
     static int Owned(int item)
     {
         return System.Convert.ToInt32(DataStore.Instance.Query("select count from player_consumable where player_id = ? and prop_id = ?", Role.id, item)[0]["count"]);
@@ -47,33 +52,11 @@ public class BattleWeaponTests
         return (T)TaskManager.CurrentStageTaskList.Find(t => t is T);
     }
 
-    // Ends a won stage: the win page's OK (if the page has not moved on by itself), back to the lobby.
-    static void LeaveWin()
-    {
-        Game.RunUntil(() => Object.FindObjectOfType<WinPage>() != null, 600);
-        Game.Run(10);
-        if (PVEUIManager.Instance != null) Object.FindObjectOfType<WinPage>().OnClickOK();
-        Game.RunUntil(() => PVEUIManager.Instance == null && (Game.Page == "SurvivalModePage" || Game.Page == "WeaponDisplayPage"), 1200);
-        Lobby();
-    }
-
-    static void FireUntil(System.Func<bool> done)
-    {
-        BattleControl control = PVEUIManager.Instance.control;
-        for (int i = 0; i < 200 && !done(); i++)
-        {
-            control.OnFireDown();
-            control.OnFireUp();
-            Game.Run(20);
-        }
-        Assert.True(done());
-    }
-
     // Shoots the stage's waves down and leaves the won stage.
     static void LeaveStage()
     {
-        FireUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
-        LeaveWin();
+        FireUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked, 200);
+        LeaveWin(Won());
     }
 
     // Job 9: the grenade and medkit equipped in the two item slots show as the battle's item buttons; each tap
@@ -81,11 +64,7 @@ public class BattleWeaponTests
     [Fact]
     public void SkillItemButtonsSpendItemsAndFeedTheirGoals()
     {
-        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,5101,3)", Role.id);
-        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3101,2)", Role.id);
-        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
-        Equip(5101, 1, 3);
-        Equip(3101, 2, 2);
+        Stock(5101, 3, 3101, 2);
         EnterStage(1);
         SkillUIItem grenade = PVEUIManager.Instance.control.skillItems[0], medkit = PVEUIManager.Instance.control.skillItems[1];
         Assert.Equal(new[] { "3", "2" }, new[] { grenade.countText.text, medkit.countText.text });
@@ -100,7 +79,7 @@ public class BattleWeaponTests
 
         grenade.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Assert.Equal("2", grenade.countText.text);
-        LeaveWin();
+        LeaveWin(Won());
         Assert.Equal(2, Owned(5101));
         Assert.Equal(1, Owned(3101));
         Equip(5101, 1, 0);
@@ -113,11 +92,7 @@ public class BattleWeaponTests
     [Fact]
     public void RpgAndFocusItemsFeedTheirGoals()
     {
-        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3021,2)", Role.id);
-        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3103,2)", Role.id);
-        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
-        Equip(3021, 1, 2);
-        Equip(3103, 2, 2);
+        Stock(3021, 2, 3103, 2);
         EnterStage(2);
         SkillUIItem rpg = PVEUIManager.Instance.control.skillItems[0], focus = PVEUIManager.Instance.control.skillItems[1];
         focus.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -140,11 +115,7 @@ public class BattleWeaponTests
     [Fact]
     public void AnAmmoBoxGivesEndlessAmmoForItsSpan()
     {
-        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,3102,2)", Role.id);
-        DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,5101,2)", Role.id);
-        FrameWork.Singleton<StorageManager>.Instance.InitConsumableData();
-        Equip(3102, 1, 2);
-        Equip(5101, 2, 2);
+        Stock(3102, 2, 5101, 2);
         EnterStage(1);
         BattleControl control = PVEUIManager.Instance.control;
         HWeapon gun = Player._weaponManager.MasterWeapon;
@@ -159,7 +130,7 @@ public class BattleWeaponTests
         Assert.Equal(5, gun.CurrAmmoTotal);
         Assert.InRange(gun.CurrAmmo, 0, 5);
         control.skillItems[1].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();  // the grenade wins the stage
-        LeaveWin();
+        LeaveWin(Won());
         Assert.Equal(1, Owned(3102));
         Equip(3102, 1, 0);
         Equip(5101, 2, 0);
@@ -230,7 +201,7 @@ public class BattleWeaponTests
             Shoot();
             Game.RunUntil(() => FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
             Assert.True(Goal<TaskOnlyUseWeapon>().IsComplete);
-            LeaveWin();
+            LeaveWin(Won());
         }
         finally
         {
@@ -289,13 +260,13 @@ public class BattleWeaponTests
     {
         EnterStage(3);
         Pawn truck = Pawn.AlivedPawns.Find(p => p is VehicleController), bomb = Pawn.AlivedPawns.Find(p => p is BombActionController);
-        FireUntil(() => bomb == null);  // blown up and gone
+        FireUntil(() => bomb == null, 200);  // blown up and gone
         Assert.True(Goal<TaskBombboom>().IsComplete);
         Assert.True(truck.IsAlived);
         Assert.False(Goal<TaskDestroyVehicle>().IsComplete);
-        FireUntil(() => !truck.IsAlived);
+        FireUntil(() => !truck.IsAlived, 200);
         Assert.True(Goal<TaskDestroyVehicle>().IsComplete);
-        LeaveWin();
+        LeaveWin(Won());
     }
 
     // Job 12: the bomber reaches his spot (the spot's trigger calls him as he walks in; bots do not walk here), his

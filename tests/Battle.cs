@@ -1,0 +1,86 @@
+namespace OutsetTests;
+
+using System;
+using System.Collections.Generic;
+using Outset;
+using UnityEngine;
+using Assert = Xunit.Assert;
+using static OutsetTests.Game;
+
+// What the battle tests share: a fight started from the stage page's fight button, the fire button, the player's death
+// and leaving a won stage.
+public static class Battle
+{
+    // Test setup: energy for one fight, granted through the game's energy service.
+    public static void Refuel()
+    {
+        if (Role.ep < 1) AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "5" }, { "pid", Role.id.ToString() } }, null);
+    }
+
+    // The chapter's stage from SurvivalModePage's fight button, with energy for it; returns the first bot once the battle
+    // is up and `ready` holds (by default: a bot stands).
+    public static Pawn Fight(int chapter, int stage, Func<bool> ready = null)
+    {
+        Lobby();
+        Refuel();
+        PM.GoPage("SurvivalModePage", new StageSelect(chapter, StageSelect.Default.cType, stage, StageSelect.Default.lType));
+        RunUntil(() => Page == "SurvivalModePage");
+        GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.SinglePVE;
+        UnityEngine.Object.FindObjectOfType<SurvivalModePage>().AttackBtnClicked();
+        return Fighting(ready);
+    }
+
+    // Runs until the battle is up and `ready` holds (by default: a bot stands); returns the first bot.
+    public static Pawn Fighting(Func<bool> ready = null)
+    {
+        RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && (ready ?? (() => FirstBot != null))(), 1200);
+        return FirstBot;
+    }
+
+    public static Pawn FirstBot { get { return Pawn.AlivedPawns.Find(p => p != null); } }
+
+    // The fire button pressed and let go, a shot every 20 frames, until `done` holds; at most `shots` shots.
+    public static void FireUntil(Func<bool> done, int shots)
+    {
+        BattleControl control = PVEUIManager.Instance.control;
+        for (int i = 0; i < shots && !done(); i++)
+        {
+            control.OnFireDown();
+            control.OnFireUp();
+            Run(20);
+        }
+        Assert.True(done());
+    }
+
+    // The bot's weapon damage through the player's own hit path until he dies; returns the lose page.
+    public static LosePage Die(Pawn bot)
+    {
+        ActionController player = ActorManager.Instance.LocalPlayer;
+        for (int i = 0; i < 100 && player.IsAlived; i++)
+        {
+            player.OnHit(bot, bot.ConfigData.weaponDamage, player.transform.position, -Vector3.forward, BodyType.Chest);
+            Run(5);
+        }
+        Assert.False(player.IsAlived);
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<LosePage>() != null, 600);
+        Run(30);
+        return UnityEngine.Object.FindObjectOfType<LosePage>();
+    }
+
+    // The win page, once shown, with no lose page beside it.
+    public static WinPage Won()
+    {
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<WinPage>() != null, 600);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<LosePage>());
+        return UnityEngine.Object.FindObjectOfType<WinPage>();
+    }
+
+    // Leaves a won stage: the win page's OK button, unless its own flow has already gone back, then the lobby.
+    public static void LeaveWin(WinPage win)
+    {
+        Run(10);
+        if (PVEUIManager.Instance != null) win.OnClickOK();
+        RunUntil(() => PVEUIManager.Instance == null && (Page == "SurvivalModePage" || Page == "WeaponDisplayPage"), 1200);
+        Lobby();
+    }
+}
