@@ -269,7 +269,6 @@ public class AdvertisingManager : FrameWork.Singleton<AdvertisingManager>
         else
         {
             module_state.Instance.AddModule_State(Constant.Advertisement);
-            pms = UserRoleManager.Instance.GetPlayerModuleStatus(Constant.Advertisement);
             return true;
         }
     }

@@ -1,3 +1,4 @@
+using CloudStorageProtocol;
 
 
 /// <summary>

@@ -317,7 +317,7 @@ public class GAManager
 
     public void TutorialStageCheck(string GAEventName)
     {
-        // Sends only while the tutorial phase is below NONE, and only once per key.
+        // Sends only while the tutorial phase is before End, and only once per key.
         if (UnityEngine.PlayerPrefs.GetInt(GAEventName, 0) == 0 && GlobalMiscData.TutorialPhase < TutorialPhase.End)
         {
             SDK.GAEventKey.DirectSendEvent(GAEventName, 1);

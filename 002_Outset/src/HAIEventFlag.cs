@@ -384,7 +384,7 @@ public enum BotEvent
     StartLoadTarget,
 
     /// <summary>
-    /// Max is 1, the count of events before it.
+    /// Max is 2, the count of events before it.
     /// </summary>
     Max,
 

@@ -11,8 +11,7 @@ public class PlayerDBTableNames
 
     }
     /// <summary>
-    /// Order must match PlayerDBTableNameIndex. New names go at the end and need the bound check
-    /// updated.
+    /// Order must match PlayerDBTableNameIndex. New names go at the end.
     /// </summary>
     static readonly string[] _tableNames = new string[] 
                                                         {

@@ -2,6 +2,7 @@ using UnityEngine;
 using FrameWork;
 using Outset;
 using System;
+using Outset.AI;
 
 
 /// <summary>

@@ -45,7 +45,7 @@ public class ReplacePage : PopPageBase
     {
         if(_type == 1)
         {
-            // The trailing 1 selects the left slot; the icons are redrawn only after the request
+            // equiped 1 selects the left slot; the icons are redrawn only after the request
             // succeeds, and failures are ignored.
             FrameWork.Singleton<StorageManager>.Instance.ReqItemSkillChange(_id, FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, 1, 1,
                 () =>

@@ -47,11 +47,6 @@ public class SimplePopPage : PopPageBase
 
     private Options _options;
 
-    public Options CurOptions
-    {
-        get { return _options; }
-    }
-
     public override void Init(params object[] options)
     {
         base.Init(options);

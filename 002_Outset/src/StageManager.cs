@@ -180,7 +180,7 @@ public class StageManager : Singleton<StageManager>
 
 	public void InitMultipleStageResultData()
 	{
-		List<T_PlayerMultipleStage> pairs = DAO<T_PlayerMultipleStage>.GetInfosWithSqlPrepare("select * from player_multiple_stage");
+		List<T_PlayerMultipleStage> pairs = DAO<T_PlayerMultipleStage>.GetAllInfos("player_multiple_stage");
 		for (int i=0; i<pairs.Count; ++i)
 		{
 			MultipleStage data = new MultipleStage();

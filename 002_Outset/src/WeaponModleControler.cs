@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using garsato;
 using Outset;
 using FrameWork;
 using UnityEngine.UI;

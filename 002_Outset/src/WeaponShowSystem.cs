@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CloudStorageProtocol;
 
 /// <summary>
 /// 用于武器展示界面的武器数据切换

@@ -273,9 +273,8 @@ namespace Outset
         public bool BindParamString(IntPtr stmHandle, int idx, string value)
         {
             byte[] utf8 = ToUtf8(value);
-            // The length leaves out the trailing zero byte, which would otherwise be part of the
-            // value. A null destructor pointer means SQLITE_STATIC, so the array must stay alive
-            // until the step.
+            // The length leaves out the trailing zero byte. A null destructor pointer means
+            // SQLITE_STATIC, so the array must stay alive until the step.
             return (SqliteDLL.sqlite3_bind_text(stmHandle, idx, utf8, utf8.Length - 1, IntPtr.Zero) == SqliteDLL.SQLITE_OK);
         }
 

@@ -183,7 +183,6 @@ namespace FrameWork.HotUpdate
                         }
                     }
 
-                    // MultiDownloader takes "path|size" entries
                     string entry = f + "|" + keyValue[keyValue.Length - 1];
                     if (isNew && !filelist.Contains(entry))
                     {
