@@ -21,15 +21,25 @@ public class BattleTests
         return DataStore.Instance.Query("select * from player_stage_level where stage_level_id = 100101");
     }
 
+    static T Shown<T>(WinPage win, string field)
+    {
+        return (T)typeof(WinPage).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(win);
+    }
+
+    // The kill's drop (the bot's loot pack, 11) pays the item its row names, and the win page's gold line is the gold paid.
     [Fact]
     public void ShootingTheWaveDownWinsTheStage()
     {
         int gold = Role.gold;
         Pawn bot = Fight(1, 1);
+        bot.ConfigData.DropRate = 1f;   // test setup: the kill's drop roll comes up
         FireUntil(() => !bot.IsAlived, 40);
         WinPage win = Won();
         Assert.Equal(1L, System.Convert.ToInt64(StageRow()[0]["status"]));
         Assert.True(Role.gold > gold);
+        Assert.Equal("+" + (Role.gold - gold), Shown<UnityEngine.UI.Text>(win, "GoldText").text);
+        // The awards: the stage's gold, its exp, then the kill's drop.
+        Assert.Equal(new[] { 900001, 1003, 3201 }, Shown<PVELevelManager.SrvAward[]>(win, "_awards").Take(3).Select(a => a.id));
         // The page runs the level-up and prepare-page flow at once, which goes back to SurvivalModePage
         // unless an achievement waits to be claimed; then its OK button leaves.
         LeaveWin(win);
@@ -43,6 +53,11 @@ public class BattleTests
         bool won = StageRow().Exists(r => System.Convert.ToInt64(r["status"]) == 1);
         int gold = Role.gold, ep = Role.ep;
         Pawn bot = Fight(1, 1);
+        // The bot's own gun (its BotWeapon row), fired as its behaviour task fires it at the player, lands on the player's
+        // hit part at the stage's hit rate.
+        ActionController player = ActorManager.Instance.LocalPlayer;
+        ((BotAgent)bot._aiAgent).SetTarget(player);
+        Game.RunUntil(() => { bot._aiAgent.StartFire(); return player._hitPoint.Value < player._hitPoint.Max; }, 600);
         LosePage lose = Die(bot);
         Assert.Null(Object.FindObjectOfType<WinPage>());
         Assert.True(bot.IsAlived);

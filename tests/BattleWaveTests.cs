@@ -36,6 +36,8 @@ public class BattleWaveTests
             Assert.False(goal.IsComplete);
             Assert.False(FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
             FireUntil(() => !bot.IsAlived, 60);
+            // Each kill takes the battle rank a step up (B at the first score, SSS at the fourth kill).
+            Assert.Equal(wave + 2, PVEGameManager.Instance.DataManager.RankLevel);
             last = bot;
         }
         Assert.Equal(4, goal.CompleteCount);

@@ -39,14 +39,11 @@ public class AmmoBox : HSkillRoutine
         base.OnFinish();
         ActionController ac = _owner.AcOwner;
         ac.AIAgent._weaponManager.MasterWeapon._NotReduceAmmo = false;
-        if (ac.AIAgent._weaponManager.SecondWeapon != null)
-            ac.AIAgent._weaponManager.SecondWeapon._NotReduceAmmo = false;
+        ac.AIAgent._weaponManager.SecondWeapon._NotReduceAmmo = false;
         ac.AIAgent._weaponManager.MasterWeapon.CurrAmmo = MCurAmmo;
-        if (ac.AIAgent._weaponManager.SecondWeapon != null)
-            ac.AIAgent._weaponManager.SecondWeapon.CurrAmmo = SCurAmmo;
+        ac.AIAgent._weaponManager.SecondWeapon.CurrAmmo = SCurAmmo;
         ac.AIAgent._weaponManager.MasterWeapon.CurrAmmoTotal = MTotalAmmo;
-        if (ac.AIAgent._weaponManager.SecondWeapon != null)
-            ac.AIAgent._weaponManager.SecondWeapon.CurrAmmoTotal = STotalAmmo;
+        ac.AIAgent._weaponManager.SecondWeapon.CurrAmmoTotal = STotalAmmo;
         PVEUIManager.Instance.OnFireAmmo(ac.AIAgent._weaponManager.CurrentWeapon().CurrAmmo, ac.AIAgent._weaponManager.CurrentWeapon().CurrAmmoTotal);
         MCurAmmo = 0;
         SCurAmmo = 0;

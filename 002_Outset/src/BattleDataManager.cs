@@ -6,8 +6,9 @@ using UnityEngine;
 /// </summary>
 public class BattleDataManager
 {
-    // Assess score of a full meter; the rank goes B, A, S, SS, SSS over it.
-    public const float AssessScoreFull = 8f;
+    // Assess score of a full meter; the rank goes B, A, S, SS, SSS over it. The callers add a bot's hit, headshot or kill score
+    // (BotBase: tens for a hit, a hundred or more for a kill), so a step takes a run of hits.
+    public const float AssessScoreFull = 400f;
 
     public BattleData ClientData;
     public float Assess_Score;
@@ -20,7 +21,6 @@ public class BattleDataManager
     public int KillCount { get; private set; }
     public int HeadShot { get; private set; }
     public int OnHeadShot { get; private set; }
-    public int TotalDamage { get; private set; }
     public int RankLevel { get; private set; }
 
     // A kill within the combo time goes on with the combo.
@@ -79,9 +79,9 @@ public class BattleDataManager
         }
     }
 
+    // The damage of each shot is not kept.
     public void OnPlayerShot(int damage)
     {
-        TotalDamage += damage;
     }
 
     public void ResetTempData()
@@ -94,7 +94,6 @@ public class BattleDataManager
         KillCount = 0;
         HeadShot = 0;
         OnHeadShot = 0;
-        TotalDamage = 0;
         RankLevel = 0;
     }
 }

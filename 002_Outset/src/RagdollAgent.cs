@@ -6,13 +6,6 @@ using UnityEngine;
 /// </summary>
 public class RagdollAgent : MonoBehaviour
 {
-    private bool _isDead;
-
-    public bool IsDead
-    {
-        get { return _isDead; }
-    }
-
     public void ShowDeadWithoutHit()
     {
         SetRagdoll(true);
@@ -38,7 +31,6 @@ public class RagdollAgent : MonoBehaviour
 
     private void SetRagdoll(bool dead)
     {
-        _isDead = dead;
         Animator animator = GetComponentInChildren<Animator>();
         if (animator != null)
         {

@@ -786,7 +786,7 @@ public class ServiceUtil
 				string[] rateArr = rateList.ToArray ();
 				if (rateList.Count > 0) {
 						int hitLi = ToolUtil.hitRate (rateArr);
-						resultList.Add (lootList [hitLi]);   
+						resultList.Add (lootList.FindAll (l => l.mode == 0) [hitLi]);   
 				}
 				return resultList;
 		}

@@ -109,6 +109,8 @@ INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","le
 -- the target range stage also holds its discount offer: headshot bands and the price in tenths for each
 INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","level","series_id","scene_name","req_stage_level_id","req_lv","ep","power","fire","gold_base","gold_max","score_base","time_max","times","award1","award2","award3","award4","award5","award6","exp","rewardlevel","levellimit","music","atm_gem1","atm_gem2","atm_gem3","atm_gem4","atm_gem5","atm_gold","distance","hitheadnum1","hitheadnum2","hitheadnum3","lv_bunker","real_fov","discount1","discount2","discount3") VALUES
 (400101,400101,1,1,0,1,4011,'Level_4',100101,1,1,10,10,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'0_1','1_3','3',1,50,9,8,7);
+-- the bots' hit rate (GlobalHitRateManager, from the stage's curve): a flat 50% in every stage, with no guard time
+UPDATE "StageLevel" SET "time_3" = 0.5;
 INSERT INTO "Stage" ("id","chapter_id","no","is_elite","type","name","desc","icon") VALUES
 (100001,0,0,0,1,'stage100001','stage100001_desc','stage_icon'),
 (100101,1,1,0,1,'stage100101','stage100101_desc','stage_icon'),
@@ -446,7 +448,6 @@ INSERT INTO "LootItem" ("id","pkg_id","item_id","item_rev_id","min","max","mode"
 (3,2201,101021,1101,1,1,0,10),
 (4,2301,900002,0,5,10,1,100),
 (5,2301,1201,0,1,3,0,100),
-(6,11,900001,0,10,20,1,100),
 (7,11,3201,0,1,1,0,50),
 (8,2202,3201,0,1,2,0,50),
 (9,2202,1201,0,1,3,0,50);
@@ -635,7 +636,7 @@ INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName",
 INSERT INTO "BotBase" ("id","iLevel","szPrefabPath","iUnitType","szDisplayName","icon","iAttrType","iAIID","fMoveSpeed","iMainWeaponResId","fHealthFactor","fDamageFactor","fHitRateFactor","fRewardScoreFactor","fRewardGoldFactor","hit_score","kill_score","headshot_score","pkg_id","drop_rate","heatBeHit","chestBeHit","limbBeHit","shieldBeHit","iTag","iStrickType","iStrickValue","iStrickValueFactor","iStrickDamageFactor","iStrickDuration") VALUES
 (5,1,'Boss_1',10,'boss','bot_icon',1,1,3,1,3,1,1,1,1,10,100,150,11,0.5,2,1,0.8,0.5,5,1,0,1,2,5);
 INSERT INTO "BotWeapon" ("id","type","weaponid","power") VALUES
-(1,1,1,10);
+(1,1,101021,10);
 INSERT INTO "LeveLScore" ("id","iSoldierLevel","fKilledScore","fShootHeadScore","fMultiKilledScore") VALUES
 (1,1,100,150,50);
 INSERT INTO "VehicleBase" ("id","fBaseSpeed","iBaseHP","iBaseDamage") VALUES

@@ -29,11 +29,6 @@ namespace Outset
             _health = health;
         }
 
-        public float Health
-        {
-            get { return _health; }
-        }
-
         // The part flies off at the given point and no longer takes hits.
         public void OnBroken(Vector3 position)
         {
