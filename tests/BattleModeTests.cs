@@ -76,19 +76,22 @@ public class BattleModeTests
         Leave(win);
     }
 
-    // The blacklist intro's fight (chapter 2's blacklist stage) costs two energy and counts the win in the blacklist record.
+    // The stage page's blacklist tab leads to chapter 1's first blacklist stage; its intro's fight costs two energy and
+    // counts the win in the blacklist record.
     [Fact]
     public void BlacklistFightIsWonAndCounted()
     {
         Ready();
-        long count = Count("select count as n from player_gve_stage where player_id=? and stage_id=200201");
+        long count = Count("select count as n from player_gve_stage where player_id=? and stage_id=200101");
         int gold = Role.gold, ep = Role.ep;
-        PM.GoPage(PageInfos.EnterBlackList, DAO<StageLevel>.GetById(200201));
+        SurvivalModePage page = StagePage();
+        page.ClickBlackListModel();
+        page.blacklistmodel.EnterBlacklist();
         Game.RunUntil(() => Game.Page == PageInfos.EnterBlackList);
         ((EnterBackList)PM.CurActivePage).EnterGame();
         WinPage win = Win(ep - 2);
         Assert.Equal(GlobalMiscData.GameMode.BlackList, GlobalMiscData.Instance._gameMode);
-        Assert.Equal(count + 1, Count("select count as n from player_gve_stage where player_id=? and stage_id=200201"));
+        Assert.Equal(count + 1, Count("select count as n from player_gve_stage where player_id=? and stage_id=200101"));
         Assert.True(Role.gold > gold);
         Leave(win);
     }

@@ -68,17 +68,30 @@ public class MenuTests
         Go("WeaponDisplayPage");
     }
 
+    // The list keeps the claimable rows (and the ones under way that carry a param2, which the services leave at 0); each
+    // claimable row shows as done.
     [Fact]
-    public void AchievementsListShowsTheOpenAchievements()
+    public void AchievementsListShowsTheClaimableAchievements()
     {
-        long open = System.Convert.ToInt64(DataStore.Instance.Query("select count(*) n from player_achivement where status=1 or status=2")[0]["n"]);
-        Page<GameMainPage>().TempAchieveBtnClick();
-        Game.Run(2);
-        UITableView table = PM.popUI.GetComponentInChildren<UITableView>();
-        Assert.InRange(table.CellTotalOfTable(), 1, open);
-        AchievementsItem[] rows = table.GetComponentsInChildren<AchievementsItem>();
-        Assert.NotEmpty(rows);
-        Assert.All(rows, r => Assert.True(r.done.activeSelf));
+        List<Dictionary<string, object>> saved = DBManager.Instance.execute("select achive_id, status from player_achivement where player_id=? and achive_id<=3", Role.id);
+        DBManager.Instance.executeUpdate("update player_achivement set status=2 where player_id=? and achive_id<=3", Role.id);   // test setup: three finished
+        try
+        {
+            string open = "from player_achivement where player_id=? and (status=2 or (status=1 and param2<>0))";
+            int listed = Int("select count(*) " + open, Role.id), done = Int("select count(*) " + open + " and status=2", Role.id);
+            Page<GameMainPage>().TempAchieveBtnClick();
+            Game.Run(2);
+            UITableView table = PM.popUI.GetComponentInChildren<UITableView>();
+            Assert.Equal(listed, table.CellTotalOfTable());
+            AchievementsItem[] rows = table.scrollRect.content.GetComponentsInChildren<AchievementsItem>();
+            Assert.Equal(listed, rows.Length);
+            Assert.Equal(done, rows.Count(r => r.done.activeSelf));
+        }
+        finally
+        {
+            foreach (Dictionary<string, object> row in saved)
+                DBManager.Instance.executeUpdate("update player_achivement set status=? where player_id=? and achive_id=?", row["status"], Role.id, row["achive_id"]);
+        }
     }
 
     [Fact]
@@ -92,6 +105,10 @@ public class MenuTests
         top.goldPig.onClick.Invoke();
         Game.Run(2);
         Top<AtmPage>();
+        Lobby();
+        top.tiliMgr.addBtn.onClick.Invoke();
+        Game.Run(2);
+        Top<PopTiliPage>();
         Lobby();
         top.diamondAdd.onClick.Invoke();
         Go("StorePageLS");
@@ -159,6 +176,7 @@ public class MenuTests
         Assert.True(Loop.QuitRequested);
     }
 
+    // The gift pack asks the pay bridge to charge its product.
     [Fact]
     public void LobbyOpensThePiggyBankAndAGiftPack()
     {
@@ -169,8 +187,27 @@ public class MenuTests
         FrameWork.Singleton<PushgitManager>.Instance.cdtimer = 30f;
         Page<GameMainPage>().poplibao(2);
         Game.Run(2);
-        Top<PackagePopPage>();
+        int n = AndroidJavaObject.Calls.Count;
+        Top<PackagePopPage>().two_4.GetComponent<Packagelweight>().BuyLibao();
+        Assert.Contains(AndroidJavaObject.Calls.Skip(n), c => c.StartsWith("obey.quiet.PayApi.doCharge(") && c.EndsWith(", " + DAO<promotion>.GetById(2).google_play + ")"));
         Assert.True(FrameWork.Singleton<PushgitManager>.Instance.cdtimer < 1f);
+    }
+
+    // The top-up gift's button (no page here carries one) opens its pop-up, which shows its loading image and closes.
+    [Fact]
+    public void TopupGiftButtonOpensItsPopUp()
+    {
+        GameObject button = new GameObject("TopupGift");
+        try
+        {
+            button.AddComponent<TopupGiftWidget>().OnClickGo();
+            Game.Run(2);
+            TopupGiftPopPage gift = Top<TopupGiftPopPage>();
+            Assert.True(gift._imgLoad.gameObject.activeSelf);
+            gift.OnClickClose();
+            Game.RunUntil(() => PM.popUI.GetComponentsInChildren<TopupGiftPopPage>().Length == 0);
+        }
+        finally { UnityEngine.Object.Destroy(button); }
     }
 
     // The festival pack is paid through billing; the device's purchase answer brings its diamonds and gold (its weapon 103024 has no data row).
@@ -266,8 +303,11 @@ public class MenuTests
         Sign7PopPage sign = Top<Sign7PopPage>();
         Assert.True(sign.btn.interactable);
         int gold = Gold;
-        Record.Exception(sign.OnClickOk);   // the award is stored before it pops "ActivityAwardShowPage", a page no class carries
+        sign.OnClickOk();
         Game.Run(2);
+        ActivityAwardShowPage award = Top<ActivityAwardShowPage>();
+        Assert.Equal(2, award.giftContent.GetComponentsInChildren<AwardWidget>().Length);   // each day gives gold and an item
+        award.OkBtnClicked();
         Assert.True(Gold > gold);
         Assert.False(sign.btn.interactable);
         Assert.StartsWith(push._dateTime.ToString("yyyy/M/d"), Sign7PopPage.Read());

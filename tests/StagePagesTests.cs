@@ -180,7 +180,7 @@ public class StagePagesTests : IDisposable
         }
     }
 
-    // The chapter carousel builds its pages on open; swiping left shows chapter 2, swiping right brings chapter 1 back.
+    // The chapter carousel builds its pages on open; swiping left shows chapters 2 and 3, swiping right brings 2 and 1 back.
     [Fact]
     public void ChapterCarouselSwipesBetweenChapters()
     {
@@ -189,9 +189,9 @@ public class StagePagesTests : IDisposable
         SurvivalModePage page = (SurvivalModePage)PM.CurActivePage;
         StageAniCtrl sac = page.Sac;
         Assert.Equal(1, sac.chaper);
-        foreach (int chapter in new[] { 2, 1 })
+        foreach (int chapter in new[] { 2, 3, 2, 1 })
         {
-            sac.sr.content.localPosition = new Vector3(chapter == 2 ? -200 : 200, 0, 0);
+            sac.sr.content.localPosition = new Vector3(chapter > sac.chaper ? -200 : 200, 0, 0);
             sac.OnPointerUp(null);
             Game.Run(30);
             Assert.Equal(Localization.Instance.GetText("chapter" + chapter), sac.name.text);

@@ -75,28 +75,35 @@ public class StorePagesTests
     // Test setup: money the way the game grants it, so the pages' own money check sees it too.
     static void Grant(int gold, int diamond) { DGAddService.Instance.AddReward(gold, diamond, null); }
 
+    // The store from the top menu's diamond "+"; its tabs fill their lists from the shop list on the frame after it opens.
     static StorePopPage Store()
     {
-        PM.GoPage("StorePageLS");
+        PM.topMenu.diamondAdd.onClick.Invoke();
         Game.RunUntil(() => Game.Page == "StorePageLS");
         Game.Run(2);
         return (StorePopPage)PM.CurActivePage;
     }
 
-    // A store tab fills its list from the shop list on the frame after it is shown.
-    static T[] Listed<T>(WidgetBase tab, RectTransform content) where T : Component
+    static T[] Listed<T>(RectTransform content) where T : Component
     {
-        tab.Init();
         Game.Run(2);
         return content.GetComponentsInChildren<T>();
     }
 
+    // The lobby's gold opens the coin store, gold packs shown and the diamond packs in the hidden diamond list.
     [Fact]
-    public void StoreRechargeCellPaysOnlyWhenTheDeviceAnswers()
+    public void CoinStoreCellPaysOnlyWhenTheDeviceAnswers()
     {
-        StorePopPage store = Store();
-        StoreItemCell cell = store.Domin.GetComponentInChildren<StoreItemCell>();
-        Outset.Recharge pack = Outset.DAO<Outset.Recharge>.GetAllInfos("Recharge").First(r => r.type == 2);
+        ((GameMainPage)PM.CurActivePage).ShopCoinPage();
+        Game.RunUntil(() => Game.Page == "StorePageLS");
+        StorePopPage store = (StorePopPage)PM.CurActivePage;
+        Assert.True(store.COIN.activeSelf);
+        Assert.False(store.Domin.activeSelf);
+        Outset.Recharge gems = Outset.DAO<Outset.Recharge>.GetAllInfos("Recharge").First(r => r.type == 2);
+        Assert.Contains(store.Domin.GetComponentsInChildren<StoreItemCell>(true), c => c._Reward.text == gems.diamond.ToString());
+        StoreItemCell cell = store.COIN.GetComponentInChildren<StoreItemCell>();
+        Outset.Recharge pack = Outset.DAO<Outset.Recharge>.GetAllInfos("Recharge").First(r => r.type == 1);
+        Assert.Equal(pack.gold.ToString(), cell._Reward.text);
         bool first = module_state.Instance.GetFirstSku(pack.google_play);
         int[] before = Money();
         int n = AndroidJavaObject.Calls.Count;
@@ -132,15 +139,21 @@ public class StorePagesTests
         StorePopPage store = Store();
         StoreBoxSubPage boxes = store.GetComponentInChildren<StoreBoxSubPage>();
         int[] before = Money();
-        Listed<StoreBoxItem>(boxes, boxes.content).First(b => b.price.Text == "10").BuyBtnClicked();   // 10003: a loot box for 10 diamonds
+        Listed<StoreBoxItem>(boxes.content).First(b => b.price.Text == "10").BuyBtnClicked();   // 10003: a loot box for 10 diamonds
         Game.Run(2);
         Assert.Equal(before[1] - 10, Money()[1]);
-        Top<StoreGetBoxPopPage>().OkBtnClicked();
+        StoreGetBoxPopPage box = Top<StoreGetBoxPopPage>();
+        Game.RunUntil(() => box.giftContent.GetComponentsInChildren<AwardWidget>().Length > 0);      // shown once the box has dropped
+        box.OkBtnClicked();
 
         StoreGiftSubPage gifts = store.GetComponentInChildren<StoreGiftSubPage>();
         before = Money();
         int revives = Count("player_consumable", 3201);
-        Listed<StoreGiftItem>(gifts, gifts.content).Single().BuyBtnClicked();                         // 20001: 1000 gold and 2 revives for 30 diamonds
+        Listed<StoreGiftItem>(gifts.content).Single().ItemClicked();                                   // 20001: 1000 gold and 2 revives for 30 diamonds
+        Game.Run(2);
+        StoreGiftDetailPopPage detail = Top<StoreGiftDetailPopPage>();
+        Assert.Equal(2, detail.giftContent.GetComponentsInChildren<AwardWidget>().Length);
+        detail.BuyBtnClicked();
         Game.Run(2);
         Assert.Equal(new[] { before[0] + 1000, before[1] - 30 }, Money());
         Assert.Equal(revives + 2, Count("player_consumable", 3201));
@@ -152,7 +165,7 @@ public class StorePagesTests
         StoreDailySubPage daily = store.GetComponentInChildren<StoreDailySubPage>();
         before = Money();
         int parts = Count("player_material", 1201);
-        StoreDailyItem sale = Listed<StoreDailyItem>(daily, daily.content).Single();                 // 40001: 5 parts for 50 gold, 5 a day
+        StoreDailyItem sale = Listed<StoreDailyItem>(daily.content).Single();                 // 40001: 5 parts for 50 gold, 5 a day
         sale.BuyBtnClicked();
         Assert.Equal(before[0] - 50, Money()[0]);
         Assert.Equal(parts + 5, Count("player_material", 1201));
@@ -165,8 +178,7 @@ public class StorePagesTests
         Grant(2000, 0);
         StorePopPage store = Store();
         FineWeaponCardWidget card = store.GetComponentInChildren<StoreFineWeaponSubPage>().cardSmall;
-        card.Init();
-        Game.Run(2);
+        Assert.Equal(StoreManager.Instance.GetDiamondBuyTen().price.ToString(), store.GetComponentInChildren<StoreFineWeaponSubPage>().cardMiddle.priceBuyTen.Text);
         int gold = Money()[0], items = Count("player_consumable", 3201) + Count("player_material", 1201);
         card.BuyTenBtnClicked();
         Game.Run(3);
@@ -279,6 +291,7 @@ public class StorePagesTests
         VideoRandomPopPage offer = (VideoRandomPopPage)PM.PopPage("VideoRandomPopPage", 0, ad.gem);
         Game.Run(2);
         Assert.Equal(ad.gem.ToString(), offer.DimNum.text);
+        Assert.True(offer.DimNum.gameObject.activeInHierarchy);
         int[] before = Money();
         offer.PlayVideo();
         Assert.Equal(before, Money());

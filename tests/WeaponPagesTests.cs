@@ -95,6 +95,24 @@ public class WeaponPagesTests
         Go<SurvivalModePage>("SurvivalModePage");
     }
 
+    // The hub's first visit fetches the shown weapon; left for the stage page before the weapon has arrived (the stage
+    // page hides the 3D rig), the hub shows it on the next visit.
+    [Fact]
+    public void HubLeftWhileItsWeaponIsFetchedShowsItNextTime()
+    {
+        WeaponData shown = Storage.GetWeaponData(Role.primary);
+        shown.InitWeaponDown();                                         // test setup: a weapon not fetched yet
+        PlayerPrefs.DeleteKey(shown.weaponInfo.prefab_name);
+        int n = UnityEngine.StandIn.Loop.Exceptions.Count;
+        ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
+        WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
+        hub.GoSurvivalModePage();
+        Game.RunUntil(() => shown.IsWeaponDownloaded() && !hub.gameObject.activeSelf);
+        Assert.Empty(UnityEngine.StandIn.Loop.Exceptions.Skip(n));
+        Lobby();
+        Assert.False(Hub().weaponDown.activeSelf);
+    }
+
     [Fact]
     public void HubBuysAdRemovalForDiamonds()
     {
@@ -341,6 +359,9 @@ public class WeaponPagesTests
             Assert.Equal(3201, Int("select primaryskill from player_force where player_id=?", Role.id));
             Assert.Equal(0, Int("select equiped from player_consumable where player_id=? and prop_id=1201", Role.id));
             Assert.Equal(3101, Role.secondarySkill);
+            page.PopEquipPage();
+            Game.Run(2);
+            Assert.Equal(Text("revive_pack"), Top<EquipPopPage>().item1Name.text);
         }
         finally
         {

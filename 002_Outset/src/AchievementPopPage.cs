@@ -70,6 +70,8 @@ class AchievementPopPage : PopPageBase
     /// <param name="item"></param>
     void RankAchieve(List<Dictionary<string, object>> item)
     { 
+        // The rows to drop go first, so that no row is skipped by a removal in the pass below.
+        item.RemoveAll(a => (int)a["param2"] == 0 && (int)a["status"] != 2);
 
         // This bubble pass also drops entries. Rows with param2 == 0 and status != 2 are removed,
         // rows with status 2 drift toward the end, and the rest are ordered by param2 / param1 in

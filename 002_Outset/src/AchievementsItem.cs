@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Outset;
 
 /// <summary>
-/// One row of the achievement list: title, progress and whether its reward is claimed.
+/// One row of the achievement list: title, progress and whether it is done (its reward can be claimed).
 /// </summary>
 public class AchievementsItem : UITableCell
 {
@@ -19,6 +19,6 @@ public class AchievementsItem : UITableCell
         Achivement achivement = DAO<Achivement>.GetById(System.Convert.ToInt32(achiveId));
         title.Key = achivement.title;
         progress.text = param1 + "/" + achivement.param1;
-        done.SetActive(System.Convert.ToInt32(status) != 0);
+        done.SetActive(System.Convert.ToInt32(status) == Constant.achieve_finish);
     }
 }

@@ -1,9 +1,11 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Outset;
 
 /// <summary>
-/// The opened box of the store reward pop-up: shows the box icon and plays its drop animation.
+/// The opened box of the store reward pop-up: shows the box icon and plays its drop animation, whose end
+/// hands on to StoreGetBoxPopPage.OnPlayComplete (the pop-up then shows the awards).
 /// </summary>
 public class Box3Dshow : MonoBehaviour
 {
@@ -19,5 +21,15 @@ public class Box3Dshow : MonoBehaviour
     public void PlayDown()
     {
         animator.Play("Down");
+        StartCoroutine(WaitDown());
+    }
+
+    IEnumerator WaitDown()
+    {
+        yield return new WaitUntil(() => animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f);
+        if (StoreGetBoxPopPage.OnPlayComplete != null)
+        {
+            StoreGetBoxPopPage.OnPlayComplete();
+        }
     }
 }

@@ -89,6 +89,9 @@ public class StorePopPage : PopPageBase
         {
             Show(1);
         }
+        // The store's tabs (boxes, gifts, daily sale, card draws) fill their lists as it opens.
+        foreach (WidgetBase tab in GetComponentsInChildren<WidgetBase>())
+            if (tab.transform.parent == transform) tab.Init();
     }
     public void AddItem(Dictionary<int, Recharge> dic)
     {
@@ -107,7 +110,7 @@ public class StorePopPage : PopPageBase
         }
     }
     /// <summary>
-    /// Only 1 turns on the Domin container; every other value hides both.
+    /// 1 turns on the Domin (diamond) container, 3 hides both, any other value turns on COIN.
     /// </summary>
     public void Show(int k)
     {
@@ -123,7 +126,7 @@ public class StorePopPage : PopPageBase
         }
         else
         {
-            COIN.gameObject.SetActive(false);
+            COIN.gameObject.SetActive(true);
             Domin.gameObject.SetActive(false);
         }
     }

@@ -10,6 +10,14 @@ public class TiliMag : MonoBehaviour
     public Text tiliText;
     public Button addBtn;
 
+    /// <summary>
+    /// The "+" opens the energy pop-up, as the game's other energy entries do.
+    /// </summary>
+    void Awake()
+    {
+        addBtn.onClick.AddListener(() => FrameWork.Singleton<PushgitManager>.Instance.NoHaveEp());
+    }
+
     public void ChangeTili(int ep)
     {
         tiliText.text = ep + "/" + UserRoleManager.Instance.userRoleInfo.GetMaxEp();

@@ -234,6 +234,16 @@ public class WeaponDisplayPage: PageBase
         _MissBtn.DOKill();
     }
 
+    /// <summary>
+    /// A weapon that arrives once the hub is left (the stage page hides the 3D rig at once) is shown by RefreshData on the
+    /// next visit.
+    /// </summary>
+    protected override void OnExit()
+    {
+        if (weapondata != null) weapondata.UnRegistrationDownLoadComplete(com => { AddlistenWeaponDownComplete(com); });
+        base.OnExit();
+    }
+
     private object[] RefashHavelevelUp(bool b, params object[] obj)
     {
         if (FrameWork.Singleton<WeaponPartUpgradeManager>.Instance.IsHaveLevelUp > 0)

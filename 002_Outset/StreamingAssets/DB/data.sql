@@ -105,6 +105,7 @@ INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","le
 (200101,200101,1,1,0,1,2011,'Level_2',100102,1,2,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (200102,200102,1,2,0,1,2011,'Level_2',200101,1,2,25,25,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (200201,200201,2,1,0,1,2021,'Level_2',100202,1,2,45,45,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
+(200301,200301,3,1,0,1,2031,'Level_2',100301,1,2,65,65,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50),
 (300101,300101,1,1,0,1,3011,'Level_3',100103,1,1,20,20,100,1000,100,300,100,'3201;0.5;1','1201;0.3;2','0','0','0','0',20,1,0,1,1,2,3,4,5,50,100,'1','2','3',1,50);
 -- the target range stage also holds its discount offer: headshot bands and the price in tenths for each
 INSERT INTO "StageLevel" ("id","level_id","chapter_id","stage_no","is_elite","level","series_id","scene_name","req_stage_level_id","req_lv","ep","power","fire","gold_base","gold_max","score_base","time_max","times","award1","award2","award3","award4","award5","award6","exp","rewardlevel","levellimit","music","atm_gem1","atm_gem2","atm_gem3","atm_gem4","atm_gem5","atm_gold","distance","hitheadnum1","hitheadnum2","hitheadnum3","lv_bunker","real_fov","discount1","discount2","discount3") VALUES
@@ -125,6 +126,7 @@ INSERT INTO "Stage" ("id","chapter_id","no","is_elite","type","name","desc","ico
 (200101,1,1,0,2,'stage200101','stage200101_desc','stage_icon'),
 (200102,1,2,0,2,'stage200102','stage200102_desc','stage_icon'),
 (200201,2,1,0,2,'stage200201','stage200201_desc','stage_icon'),
+(200301,3,1,0,2,'stage200301','stage200301_desc','stage_icon'),
 (300101,1,1,0,3,'stage300101','stage300101_desc','stage_icon'),
 (400101,1,1,0,4,'stage400101','stage400101_desc','stage_icon');
 INSERT INTO "RewardLevel" ("id","difficulty","clearing","levelcd") VALUES
@@ -425,7 +427,7 @@ INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name"
 (2201,3,22,3,'box2201','box2201','Box','Box_desc','Box','Box',50,0),
 (2202,3,22,3,'box2202','box2202','Box','Box_desc','Box','Box',50,0),
 (2301,3,23,3,'box2301','box2301','Star box','Star box_desc','Star box','Star box',50,12);
--- store goods: weapons (shop 1; each sold once, in the weapon grid by order 1..5), gacha 10001-10004 (loot packs, shop 7; a ten-draw rolls pack 2202 ten times, so it holds only stackable items), a gift (6), a consumable (4), the items page's medkit (store 2, shop 10; like a weapon, its good's id is the prop's), a daily sale (8)
+-- store goods: weapons (shop 1; each sold once, in the weapon grid by order 1..5), gacha 10001-10004 (loot packs, shop 7; a ten-draw rolls pack 2202 ten times, so it holds only stackable items), a gift (6), a consumable (4), the items page's medkit and revive (store 2, shop 10; like a weapon, its good's id is the prop's), a daily sale (8)
 INSERT INTO "PurchaseItem" ("id","name","desc","effectdesc","icon","price","price_type","discount","group_price","limit","start","end","order","shop_type","store_type","unlock_type","unlock_num","item1_id","item1_num","item1_rev_id","item2_id","item2_num","item2_rev_id") VALUES
 (101031,'weapon101031','weapon101031_desc','weapon101031_effect','weapon101031',500,1,0,'1:1_2:0.9',1,0,0,1,1,1,0,0,101031,1,1101,0,0,0),
 (101021,'weapon101021','weapon101021_desc','weapon101021_effect','weapon101021',800,1,0,'1:1_2:0.9',1,0,0,2,1,1,1,100101,101021,1,1101,0,0,0),
@@ -439,6 +441,7 @@ INSERT INTO "PurchaseItem" ("id","name","desc","effectdesc","icon","price","pric
 (20001,'gift1','gift1_desc','gift1_effect','gift1',30,2,0,'1:1_2:0.9',0,0,0,8,6,1,0,0,900001,1000,0,3201,2,0),
 (30001,'revive_pack','revive_pack_desc','revive_pack_effect','revive_pack',200,1,0,'1:1_2:0.9',0,0,0,9,4,1,0,0,3201,1,0,0,0,0),
 (3101,'medkit_pack','medkit_pack_desc','medkit_pack_effect','medkit_pack',150,1,0,'1:1_2:0.9',0,0,0,10,10,2,0,0,3101,1,0,0,0,0),
+(3201,'revive_pack','revive_pack_desc','revive_pack_effect','revive_pack',200,1,0,'1:1_2:0.9',0,0,0,12,10,2,0,0,3201,1,0,0,0,0),
 (40001,'daily_sale','daily_sale_desc','daily_sale_effect','daily_sale',50,1,0,'1:1_2:0.9',5,0,0,11,8,1,0,0,1201,5,0,0,0,0);
 INSERT INTO "LootItem" ("id","pkg_id","item_id","item_rev_id","min","max","mode","chance") VALUES
 (1,2201,900001,0,100,300,0,60),
@@ -472,11 +475,11 @@ INSERT INTO "Clearing" ("id","K1","K2","K3") VALUES
 (6,1,2,0.5);
 INSERT INTO "BunkerConfig" ("id","iPlayerBunkerHP","iEnemyBunkerHP","iBarrelHP","iBarrelDemage") VALUES
 (1,1000,800,100,200);
--- real-money products: diamond packs (type 1), gold packs (type 2), VIP subscriptions (type 4, groups 1-4), ATM withdrawals 501-505
+-- real-money products: gold packs (type 1), diamond packs (type 2), VIP subscriptions (type 4, groups 1-4), ATM withdrawals 501-505
 INSERT INTO "Recharge" ("id","type","group","google_play","app_store","price_cn","price_us","gold","diamond","promotion") VALUES
-(101,1,0,'sniper.honor.real3d.shooter.assassin.free.android.d099','com.sniper.diamond1',6,0.99,0,60,0),
-(102,1,0,'sniper.honor.real3d.shooter.assassin.free.android.d499','com.sniper.diamond2',30,4.99,0,330,0),
-(201,2,0,'sniper.honor.real3d.shooter.assassin.free.android.099','com.sniper.gold1',6,0.99,6000,0,0),
+(101,2,0,'sniper.honor.real3d.shooter.assassin.free.android.d099','com.sniper.diamond1',6,0.99,0,60,0),
+(102,2,0,'sniper.honor.real3d.shooter.assassin.free.android.d499','com.sniper.diamond2',30,4.99,0,330,0),
+(201,1,0,'sniper.honor.real3d.shooter.assassin.free.android.099','com.sniper.gold1',6,0.99,6000,0,0),
 (401,4,1,'com.sniper.vip.week','com.sniper.vip.week',30,4.99,0,0,0),
 (402,4,2,'com.sniper.vip.month','com.sniper.vip.month',68,9.99,0,0,0),
 (403,4,3,'com.sniper.vip.year','com.sniper.vip.year',388,59.99,0,0,0),
@@ -574,9 +577,9 @@ INSERT INTO "PropLimit" ("id","pve_limit") VALUES
 (3201,3),
 (3101,5);
 INSERT INTO "promotion" ("id","discount","istrigger","CNY","USD","diamond","gold","weapon","prop","login","pass","failure","countdown","name","gem","google_play","app_store","level") VALUES
-(1,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion1',100,'com.sniper.promo1','com.sniper.promo1',1),
-(2,0.5,1,6,0.99,0,0,1,0,0,0,0,86400,'promotion2',0,'com.sniper.promo2','com.sniper.promo2',1),
-(5,0.5,1,6,0.99,0,0,2,0,0,0,0,86400,'promotion5',0,'com.sniper.promo5','com.sniper.promo5',1),
+(1,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion1',100,'sniper.honor.real3d.shooter.assassin.free.android.edpack','com.sniper.promo1',1),
+(2,0.5,1,6,0.99,0,0,1,0,0,0,0,86400,'promotion2',0,'sniper.honor.real3d.shooter.assassin.free.android.cweapon','com.sniper.promo2',1),
+(5,0.5,1,6,0.99,0,0,2,0,0,0,0,86400,'promotion5',0,'sniper.honor.real3d.shooter.assassin.free.android.dcweapon','com.sniper.promo5',1),
 (9,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion9',100,'sniper.honor.real3d.shooter.assassin.free.android.bweapon','com.sniper.promo9',1),
 (11,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion11',100,'sniper.honor.real3d.shooter.assassin.free.android.ads','com.sniper.promo11',1);
 INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","power","admob_Andriod","admob_IOS") VALUES

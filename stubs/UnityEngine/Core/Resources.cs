@@ -128,7 +128,8 @@ namespace UnityEngine
         // A .prefab placeholder lists the root's component types one a line, "child/path: TypeA, TypeB" for children,
         // "-field" (or "-child/field") for a serialized reference of the root's (or its child's) that the prefab leaves unassigned, and "field[N]" for a serialized
         // array of the root's that holds N blank elements; "child > path" moves a child under a path made before;
-        // "[child/path:] Type.field[i].field = value" sets a serialized value (a reference's value: a path under the root).
+        // "[child/path:] Type.field[i].field = value" sets a serialized value (a reference's value: a path under the root;
+        // a Vector2 or Vector3 as "x,y[,z]").
         static Object Prefab(string name, IEnumerable<string> lines, Type type)
         {
             GameObject root = Placeholder.Create(name);
@@ -228,8 +229,8 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object)) return root.transform.Find(value).gameObject;
             if (typeof(Component).IsAssignableFrom(type)) return root.transform.Find(value).GetComponent(type);
             if (type.IsEnum) return Enum.Parse(type, value);
-            float[] v = type == typeof(Vector3) ? value.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
-            if (v != null) return new Vector3(v[0], v[1], v[2]);
+            float[] v = type == typeof(Vector3) || type == typeof(Vector2) ? value.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
+            if (v != null) return type == typeof(Vector2) ? (object)new Vector2(v[0], v[1]) : new Vector3(v[0], v[1], v[2]);
             return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
