@@ -84,11 +84,54 @@ public class SdkTests
         Assert.Equal(paid, Money());
     }
 
-    // Job 2: full-screen ads reach the bridge; buying ad removal (vendor pay) records module 401 and stops the manager's interstitials.
+    // Job 1b: a win that levels the player up shows the level-up view, whose video (offered once stage 100104 is won) asks the
+    // bridge for video 29; the device's "1,..." answer pays the next level's diamonds once.
+    [Fact]
+    public void LevelUpVideoPaysItsDiamondsOnce()
+    {
+        Game.Lobby();
+        StageManager stages = FrameWork.Singleton<StageManager>.Instance;
+        bool won = stages.IsStageLevelWin(100104);
+        // Test setup only: stage 100104 won, and the player one point short of the next level.
+        if (!won) DBManager.Instance.executeUpdate("replace into player_stage_level (player_id,stage_level_id,status) values (?,100104,1)", Pid);
+        stages.InitStageResultData();
+        int lv = Game.Role.lv;
+        DBManager.Instance.executeUpdate("update player set exp=? where id=?", DAO<ActorUpgrade>.GetById(lv).exp - 1, Pid);
+        try
+        {
+            Pawn bot = Battle.Fight(1, 1);
+            Battle.FireUntil(() => !bot.IsAlived, 40);
+            WinPage win = Battle.Won();
+            Game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UserLevelUpView>() != null);
+            UserLevelUpView view = UnityEngine.Object.FindObjectOfType<UserLevelUpView>();
+            Game.RunUntil(() => view.ADbtN.interactable);
+            int n = AndroidJavaObject.Calls.Count;
+            int[] before = Money();
+            view.ADbtN.onClick.Invoke();
+            Assert.Contains("obey.quiet.ShowApi.showVideo(null, 29)", CallsSince(n));
+            Assert.Equal(before, Money());
+            Native("AdVedioCallBack", "handleResult", "1,29");
+            int gem = DAO<ActorUpgrade>.GetById(lv + 2).reward;
+            Assert.Equal(before[1] + gem, Money()[1]);
+            Native("AdVedioCallBack", "handleResult", "1,29");
+            Assert.Equal(before[1] + gem, Money()[1]);
+            view.changBtn.onClick.Invoke();
+            Battle.LeaveWin(win);
+        }
+        finally
+        {
+            if (!won) DBManager.Instance.executeUpdate("delete from player_stage_level where stage_level_id=100104");
+            stages.InitStageResultData();
+        }
+    }
+
+    // Job 2: full-screen ads reach the bridge; buying ad removal (vendor pay) records module 401 and stops both the
+    // manager's interstitials and the vendor's full-screen ads.
     [Fact]
     public void FullScreenAdsShowUntilAdRemovalIsBought()
     {
         AdvertisingManager ads = AdvertisingManager.Instance;
+        PlayerPrefs.DeleteKey("adfree");     // a player who has paid nothing yet (the other tests' payments remove ads too)
         int n = AndroidJavaObject.Calls.Count;
         Adunion4Unity.Instance.ShowFullScreenAd("10");
         Assert.Contains("obey.quiet.ShowApi.showFullAd(null, 10)", CallsSince(n));
@@ -107,7 +150,11 @@ public class SdkTests
             ads.IsInvalidate = false;
             ads.InitInsertInvalidate();
             Assert.True(ads.IsInvalidate);
-            Assert.Equal(0, PlayerPrefs.GetInt("adfree", -1));
+            Assert.Equal(1, PlayerPrefs.GetInt("adfree", -1));
+            n = AndroidJavaObject.Calls.Count;
+            Adunion4Unity.Instance.ShowFullScreenAd("10");
+            ads.PlayAdvertisement(AdvertisementType.RewardPass);
+            Assert.Empty(CallsSince(n));
         }
         finally
         {
@@ -216,7 +263,8 @@ public class SdkTests
         finally { NetTimeService.TimeUrl = saved; }
     }
 
-    // Job 7: a manual save hands the tables' JSON to the cloud; loading it back replays it over later changes.
+    // Job 7: the settings' save button, once confirmed, hands the tables' JSON to the cloud; its sync button asks the device
+    // for the save, and the device's answer replays it over later changes.
     [Fact]
     public void CloudSaveStoresThePlayerTablesAndLoadRestoresThem()
     {
@@ -227,13 +275,21 @@ public class SdkTests
         try
         {
             int[] saved = Money();
-            CloudSaveService.Instance.ManualSaveDate();
+            Game.Lobby();
+            Game.PM.topMenu.config.onClick.Invoke();
+            Game.Run(2);
+            SettingPage set = Game.PM.popUI.GetComponentInChildren<SettingPage>();
+            set.SaveData();
+            Game.Run(2);
+            Game.PM.popUI.GetComponentsInChildren<SimplePopPage>().Last().lBtn.onClick.Invoke();
             Assert.Contains("\"tbl\":\"player_money\"", cloud.Load());
 
             DGAddService.Instance.AddReward(7, 3, null);
             Assert.Equal(saved[0] + 7, Money()[0]);
-            CloudSaveService.Instance.LoadDate();
-            CloudSaveService.Instance.GetData(cloud.Load());
+            int n = AndroidJavaObject.Calls.Count;
+            set.SyncData();
+            Assert.Contains(Pkg + ".GoogleBillingSDK.Download()", CallsSince(n));
+            Native("UACommunication", "DownloadRecordFileSuccessCallBack", cloud.Load());
             Assert.Equal(saved, Money());
             Assert.Equal(Pid, Convert.ToInt32(DBManager.Instance.execute("select id from player")[0]["id"]));
         }
@@ -241,6 +297,7 @@ public class SdkTests
         {
             lock (AndroidJavaObject.Answers) AndroidJavaObject.Answers.Remove(save);
             CloudSaveService.Instance._IsAutoSave = autoSave;
+            Game.Lobby();
         }
     }
 
@@ -283,6 +340,44 @@ public class SdkTests
             PlayerPrefs.DeleteKey(name);
             File.Delete(list);
             Directory.Delete(local, true);
+            Directory.Delete(root, true);
+        }
+    }
+
+    // Job 8c: a chapter whose file is missing on the CDN ends unmarked, and the chapter queued after it downloads.
+    [Fact]
+    public void AMissingFileFailsItsChapterAndTheNextChapterDownloads()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "outset-cdn-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), "chapter_sdkok"));
+        File.WriteAllText(Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), "chapter_sdkok", "a.ab"), "ok");
+        string lists = Path.Combine(Resources.Root, "DownloadList");
+        File.WriteAllText(Path.Combine(lists, "chapter_sdkgone"), "chapter_sdkgone/x.ab|0|10");
+        File.WriteAllText(Path.Combine(lists, "chapter_sdkok"), "chapter_sdkok/a.ab|0|2");
+        string cdn = Downloader.CDN_URL;
+        try
+        {
+            using (FileServer server = new FileServer(root))
+            {
+                Downloader.CDN_URL = server.Url;
+                MultiDownloader next = new MultiDownloader("chapter_sdkok", DownLoadType.Chapter);
+                FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(new MultiDownloader("chapter_sdkgone", DownLoadType.Chapter));
+                FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(next);
+                Until(() => next.isAllDownloadComplete);
+            }
+            Assert.False(HUtils.IsDownloaded("chapter_sdkgone"));
+            Assert.True(HUtils.IsDownloaded("chapter_sdkok"));
+            Assert.Equal("ok", File.ReadAllText(HUtils.DataPath + "chapter_sdkok/a.ab"));
+        }
+        finally
+        {
+            Downloader.CDN_URL = cdn;
+            foreach (string name in new[] { "chapter_sdkgone", "chapter_sdkok" })
+            {
+                PlayerPrefs.DeleteKey(name);
+                File.Delete(Path.Combine(lists, name));
+                if (Directory.Exists(HUtils.DataPath + name)) Directory.Delete(HUtils.DataPath + name, true);
+            }
             Directory.Delete(root, true);
         }
     }

@@ -180,6 +180,45 @@ public class StorePagesTests
         got.OkBtnClicked();
     }
 
+    // The gold the shown draw rolled (its award pop-up's list), once the pop-up is closed.
+    static int GoldWon()
+    {
+        StoreGetAwardPopPage got = Top<StoreGetAwardPopPage>();
+        List<AwardData> awards = (List<AwardData>)typeof(StoreGetAwardPopPage).GetField("_awardList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(got);
+        got.OkBtnClicked();
+        return awards.Where(a => a.id == 900001).Sum(a => a.count);
+    }
+
+    // The gold card's free draw costs nothing and starts its 10-minute timer, so the next draw pays; a new day (the
+    // start's role load on a later day) gives the day's free draws back.
+    [Fact]
+    public void StoreCardFreeDrawStartsItsTimerAndANewDayGivesItBack()
+    {
+        Grant(1000, 0);
+        DBManager.Instance.executeUpdate("update player_daily_stats set ggacha_time=0, ggacha_count=0 where player_id=?", Pid);
+        FineWeaponCardWidget card = Store().GetComponentInChildren<StoreFineWeaponSubPage>().cardSmall;
+        card.Init();
+        Game.Run(2);
+        Assert.Equal(Outset.Localization.Instance.GetText("shop013"), card.priceBuyOne.Text);
+        int gold = Money()[0];
+        card.BuyOneBtnClicked();
+        Game.Run(3);
+        Assert.Equal(gold + GoldWon(), Money()[0]);
+        Assert.False(StoreManager.Instance.IsFreeGoldBuyOne().isFree);
+        Assert.Equal(1, StoreManager.Instance.IsFreeGoldBuyOne().boughtTimes);
+        Assert.Equal("100", card.priceBuyOne.Text);
+        gold = Money()[0];
+        card.BuyOneBtnClicked();
+        Game.Run(3);
+        Assert.Equal(gold - 100 + GoldWon(), Money()[0]);
+        Assert.Equal(1, StoreManager.Instance.IsFreeGoldBuyOne().boughtTimes);
+
+        DBManager.Instance.executeUpdate("update player set last_login=last_login-1 where id=?", Pid);
+        UserRoleManager.Instance.InitUserRoleData();
+        Game.Run(2);
+        Assert.Equal(0, StoreManager.Instance.IsFreeGoldBuyOne().boughtTimes);
+    }
+
     [Fact]
     public void PiggyBankPaysOutAndShowsTheRewardAfterThePayment()
     {
@@ -254,6 +293,21 @@ public class StorePagesTests
         Assert.Equal(-1, push.LibaoId);
         Assert.Equal(pack.diamond.ToString(), Top<AchievementsPopPage>().gemText.text);
         Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PackagePopPage>().Length == 0);
+    }
+
+    // The lobby's holiday pack pays its money and its weapon 103024 once billing answers.
+    [Fact]
+    public void HolidayPackGivesItsWeaponOnceBillingAnswers()
+    {
+        Outset.promotion pack = Outset.DAO<Outset.promotion>.GetById(9);
+        int[] before = Money();
+        int n = AndroidJavaObject.Calls.Count;
+        ((GameMainPage)PM.CurActivePage).BuyShengDan();
+        Assert.True(Called(n, Billing + ".Buy(" + pack.google_play + ")"));
+        Assert.Equal(before, Money());
+        Native("UACommunication", "PurchaseCallBack", "true|" + pack.google_play + "|pack|0.99|USD|t1");
+        Assert.Equal(new[] { before[0] + pack.gold, before[1] + pack.diamond }, Money());
+        Assert.True(FrameWork.Singleton<StorageManager>.Instance.weaponDict.ContainsKey(103024));
     }
 
     [Fact]

@@ -158,6 +158,6 @@ public class AdVedioCallBack : MonoBehaviour
     }
     public void AdFree()
     {
-        PlayerPrefs.SetInt("adfree", 0);
+        PlayerPrefs.SetInt("adfree", 1);
     }
 }

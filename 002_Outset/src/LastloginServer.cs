@@ -120,6 +120,7 @@ public class LastloginServer
 
             });
             module_state.Instance.AddModule_State(Constant.Advertisement);
+            DBManager.Instance.executeUpdate("update player_daily_stats set ggacha_count=0, dgacha_count=0 where player_id=?", id);
         }
 
         // Last_login takes the network day when that lookup succeeds and falls back to the
@@ -241,6 +242,7 @@ public class LastloginServer
 
             });
             module_state.Instance.AddModule_State(Constant.Advertisement);
+            DBManager.Instance.executeUpdate("update player_daily_stats set ggacha_count=0, dgacha_count=0 where player_id=?", id);
         }
         now = ToolUtil.getUTCDayNumOfYear();
         player.Last_login = now;

@@ -471,6 +471,8 @@ public class SettingPage : PopPageBase
 
         void LoadData()
         {
+            CloudSaveService.Instance.LoadDate();
+            SDK.SniperSDKMgr.GetInstance().MyGoogleBillingSDK.Download();
         }
         public void SyncData()
         {
@@ -485,7 +487,7 @@ public class SettingPage : PopPageBase
         /// Asks for confirmation first. After a manual save the wait view is hidden after a delay
         /// of 30.
         /// </summary>
-        private void SaveData()
+        public void SaveData()
         {
             FrameWork.Singleton<HudManager>.Instance.PopTwoBtnCustom(delegate
             {

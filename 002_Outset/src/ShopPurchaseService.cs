@@ -209,6 +209,12 @@ public class ShopPurchaseService{
 				DataStoreSinge.Instance.excuteSql (sql_limit);
 			}
 		}
+		// A free draw (discount 0) starts its timer and uses up one of the day's free draws:
+		// ggacha for gold, dgacha for diamonds.
+		if (discountStr == "0" && (purType == 1 || purType == 2)) {
+			string gacha = purType == 1 ? "ggacha" : "dgacha";
+			DBManager.Instance.executeUpdate ("update player_daily_stats set " + gacha + "_time=?, " + gacha + "_count=" + gacha + "_count+1 where player_id=?", (int)TimeUtil.GetLocalTS (), playerId);
+		}
 
 		// Lists every granted entry as id, count and rev in grant order. Loot pack entries carry
 		// their rolled amounts.

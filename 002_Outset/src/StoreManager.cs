@@ -300,6 +300,8 @@ public class StoreManager: Singleton<StoreManager>
 		param.Add ("pid", UserRoleManager.Instance.userRoleInfo.srvData.id.ToString ());
 		param.Add ("id", string.Format ("{0}={1}", goodsId, 1));
 		param.Add ("Type", PurchaseItemCoinType.ToString());
+		if (isFree)//免费状态下为0
+			param.Add ("discount", "0");
 		ShopPurchaseService.Instance.shopPurchase(param,(succData)=>{
 			
 			Debug.Log ("[StoreManager ReqPurchaseGoods] succData = " + succData.ToJson ());

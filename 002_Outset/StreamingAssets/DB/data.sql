@@ -579,6 +579,11 @@ INSERT INTO "promotion" ("id","discount","istrigger","CNY","USD","diamond","gold
 (5,0.5,1,6,0.99,0,0,2,0,0,0,0,86400,'promotion5',0,'com.sniper.promo5','com.sniper.promo5',1),
 (9,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion9',100,'sniper.honor.real3d.shooter.assassin.free.android.bweapon','com.sniper.promo9',1),
 (11,0.5,1,6,0.99,100,1000,101021,3201,1,0,0,86400,'promotion11',100,'sniper.honor.real3d.shooter.assassin.free.android.ads','com.sniper.promo11',1);
+-- the holiday pack's weapon (promotion 9, GameMainPage.BuyShengDan): a pack item, sold in no store
+INSERT INTO "WeaponInfo" ("id","type","type_desc","prefab_name","name","desc","status","star_min","star_max","fire","fire_ratio","appraise","s_type","buts_per_fire","gun_length","gunbarrel_length","gun_weight","gunbarrel_caliber","muzzle_velocity","effective_range","sights","hurt","hurt_growth","part_hurt_growth","crit","crit_growth","reload_time","reload_growth","accurate","accurate_growth","clip","clip_growth","fire_speed","fire_speed_growth","fire_range","fire_range_growth","penetrate","recoil","recoil_growth","cd_time","camera_move_speed","breath_time","breath_cd","realhurt","isbolt","chapter_id","colour","chaptershow","firemax","skewing_y","skewing_x","skewing_k") VALUES (103024,1,'0','Weapon_103024','weapon103024','weapon103024_desc',1,1,5,30,1,'C',1,1,1.2,0.6,4.5,7.62,800,600,4,80,5,2,0.1,0.01,2.5,-0.1,0.8,0.02,5,1,1,0.05,300,10,1,1,-0.05,1,1,5,3,80,1,1,'white','1',150,0.05,1,0.1);
+INSERT INTO "WeaponBulletInfo" ("id","accu_divisor","up_base","up_max","max_hurt_range","min_hurt_range","head_scale","chest_scale","limb_scale","widget_scale") VALUES (103024,1,1,5,500,50,2,1.2,0.8,1);
+INSERT INTO "Props" ("id","type","sub_type","color","icon","icon_special","name","desc","tname","stname","price","condition") VALUES (103024,1,1,2,'weapon103024','weapon103024','weapon103024','weapon103024_desc','weapon103024','weapon103024',50,0);
+INSERT INTO "PurchaseItem" ("id","name","desc","effectdesc","icon","price","price_type","discount","group_price","limit","start","end","order","shop_type","store_type","unlock_type","unlock_num","item1_id","item1_num","item1_rev_id","item2_id","item2_num","item2_rev_id") VALUES (103024,'weapon103024','weapon103024_desc','weapon103024_effect','weapon103024',0,2,0,'1:1_2:0.9',0,0,0,0,0,0,0,0,103024,1,1101,0,0,0);
 INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","power","admob_Andriod","admob_IOS") VALUES
 (1,1,300,5,5,100,0,'',''),
 (2,2,600,3,0,200,0,'',''),
@@ -591,6 +596,8 @@ INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","power","admo
 -- the random video offer (TaskPageRandom): gold when the roll reaches random, else gems
 INSERT INTO "Advertising" ("id","type","cd","viewnum","gem","gold","random") VALUES
 (9,9,600,5,5,100,0.5);
+-- the level-up view's video (LevelUpDouble); its diamonds come from ActorUpgrade
+INSERT INTO "Advertising" ("id","type","cd","viewnum") VALUES (17,17,600,5);
 INSERT INTO "Attribute" ("id","field","color","max_num","units") VALUES
 (1,'attr1',1,100,''),
 (2,'attr2',1,100,''),

@@ -87,6 +87,7 @@ namespace SDK
         public void DownloadRecordFileSuccessCallBack(string result)
         {
             Debug.Log("unity---------->>>>" + result);
+            CloudSaveService.Instance.GetData(result);
 
         }
 

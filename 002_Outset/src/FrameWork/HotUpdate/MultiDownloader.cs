@@ -247,6 +247,19 @@ namespace FrameWork.HotUpdate
                 // Each file must finish before the next one starts, so only one item reports
                 // progress at a time.
                 yield return new WaitUntil(() => d.item.IsDownloadComplete);
+                // A failed file ends the group unmarked: its failure goes to the fail listeners and
+                // the queue goes on.
+                if (d.item.Faild != null)
+                {
+                    if (OnNetWorkTooLower != null)
+                        OnNetWorkTooLower(d.item.Faild.ToString());
+                    downloadList.Clear();
+                    downloaders.Clear();
+                    isAllDownloadComplete = true;
+                    isDownloading = false;
+                    Singleton<DownloadMgr>.Instance.RemoveDownloader(this);
+                    yield break;
+                }
             }
 
             downloadList.Clear();
