@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Outset;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 
@@ -39,14 +40,41 @@ public static class Battle
 
     public static Pawn FirstBot { get { return Pawn.AlivedPawns.Find(p => p != null); } }
 
-    // The fire button pressed and let go, a shot every 20 frames, until `done` holds; at most `shots` shots.
+    // The briefing the first wave shows stops time until the player taps it away (its close button's handler).
+    public static void TapBriefingAway()
+    {
+        if (PVEUIManager.Instance.indicator.TaskShowUIObj.activeSelf) PVEUIManager.Instance.indicator.CloseTaskShow();
+    }
+
+    // A pointer event on a HUD control, as a touch sends it (a drag moving dx pixels across).
+    public static void Touch<T>(GameObject control, ExecuteEvents.EventFunction<T> handler, float dx = 0) where T : IEventSystemHandler
+    {
+        ExecuteEvents.Execute(control, new PointerEventData(EventSystem.current) { delta = new Vector2(dx, 0) }, handler);
+    }
+
+    // A drag over the HUD's touch layer, dx pixels across, while the player aims; returns how far the view turned.
+    public static float Drag(float dx)
+    {
+        Run(20);
+        float yaw = PVECameraController.Instance.Rotation.x;
+        Touch(PVEUIManager.Instance.control.touchLayer, ExecuteEvents.dragHandler, dx);
+        Run(2);
+        return PVECameraController.Instance.Rotation.x - yaw;
+    }
+
+    // Once the briefing is tapped away and the fire button shows (the player has walked to his bunker), the button
+    // pressed and let go a frame later, every 20 frames, until `done` holds; at most `shots` presses.
     public static void FireUntil(Func<bool> done, int shots)
     {
-        BattleControl control = PVEUIManager.Instance.control;
+        TapBriefingAway();
+        GameObject fire = PVEUIManager.Instance.control.bottom.btn_Fire.gameObject;
         for (int i = 0; i < shots && !done(); i++)
         {
-            control.OnFireDown();
-            control.OnFireUp();
+            RunUntil(() => fire.activeInHierarchy || done());
+            if (done()) break;
+            Touch(fire, ExecuteEvents.pointerDownHandler);
+            Run(1);
+            Touch(fire, ExecuteEvents.pointerUpHandler);
             Run(20);
         }
         Assert.True(done());
@@ -55,6 +83,7 @@ public static class Battle
     // The bot's weapon damage through the player's own hit path until he dies; returns the lose page.
     public static LosePage Die(Pawn bot)
     {
+        TapBriefingAway();
         ActionController player = ActorManager.Instance.LocalPlayer;
         for (int i = 0; i < 100 && player.IsAlived; i++)
         {

@@ -69,13 +69,7 @@ public class BattleEndTests
 
     static WinPage Win(Pawn bot)
     {
-        BattleControl control = PVEUIManager.Instance.control;
-        for (int i = 0; i < 80 && bot.IsAlived; i++)
-        {
-            control.OnFireDown();
-            control.OnFireUp();
-            Game.Run(i % 2 == 0 ? 5 : 40);
-        }
+        FireUntil(() => !bot.IsAlived, 80);
         Game.RunUntil(() => Object.FindObjectOfType<WinPage>() != null, 600);
         Game.Run(30);
         return Object.FindObjectOfType<WinPage>();
@@ -114,9 +108,9 @@ public class BattleEndTests
         Lobby();
     }
 
-    // Battle job 17 / ui 15: the pause (the app sent to the background, or the Back key) waits while the stage's
-    // briefing shows and, once it is tapped away, freezes the fight; settings let time run for half a second; continue
-    // resumes it; abort ends the fight unscored and goes back to the pre-battle hub.
+    // Battle job 17 / ui 15: the pause (the app sent to the background, the Back key or the HUD's pause button) waits
+    // while the stage's briefing, which stops time, shows and, once it is tapped away, freezes the fight; settings let
+    // time run for half a second; continue resumes it; abort ends the fight unscored and goes back to the pre-battle hub.
     [Fact]
     public void PauseFreezesTheFightAndAbortLeavesItUnscored()
     {
@@ -126,6 +120,7 @@ public class BattleEndTests
         GameRoot.Instance.SendMessage("OnApplicationPause", true);
         PausePage pause = PVEUIManager.Instance.pausePage;
         Assert.False(pause.gameObject.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
         PVEUIManager.Instance.indicator.CloseTaskShow();
         GameRoot.Instance.SendMessage("OnApplicationPause", true);
         Assert.True(pause.gameObject.activeSelf);
@@ -139,6 +134,9 @@ public class BattleEndTests
         Assert.False(pause.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
+        PVEUIManager.Instance.control.Pause.onClick.Invoke();
+        Assert.True(pause.gameObject.activeSelf);
+        pause.OnClickContinue();
         Call(GameRoot.Instance, "OnClickBack");
         Assert.True(pause.gameObject.activeSelf);
         pause.OnClickAbort();

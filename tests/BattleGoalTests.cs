@@ -17,10 +17,11 @@ public class BattleGoalTests
     public BattleGoalTests(Game game) { }
 
     // Chapter 1's stage `no` from SurvivalModePage's fight button (energy topped up through the game's
-    // energy service first); returns once the first wave stands.
+    // energy service first); returns once the first wave stands and the briefing is tapped away.
     static void EnterStage(int no, int bots)
     {
         Fight(1, no, () => Pawn.AlivedPawns.FindAll(p => p != null).Count == bots);
+        TapBriefingAway();
     }
 
     static Pawn Bot(int tag)
@@ -75,6 +76,23 @@ public class BattleGoalTests
         Lost(42);
     }
 
+    // Job 6: the boss (tag 5) stands aside; the player drags the view from the hostage in front onto him and shoots
+    // him down, sparing the hostage: the stage is won.
+    [Fact]
+    public void AimingPastTheHostageAtTheBossWinsTheStage()
+    {
+        EnterStage(4, 2);
+        Pawn hostage = Bot(6), boss = Bot(5);
+        HWeapon gun = ActorManager.Instance.LocalPlayer._aiAgent._weaponManager.MasterWeapon;
+        Game.RunUntil(() => PVEUIManager.Instance.control.bottom.btn_Fire.gameObject.activeInHierarchy);
+        Assert.Same(hostage, gun.GetCurAimed());
+        float degreesPerPixel = Drag(1);   // as the sensitivity set in the settings gives it
+        for (int i = 0; i < 60 && gun.GetCurAimed() != boss; i++) Drag(1 / degreesPerPixel);
+        FireUntil(() => !boss.IsAlived, 20);
+        Assert.True(hostage.IsAlived);
+        LeaveWin(Won());
+    }
+
     // Job 6: the hostage (tag 6, friendly) stands in the line of fire; shooting it down fails the protect goal (43).
     [Fact]
     public void ShootingTheHostageLosesTheStage()
@@ -101,6 +119,23 @@ public class BattleGoalTests
         // Stars: kill all (51), 2 headshots (52), a limb shot (53), an execution (54), a combo of 2 (55), rank B (56).
         Assert.Equal("{\"51\":1,\"52\":1,\"53\":1,\"54\":1,\"55\":1,\"56\":1}", Stars(100105));
         LeaveWin(win);
+    }
+
+    // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2, whose soldier, shot down in time
+    // (he stands apart from phase 1's dead one), wins the stage.
+    [Fact]
+    public void ShootingPhaseTwosSoldierWinsTheStage()
+    {
+        EnterStage(3, 1);
+        Pawn first = Bot(0);
+        FireUntil(() => !first.IsAlived, 60);
+        BattleControl control = PVEUIManager.Instance.control;
+        Game.RunUntil(() => control.btn_Move.gameObject.activeSelf);
+        control.btn_Move.onClick.Invoke();
+        Game.RunUntil(() => FrameWork.Singleton<TaskManager>.Instance.CurTaskPhase == 2 && Bot(0) != null, 600);
+        Pawn second = Bot(0);
+        FireUntil(() => !second.IsAlived, 20);
+        LeaveWin(Won());
     }
 
     // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2, whose 10-second

@@ -94,8 +94,8 @@ public class BattleModeTests
     }
 
     // The daily trial lends the first store weapon the player does not own: the battle opens on its bubble (paused until
-    // closed), the player fights with it, and the win offers it at the stage's discount, bought from the offer; the daily
-    // tab then waits a day.
+    // closed), the player aims (a drag turns the view) and fights with it, and the win offers it at the stage's discount,
+    // bought from the offer; the daily tab then waits a day.
     [Fact]
     public void TargetRangeLendsAWeaponAndOffersItAfterTheWin()
     {
@@ -111,6 +111,9 @@ public class BattleModeTests
         Assert.Equal(0f, Time.timeScale);
         PVEUIManager.Instance.indicator.CloseTaskShow();   // the intro's close button
         Assert.Equal(1f, Time.timeScale);
+        Game.RunUntil(() => PVEUIManager.Instance.control.bottom.btn_Fire.gameObject.activeInHierarchy);
+        Assert.True(Drag(2) > 0);   // aiming the lent rifle
+        Drag(-2);
         WinPage win = Win(ep - 1);
         Assert.Equal(lent.weaponInfo.id, ActorManager.Instance.LocalPlayer._aiAgent._weaponManager.MasterWeapon.WeaponInfo.id);
         Assert.Equal(400101, FrameWork.Singleton<SectionManager>.Instance.CurLevelId);

@@ -5,12 +5,13 @@ using System.Linq;
 using System.Reflection;
 using Outset;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 using static OutsetTests.Battle;
 
-// Issue 8: a story stage played from the stage page's fight button to its result page and back to the lobby.
+// Issues 8 and 12: a story stage played from the stage page's fight button to its result page and back to the lobby.
 [Collection("game")]
 public class BattleTests
 {
@@ -21,11 +22,24 @@ public class BattleTests
         return DataStore.Instance.Query("select * from player_stage_level where stage_level_id = 100101");
     }
 
+    // The player walks in to his bunker, where the HUD shows its fire button; the shotgun fires while the button is held
+    // and stops when it is let go; the button's presses shoot the wave down.
     [Fact]
     public void ShootingTheWaveDownWinsTheStage()
     {
         int gold = Role.gold;
         Pawn bot = Fight(1, 1);
+        TapBriefingAway();
+        AIPlayer player = (AIPlayer)ActorManager.Instance.LocalPlayer._aiAgent;
+        GameObject fire = PVEUIManager.Instance.control.bottom.btn_Fire.gameObject;
+        RunUntil(() => fire.activeInHierarchy);
+        Assert.Equal(AI_STATE.Std, player.StateMech.CurrentState);
+        Touch(fire, ExecuteEvents.pointerDownHandler);
+        Run(1);
+        Assert.True(player.IsFiring);
+        Touch(fire, ExecuteEvents.pointerUpHandler);
+        Run(20);
+        Assert.False(player.IsFiring);
         FireUntil(() => !bot.IsAlived, 40);
         WinPage win = Won();
         Assert.Equal(1L, System.Convert.ToInt64(StageRow()[0]["status"]));

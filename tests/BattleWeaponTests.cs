@@ -122,10 +122,10 @@ public class BattleWeaponTests
         control.skillItems[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Assert.Equal("999/999", control.ammoText.text);
         control.OnFireDown();
-        control.OnFireUp();
         Game.Run(30);
         Assert.True(gun.IsFiring);
         Assert.Equal(999, gun.CurrAmmo);
+        control.OnFireUp();
         Game.RunUntil(() => !gun._NotReduceAmmo, 120);
         Assert.Equal(5, gun.CurrAmmoTotal);
         Assert.InRange(gun.CurrAmmo, 0, 5);
@@ -147,9 +147,10 @@ public class BattleWeaponTests
         control.OnFireUp();
     }
 
-    // Job 10: with a sniper rifle (bought and equipped), standing opens the scope and taking cover closes it; the scope
-    // sways; a press from cover holds the breath (slow time) and the release only stands up; each shot cycles the bolt;
-    // three headshots fill bullet time, whose button slows time for its span; the rifle-only goal counts.
+    // Job 10: with a sniper rifle (bought and equipped), the battle starts cleanly; standing opens the scope and taking
+    // cover closes it; the scope sways; a press from cover holds the breath (slow time) and the release only stands up;
+    // each shot cycles the bolt; three headshots fill bullet time, whose button slows time for its span; the rifle-only
+    // goal counts.
     [Fact]
     public void SnipingThroughTheScopeWithHeldBreathAndBulletTime()
     {
@@ -158,7 +159,9 @@ public class BattleWeaponTests
         storage.ReqEquipWeaponChange(0, WeaponPosType.Primary, 102022, () => { }, null);
         try
         {
+            int caught = UnityEngine.StandIn.Loop.Exceptions.Count;
             EnterStage(2);
+            Assert.Equal(caught, UnityEngine.StandIn.Loop.Exceptions.Count);
             BattleControl control = PVEUIManager.Instance.control;
             PVECameraController view = PVECameraController.Instance;
             HWeapon rifle = Player._weaponManager.MasterWeapon;
@@ -221,6 +224,7 @@ public class BattleWeaponTests
         HWeapon gun = Player._weaponManager.MasterWeapon;
         Assert.Equal(WeaponType.Shotgun, (WeaponType)gun.WeaponInfo.type);
         control.OnFireDown();
+        Game.Run(1);
         control.OnFireUp();
         Game.Run(10);
         Assert.Equal("4/5", control.ammoText.text);
@@ -236,6 +240,7 @@ public class BattleWeaponTests
         Player.Crouch();
         Assert.False(Player.IsStanded());
         control.OnFireDown();
+        Game.Run(1);
         control.OnFireUp();
         Game.Run(10);
         Assert.Equal(AI_STATE.Std, Player.StateMech.CurrentState);

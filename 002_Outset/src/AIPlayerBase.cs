@@ -178,9 +178,14 @@ public class AIPlayerBase : AIAgent
         _moveAgent.StopMove(true);
     }
 
+    // A move entered before its bunker was known (FindPathToPos) starts its walk now.
     public void ApplyBunker(Bunker bunker)
     {
         _moveInfo.curBunker = bunker;
+        if (_stateMech.CurrentState == AI_STATE.Move)
+        {
+            _stateMech.SetNextState(AI_STATE.Move, true);
+        }
     }
 
     public bool IsMoving()

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Outset;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -85,10 +87,25 @@ public class BattleControl : MonoBehaviour
         {
             bottom.btn_Reload.onClick.AddListener(OnClickReload);
         }
+        // The pause button pauses as the Back key does; the fire button answers its press and release, and a drag
+        // over the touch layer turns the view.
+        Pause.onClick.AddListener(PVEUIManager.Instance.ShowPause);
+        EventTrigger fire = bottom.btn_Fire.gameObject.AddComponent<EventTrigger>();
+        On(fire, EventTriggerType.PointerDown, data => OnFireDown());
+        On(fire, EventTriggerType.PointerUp, data => OnFireUp());
+        On(touchLayer.AddComponent<EventTrigger>(), EventTriggerType.Drag, data => EventDispatcher.SendEvent("CameraMoveEvent", ((PointerEventData)data).delta));
         if (SniperSlider != null)
         {
             SniperSlider.value = 0f;
         }
+    }
+
+    private static void On(EventTrigger trigger, EventTriggerType id, UnityAction<BaseEventData> call)
+    {
+        EventTrigger.Entry entry = new EventTrigger.Entry();
+        entry.eventID = id;
+        entry.callback.AddListener(call);
+        trigger.triggers.Add(entry);
     }
 
     private static void SetActive(Component c, bool active)
@@ -109,7 +126,7 @@ public class BattleControl : MonoBehaviour
     }
 
     #region fire
-    // Fire button pressed (from its pointer-down event).
+    // Fire button pressed (from its pointer-down event): a gun that fires while held starts.
     public void OnFireDown()
     {
         if (!_fireEnabled)
@@ -121,9 +138,13 @@ public class BattleControl : MonoBehaviour
         {
             OnPressFireDown();
         }
+        if (!BoltAction)
+        {
+            StartFire();
+        }
     }
 
-    // Fire button released: the shot goes.
+    // Fire button released: a bolt-action rifle's shot goes, a gun that fires while held stops.
     public void OnFireUp()
     {
         if (!_firePressed)
@@ -135,7 +156,20 @@ public class BattleControl : MonoBehaviour
         {
             OnPressFIreUp();
         }
-        StartFire();
+        if (BoltAction)
+        {
+            StartFire();
+        }
+        else if (Player != null)
+        {
+            Player.StopFire();
+        }
+    }
+
+    // A bolt-action rifle fires one shot a press; other guns fire while the button is held.
+    private static bool BoltAction
+    {
+        get { return Player != null && Player._weaponManager.CurrentWeapon().WeaponInfo.isbolt == 1; }
     }
 
     void Update()

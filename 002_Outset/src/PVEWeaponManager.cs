@@ -103,14 +103,12 @@ public class PVEWeaponManager : MonoBehaviour
         {
             switch ((WeaponType)info.type)
             {
-                case WeaponType.Snipe:
-                    weapon = go.AddComponent<Weapon_Snipe>();
-                    break;
                 case WeaponType.Shotgun:
                     weapon = go.AddComponent<HWeapon_ShotGun>();
                     break;
+                // Rifles and machine guns aim as the sniper rifle does: the view sways and follows drags.
                 default:
-                    weapon = go.AddComponent<HWeaponBase>();
+                    weapon = go.AddComponent<Weapon_Snipe>();
                     break;
             }
             // What the prefab would have brought: the recoil settings and the weapon's animator.

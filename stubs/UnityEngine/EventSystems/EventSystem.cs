@@ -56,10 +56,12 @@ namespace UnityEngine.EventSystems
         static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler = (h, d) => h.OnPointerDown(d as PointerEventData);
         static readonly EventFunction<IPointerUpHandler> s_PointerUpHandler = (h, d) => h.OnPointerUp(d as PointerEventData);
         static readonly EventFunction<IPointerClickHandler> s_PointerClickHandler = (h, d) => h.OnPointerClick(d as PointerEventData);
+        static readonly EventFunction<IDragHandler> s_DragHandler = (h, d) => h.OnDrag(d as PointerEventData);
 
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return s_PointerDownHandler; } }
         public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return s_PointerUpHandler; } }
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return s_PointerClickHandler; } }
+        public static EventFunction<IDragHandler> dragHandler { get { return s_DragHandler; } }
 
         // Calls the handler on each component of an active target that implements T (behaviours only when enabled); true if any did.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler

@@ -116,9 +116,10 @@ namespace Outset.AI
             }
         }
 
+        // A shot kicks the crosshair; an ammo refresh (as at the battle's start) does not.
         public void OnFireAmmo()
         {
-            if (currCrosshair != null)
+            if (currCrosshair != null && ActorManager.Instance.LocalPlayer.AIAgent.IsFiring)
             {
                 currCrosshair.RecoilEffect();
             }
