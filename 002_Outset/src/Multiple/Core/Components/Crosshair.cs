@@ -11,17 +11,9 @@ namespace Multiple.Core.Components
         public CrosshairType crosshairType;
         public RectTransform[] ringParts = new RectTransform[0];
 
-        private float _distance;
-
-        public float CrosshairDistance
-        {
-            get { return _distance; }
-        }
-
         // Moves the ring parts out from the centre by the distance.
         public void SetCrosshairDistance(float distance)
         {
-            _distance = distance;
             foreach (RectTransform part in ringParts)
             {
                 if (part == null)
