@@ -69,6 +69,7 @@ public class BattleTests
         Pawn bot = Fight(1, 1);
         // The bot's own gun (its BotWeapon row), fired as its behaviour task fires it at the player, lands on the player's
         // hit part at the stage's hit rate.
+        TapBriefingAway();
         ActionController player = ActorManager.Instance.LocalPlayer;
         ((BotAgent)bot._aiAgent).SetTarget(player);
         Game.RunUntil(() => { bot._aiAgent.StartFire(); return player._hitPoint.Value < player._hitPoint.Max; }, 600);
