@@ -121,10 +121,8 @@ public class BattleGoalTests
         LeaveWin(win);
     }
 
-    // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2, whose soldier, shot down in time
-    // (he stands apart from phase 1's dead one), wins the stage.
-    [Fact]
-    public void ShootingPhaseTwosSoldierWinsTheStage()
+    // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2.
+    static void PhaseTwo()
     {
         EnterStage(3, 1);
         Pawn first = Bot(0);
@@ -133,23 +131,23 @@ public class BattleGoalTests
         Game.RunUntil(() => control.btn_Move.gameObject.activeSelf);
         control.btn_Move.onClick.Invoke();
         Game.RunUntil(() => FrameWork.Singleton<TaskManager>.Instance.CurTaskPhase == 2 && Bot(0) != null, 600);
+    }
+
+    // Phase 2's soldier, shot down in time (he stands apart from phase 1's dead one), wins the stage.
+    [Fact]
+    public void ShootingPhaseTwosSoldierWinsTheStage()
+    {
+        PhaseTwo();
         Pawn second = Bot(0);
         FireUntil(() => !second.IsAlived, 20);
         LeaveWin(Won());
     }
 
-    // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2, whose 10-second
-    // countdown (32, a fail row) runs out on the battle timer while its soldier stands.
+    // Phase 2's 10-second countdown (32, a fail row) runs out on the battle timer while its soldier stands.
     [Fact]
     public void TheCountdownRunningOutInPhaseTwoLosesTheStage()
     {
-        EnterStage(3, 1);
-        Pawn first = Bot(0);
-        FireUntil(() => !first.IsAlived, 60);
-        BattleControl control = PVEUIManager.Instance.control;
-        Game.RunUntil(() => control.btn_Move.gameObject.activeSelf);
-        typeof(BattleControl).GetMethod("OnClickMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
-        Game.RunUntil(() => FrameWork.Singleton<TaskManager>.Instance.CurTaskPhase == 2 && Bot(0) != null, 600);
+        PhaseTwo();
         Game.RunUntil(() => PVEUIManager.Instance.indicator.timmer.text == "00:09");
         Lost(32);
     }

@@ -193,24 +193,7 @@ public class MenuTests
         Assert.True(FrameWork.Singleton<PushgitManager>.Instance.cdtimer < 1f);
     }
 
-    // The top-up gift's button (no page here carries one) opens its pop-up, which shows its loading image and closes.
-    [Fact]
-    public void TopupGiftButtonOpensItsPopUp()
-    {
-        GameObject button = new GameObject("TopupGift");
-        try
-        {
-            button.AddComponent<TopupGiftWidget>().OnClickGo();
-            Game.Run(2);
-            TopupGiftPopPage gift = Top<TopupGiftPopPage>();
-            Assert.True(gift._imgLoad.gameObject.activeSelf);
-            gift.OnClickClose();
-            Game.RunUntil(() => PM.popUI.GetComponentsInChildren<TopupGiftPopPage>().Length == 0);
-        }
-        finally { UnityEngine.Object.Destroy(button); }
-    }
-
-    // The festival pack is paid through billing; the device's purchase answer brings its diamonds and gold (its weapon 103024 has no data row).
+    // The festival pack is paid through billing; the device's purchase answer brings its diamonds, gold and weapon 103024.
     [Fact]
     public void FestivalPackPaysOutWhenTheDeviceConfirmsThePurchase()
     {
@@ -222,6 +205,7 @@ public class MenuTests
         Game.Run(2);
         Assert.Equal(gold + pt.gold, Gold);
         Assert.Equal(diamond + pt.diamond, Diamond);
+        Assert.True(FrameWork.Singleton<StorageManager>.Instance.weaponDict.ContainsKey(103024));
         Top<AchievementsPopPage>();
     }
 

@@ -307,21 +307,6 @@ public class StorePagesTests
         Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PackagePopPage>().Length == 0);
     }
 
-    // The lobby's holiday pack pays its money and its weapon 103024 once billing answers.
-    [Fact]
-    public void HolidayPackGivesItsWeaponOnceBillingAnswers()
-    {
-        Outset.promotion pack = Outset.DAO<Outset.promotion>.GetById(9);
-        int[] before = Money();
-        int n = AndroidJavaObject.Calls.Count;
-        ((GameMainPage)PM.CurActivePage).BuyShengDan();
-        Assert.True(Called(n, Billing + ".Buy(" + pack.google_play + ")"));
-        Assert.Equal(before, Money());
-        Native("UACommunication", "PurchaseCallBack", "true|" + pack.google_play + "|pack|0.99|USD|t1");
-        Assert.Equal(new[] { before[0] + pack.gold, before[1] + pack.diamond }, Money());
-        Assert.True(FrameWork.Singleton<StorageManager>.Instance.weaponDict.ContainsKey(103024));
-    }
-
     [Fact]
     public void RateTheGameOpensMailForLowStarsAndTheStoreForHighOnes()
     {
