@@ -145,34 +145,6 @@ namespace SDK
             applePay_subscription(sku);
         }
 
-        public override void PurchaseSuccessCallBack(string sku)
-        {
-
-            Debug.Log("购买成功后的回调--------------");
-            if (this.PaySucceed != null)
-            {
-                this.PaySucceed();
-                this.PaySucceed = null;
-                FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
-                return;
-            }
-
-            Dictionary<string, string> queryInfo = new Dictionary<string, string>();
-            queryInfo.Add("playerId", FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString());
-            queryInfo.Add("gp", sku);
-            if (PlayerPrefs.GetString(sku, "0") == "1")
-            {
-                queryInfo.Add("isFirstTime", "0");
-            }
-            else
-            {
-                queryInfo.Add("isFirstTime", "1");
-                PlayerPrefs.SetString(sku, "1");
-            }
-
-            DBuyService.Instance.dBuy(queryInfo, (JsonData data) => { FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull(); }, (int ec) => { FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull(); }, null);
-        }
-
         public override void SubscriptionSuccessCallBack(string sku)
         {
 
