@@ -209,8 +209,6 @@ public class StorePagesTests
         Grant(1000, 0);
         DBManager.Instance.executeUpdate("update player_daily_stats set ggacha_time=0, ggacha_count=0 where player_id=?", Pid);
         FineWeaponCardWidget card = Store().GetComponentInChildren<StoreFineWeaponSubPage>().cardSmall;
-        card.Init();
-        Game.Run(2);
         Assert.Equal(Outset.Localization.Instance.GetText("shop013"), card.priceBuyOne.Text);
         int gold = Money()[0];
         card.BuyOneBtnClicked();
