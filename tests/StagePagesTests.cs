@@ -201,4 +201,16 @@ public class StagePagesTests : IDisposable
         }
         Assert.DoesNotContain(UnityEngine.StandIn.Loop.Exceptions.Skip(n), e => e.ToString().Contains("StageAniCtrl"));
     }
+
+    // Every stage the pages can offer loads its level config and has goals for its briefing.
+    [Fact]
+    public void EveryStageHasItsLevelConfigAndGoals()
+    {
+        foreach (StageLevel stage in DAO<StageLevel>.GetAllInfos("StageLevel"))
+        {
+            GameObject config = (GameObject)ResManager.GetInstance().Load(Constant.StagePath + stage.id + "/LevelConfig", false);
+            Assert.True(config.GetComponent<TaskLevel>() != null, "level config " + stage.id);
+            Assert.NotEmpty(DAO<LevelResult>.GetInfosWithCondition("LevelResult", new object[] { "level_id", stage.id }));
+        }
+    }
 }
