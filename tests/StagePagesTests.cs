@@ -213,4 +213,62 @@ public class StagePagesTests : IDisposable
             Assert.NotEmpty(DAO<LevelResult>.GetInfosWithCondition("LevelResult", new object[] { "level_id", stage.id }));
         }
     }
+
+    // Test setup only: the player's rows of `table` are `rows` (inserted for the player) while `body` runs, then put back.
+    static void WithRows(string table, string rows, Action body)
+    {
+        DBManager.Instance.executeUpdate("create temp table kept as select * from " + table);
+        DBManager.Instance.executeUpdate("delete from " + table);
+        DBManager.Instance.executeUpdate("insert into " + table + " " + rows, Role.id);
+        StageManager.Instance.InitStageResultData();
+        StageManager.Instance.InitGveStageResultData();
+        try
+        {
+            body();
+        }
+        finally
+        {
+            DBManager.Instance.executeUpdate("delete from " + table);
+            DBManager.Instance.executeUpdate("insert into " + table + " select * from kept");
+            DBManager.Instance.executeUpdate("drop table kept");
+            StageManager.Instance.InitStageResultData();
+            StageManager.Instance.InitGveStageResultData();
+        }
+    }
+
+    // With 1-1 to 1-3 won, the lobby's fight button and the hub's stage button open the stage page on 1-4, and its panel
+    // counts chapter 1's seven story stages (not the other modes' rows).
+    [Fact]
+    public void StagePageOpensOnTheNewestStoryStage()
+    {
+        WithRows("player_stage_level", "(player_id,stage_level_id,status) select ?, id, 1 from (select 100101 as id union select 100102 union select 100103)", () =>
+        {
+            ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
+            Game.RunUntil(() => PM.GetCurPageName() == "WeaponDisplayPage");
+            WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
+            hub.GoSurvivalModePage();
+            Game.RunUntil(() => PM.GetCurPageName() == "SurvivalModePage" && !hub.gameObject.activeSelf);   // the hub faded out
+            LevelInfoWidget panel = ((SurvivalModePage)PM.CurActivePage).infowidget;
+            Assert.Equal(100104, panel._stageLevel.id);
+            Assert.Equal("4", panel.Curtext.text);
+            Assert.Equal("7", panel.Maxtext.text);
+        });
+    }
+
+    // With chapter 3 open and its five blacklist stages won, the stage page opens on chapter 3 and its blacklist tab shows
+    // stage 5.
+    [Fact]
+    public void BlacklistTabShowsStageFiveOnceAllAreWon()
+    {
+        int stored = PlayerPrefs.GetInt("BlackListLevelID", 0);
+        WithRows("player_gve_stage", "(player_id,stage_id,count) select ?, id, 1 from (select 200102 as id union select 200201 union select 200301 union select 200302 union select 200303 union select 200304 union select 200305)", () =>
+        {
+            Go("SurvivalModePage");
+            SurvivalModePage page = (SurvivalModePage)PM.CurActivePage;
+            page.ClickBlackListModel();
+            Assert.Equal(200305, PlayerPrefs.GetInt("BlackListLevelID"));
+            Assert.Equal("5", page.blacklistmodel.CurLevel.text);
+        });
+        PlayerPrefs.SetInt("BlackListLevelID", stored);
+    }
 }
