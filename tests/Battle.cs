@@ -31,9 +31,11 @@ public static class Battle
         return Fighting(ready);
     }
 
-    // Runs until the battle is up and `ready` holds (by default: a bot stands); returns the first bot.
+    // Runs until the battle is up and `ready` holds (by default: a bot stands); returns the first bot. The fight draws
+    // (spread, crits) from one seed, whatever drew on the shared Random before it.
     public static Pawn Fighting(Func<bool> ready = null)
     {
+        UnityEngine.Random.seed = 1;
         RunUntil(() => PVEUIManager.Instance != null && TaskLevel.Instance != null && (ready ?? (() => FirstBot != null))(), 1200);
         return FirstBot;
     }
