@@ -236,6 +236,17 @@ public class StagePagesTests : IDisposable
         }
     }
 
+    // The stage page as a player opens it: the lobby's fight button, then the hub's stage button.
+    static SurvivalModePage StagePageFromTheLobby()
+    {
+        ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
+        Game.RunUntil(() => PM.GetCurPageName() == "WeaponDisplayPage");
+        WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
+        hub.GoSurvivalModePage();
+        Game.RunUntil(() => PM.GetCurPageName() == "SurvivalModePage" && !hub.gameObject.activeSelf);   // the hub faded out
+        return (SurvivalModePage)PM.CurActivePage;
+    }
+
     // With 1-1 to 1-3 won, the lobby's fight button and the hub's stage button open the stage page on 1-4, and its panel
     // counts chapter 1's seven story stages (not the other modes' rows).
     [Fact]
@@ -243,28 +254,22 @@ public class StagePagesTests : IDisposable
     {
         WithRows("player_stage_level", "(player_id,stage_level_id,status) select ?, id, 1 from (select 100101 as id union select 100102 union select 100103)", () =>
         {
-            ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
-            Game.RunUntil(() => PM.GetCurPageName() == "WeaponDisplayPage");
-            WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
-            hub.GoSurvivalModePage();
-            Game.RunUntil(() => PM.GetCurPageName() == "SurvivalModePage" && !hub.gameObject.activeSelf);   // the hub faded out
-            LevelInfoWidget panel = ((SurvivalModePage)PM.CurActivePage).infowidget;
+            LevelInfoWidget panel = StagePageFromTheLobby().infowidget;
             Assert.Equal(100104, panel._stageLevel.id);
             Assert.Equal("4", panel.Curtext.text);
             Assert.Equal("7", panel.Maxtext.text);
         });
     }
 
-    // With chapter 3 open and its five blacklist stages won, the stage page opens on chapter 3 and its blacklist tab shows
-    // stage 5.
+    // With chapter 3 open and its five blacklist stages won, the stage page opens on chapter 3 (the newest), and its
+    // blacklist tab shows stage 5.
     [Fact]
     public void BlacklistTabShowsStageFiveOnceAllAreWon()
     {
         int stored = PlayerPrefs.GetInt("BlackListLevelID", 0);
         WithRows("player_gve_stage", "(player_id,stage_id,count) select ?, id, 1 from (select 200102 as id union select 200201 union select 200301 union select 200302 union select 200303 union select 200304 union select 200305)", () =>
         {
-            Go("SurvivalModePage");
-            SurvivalModePage page = (SurvivalModePage)PM.CurActivePage;
+            SurvivalModePage page = StagePageFromTheLobby();
             page.ClickBlackListModel();
             Assert.Equal(200305, PlayerPrefs.GetInt("BlackListLevelID"));
             Assert.Equal("5", page.blacklistmodel.CurLevel.text);
