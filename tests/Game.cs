@@ -45,6 +45,18 @@ public sealed class Game
         Run(2);
     }
 
+    // From the lobby, the stage page as a player opens it: the lobby's fight button, then the hub's stage button; returns
+    // once the hub has faded out.
+    public static SurvivalModePage StagePageFromTheLobby()
+    {
+        ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
+        RunUntil(() => PM.GetCurPageName() == "WeaponDisplayPage");
+        WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
+        hub.GoSurvivalModePage();
+        RunUntil(() => PM.GetCurPageName() == "SurvivalModePage" && !hub.gameObject.activeSelf);   // the hub faded out
+        return (SurvivalModePage)PM.CurActivePage;
+    }
+
     public static string Page
     {
         get { return FrameWork.Singleton<PageManager>.Instance.GetCurPageName(); }

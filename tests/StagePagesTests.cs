@@ -236,17 +236,6 @@ public class StagePagesTests : IDisposable
         }
     }
 
-    // The stage page as a player opens it: the lobby's fight button, then the hub's stage button.
-    static SurvivalModePage StagePageFromTheLobby()
-    {
-        ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
-        Game.RunUntil(() => PM.GetCurPageName() == "WeaponDisplayPage");
-        WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
-        hub.GoSurvivalModePage();
-        Game.RunUntil(() => PM.GetCurPageName() == "SurvivalModePage" && !hub.gameObject.activeSelf);   // the hub faded out
-        return (SurvivalModePage)PM.CurActivePage;
-    }
-
     // With 1-1 to 1-3 won, the lobby's fight button and the hub's stage button open the stage page on 1-4, and its panel
     // counts chapter 1's seven story stages (not the other modes' rows).
     [Fact]

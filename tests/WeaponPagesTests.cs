@@ -104,10 +104,8 @@ public class WeaponPagesTests
         shown.InitWeaponDown();                                         // test setup: a weapon not fetched yet
         PlayerPrefs.DeleteKey(shown.weaponInfo.prefab_name);
         int n = UnityEngine.StandIn.Loop.Exceptions.Count;
-        ((GameMainPage)PM.CurActivePage).AttackBtnClicked();
-        WeaponDisplayPage hub = (WeaponDisplayPage)PM.CurActivePage;
-        hub.GoSurvivalModePage();
-        Game.RunUntil(() => shown.IsWeaponDownloaded() && !hub.gameObject.activeSelf);
+        Game.StagePageFromTheLobby();
+        Game.RunUntil(() => shown.IsWeaponDownloaded());
         Assert.Empty(UnityEngine.StandIn.Loop.Exceptions.Skip(n));
         Lobby();
         Assert.False(Hub().weaponDown.activeSelf);
