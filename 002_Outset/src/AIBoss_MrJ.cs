@@ -71,9 +71,8 @@ public class AIBoss_MrJ : BotAgent
 
         _currentGroupType = BehaviorTreeGroup.Escape;
 
-        // Reading index 1 assumes the key exists; if it does not, the dictionary lookup throws
-        // before this null check.
-        if (null != _btGroups[(int)BehaviorTreeGroup.Escape])
+        // The key is checked before index 1 is read, so a missing escape tree is logged.
+        if (_btGroups.ContainsKey((int)BehaviorTreeGroup.Escape) && null != _btGroups[(int)BehaviorTreeGroup.Escape])
         {
             _curBt = _btGroups[1];
             BehaviorDesigner.Runtime.BehaviorManager.instance.RestartBehavior(_curBt);
