@@ -394,9 +394,10 @@ public class AIPlayer : AIPlayerBase
         if (playerModel != null)
             playerModel.SetActive(visible);
 
-        // Both weapon slots are dereferenced, so SecondWeapon must exist when this is called.
+        // The second weapon slot is touched only when that weapon exists.
         _weaponManager.MasterWeapon.gameObject.SetActive(visible);
-        _weaponManager.SecondWeapon.gameObject.SetActive(visible);
+        if (_weaponManager.SecondWeapon != null)
+            _weaponManager.SecondWeapon.gameObject.SetActive(visible);
     }
 
     public void PlayWin()
@@ -553,8 +554,8 @@ public class AIPlayer : AIPlayerBase
                 // is chosen.
                 StartCoroutine(WaitBunker());
 
-                // The weapon is captured once here, so if it is null the wait never completes.
-                StartCoroutine(WaitWeapon(_weaponManager.CurrentWeapon(), () =>
+                // The current weapon is reread each frame until it exists.
+                StartCoroutine(WaitCurrentWeapon(() =>
                 {
                     if (!_weaponManager.CurrentWeapon().IsSnipeGun())
                     {
@@ -617,6 +618,13 @@ public class AIPlayer : AIPlayerBase
     IEnumerator WaitWeapon(HWeapon weapon, Action callBack)
     {
         yield return new WaitUntil(() => weapon != null);
+        if (callBack != null)
+            callBack();
+    }
+
+    private IEnumerator WaitCurrentWeapon(Action callBack)
+    {
+        yield return new WaitUntil(() => _weaponManager.CurrentWeapon() != null);
         if (callBack != null)
             callBack();
     }
@@ -1280,6 +1288,9 @@ public class AIPlayer : AIPlayerBase
     public override void Reborn()
     {
         PVECameraController.Instance.Init(0);
+        // The unlock comes before GotoBunker0 so the transitions it requests are not held back by
+        // the lock from death.
+        _stateMech.LockState = false;
         GotoBunker0(CurrentBunker);
         _playerEffect.PlayReborn();
         _playerEffect.PlayInvisible();
@@ -1290,9 +1301,6 @@ public class AIPlayer : AIPlayerBase
         }
         _acOwner._ragdollAgent.ResetRagdoll();
         _acOwner._aniAgent.Reable();
-        // The unlock must come after GotoBunker0 set the state; while still locked from death,
-        // that transition is held back by the lock.
-        _stateMech.LockState = false;
         _acOwner._hitPoint.Init(0, _acOwner.ConfigData.hp, _acOwner.ConfigData.hp, _acOwner.ConfigData.hp);
         PVEUIManager.Instance.OnPlayerHpChange(_acOwner._hitPoint.Value, _acOwner.ConfigData.hp, 0);
         _acOwner.SetInvincible(true, 3.0f);//无敌
