@@ -2,7 +2,6 @@ using UnityEngine;
 using Outset;
 using UnityEngine.UI;
 
-public delegate void AccoutreWidgetClick(int idx);
 /// <summary>
 /// One slot in the upgrade list. _idx picks its icon and is passed back on click.
 /// </summary>
