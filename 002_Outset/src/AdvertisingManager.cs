@@ -300,7 +300,7 @@ public class AdvertisingManager : FrameWork.Singleton<AdvertisingManager>
     //掉落奖励的广告
     public void PlayVideoAdvertisiment(AdvertisementType advertisementType, Action<AddMoney> callback = null)
     {
-        int GetADTime = pms.int1+1;
+        int GetADTime = (pms != null ? pms.int1 : 0) + 1;
         Dictionary<string, string> args = new Dictionary<string, string>();
         args.Add("pid", UserRoleManager.Instance.userRoleInfo.srvData.id.ToString());
         args.Add("type", Constant.Advertisement.ToString());
@@ -592,7 +592,7 @@ public class AdvertisingManager : FrameWork.Singleton<AdvertisingManager>
         Advertising advertisingData = Outset.DAO<Advertising>.GetById((int)advertisementType);
         if (advertisingData.viewnum != 0)
         {
-            int GetADTime = pms.int1 + 1;           
+            int GetADTime = (pms != null ? pms.int1 : 0) + 1;           
             Dictionary<string, string> args = new Dictionary<string, string>();
             args.Add("pid", UserRoleManager.Instance.userRoleInfo.srvData.id.ToString());
             args.Add("type", Constant.Advertisement.ToString());
