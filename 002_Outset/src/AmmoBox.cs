@@ -39,11 +39,14 @@ public class AmmoBox : HSkillRoutine
         base.OnFinish();
         ActionController ac = _owner.AcOwner;
         ac.AIAgent._weaponManager.MasterWeapon._NotReduceAmmo = false;
-        ac.AIAgent._weaponManager.SecondWeapon._NotReduceAmmo = false;
         ac.AIAgent._weaponManager.MasterWeapon.CurrAmmo = MCurAmmo;
-        ac.AIAgent._weaponManager.SecondWeapon.CurrAmmo = SCurAmmo;
         ac.AIAgent._weaponManager.MasterWeapon.CurrAmmoTotal = MTotalAmmo;
-        ac.AIAgent._weaponManager.SecondWeapon.CurrAmmoTotal = STotalAmmo;
+        if (ac.AIAgent._weaponManager.SecondWeapon != null)
+        {
+            ac.AIAgent._weaponManager.SecondWeapon._NotReduceAmmo = false;
+            ac.AIAgent._weaponManager.SecondWeapon.CurrAmmo = SCurAmmo;
+            ac.AIAgent._weaponManager.SecondWeapon.CurrAmmoTotal = STotalAmmo;
+        }
         PVEUIManager.Instance.OnFireAmmo(ac.AIAgent._weaponManager.CurrentWeapon().CurrAmmo, ac.AIAgent._weaponManager.CurrentWeapon().CurrAmmoTotal);
         MCurAmmo = 0;
         SCurAmmo = 0;
