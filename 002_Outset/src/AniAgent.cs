@@ -61,6 +61,7 @@ public class AniAgent : MonoBehaviour, HLAgent
     /// </summary>
     public void PlayState(int stateID, int layerID, int weight)
     {
+        _keys[layerID] = null;
         animator.SetLayerWeight(layerID, weight);
         animator.SetInteger("layer" + layerID, stateID);
         _needPlay[layerID] = true;
@@ -224,7 +225,7 @@ public class AniAgent : MonoBehaviour, HLAgent
     public void StopState(int layerID)
     {
         animator.SetLayerWeight(layerID, 0);
-        animator.SetInteger(layerID, 65535);
+        animator.SetInteger("layer" + layerID, 65535);
     }
 
     private float _speed;
@@ -253,7 +254,7 @@ public class AniAgent : MonoBehaviour, HLAgent
         }
         else
         {
-            animator.StopPlayback();
+            animator.enabled = false;
         }
     }
 
@@ -275,7 +276,8 @@ public class AniAgent : MonoBehaviour, HLAgent
         }
         else
         {
-            animator.SetInteger("layer" + index, -1);
+            _needPlay[index] = false;
+            animator.SetInteger(_keys[index] ?? "layer" + index, -1);
         }
 
         // Every play restarts the two-frame settle, so GetPlayTime returns 0 until the new state
