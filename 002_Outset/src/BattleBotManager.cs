@@ -29,9 +29,9 @@ public class BattleBotManager : FrameWork.Singleton<BattleBotManager>
     /// </summary>
     public GameObject EnterBattle(int id, Vector3 position, Quaternion rotation)
     {
-        // Indexing throws KeyNotFoundException for an unknown id; position and rotation are not
+        // Indexing throws KeyNotFoundException for an unknown id; position and rotation are
         // applied to the new object.
-        GameObject botGameObject = GameObject.Instantiate(BotGameObjectDic[id]) as GameObject;
+        GameObject botGameObject = GameObject.Instantiate(BotGameObjectDic[id], position, rotation) as GameObject;
         return botGameObject;
     }
 
@@ -40,8 +40,12 @@ public class BattleBotManager : FrameWork.Singleton<BattleBotManager>
     /// </summary>
     public void SetBattleHide()
     {
-        // Needs both pool and BattleUI to be set; the UI is parented under the pool to hide it
-        // instead of being destroyed.
+        // Needs BattleUI to be set; the pool is created on first use and the UI is parented
+        // under it to hide it instead of being destroyed.
+        if (pool == null)
+        {
+            pool = new GameObject("pool");
+        }
         BattleUI.SetActive(false);
         BattleUI.transform.parent = pool.transform;
     }
@@ -56,6 +60,7 @@ public class BattleBotManager : FrameWork.Singleton<BattleBotManager>
         if (BattleUI != null)
         {
             BattleUI.transform.parent = null;
+            BattleUI.SetActive(true);
             return BattleUI;
         }
         GameObject battleUI = GameObject.Instantiate(ResManager.GetInstance().Load("Prefabs/Pve/BattleUI_PVE", false) as UnityEngine.Object) as GameObject;
