@@ -111,6 +111,7 @@ public class BattleIndicator : MonoBehaviour
 
     private bool IsStartIE;
     private bool IsStartShowTime;
+    private float iconHoldTime;
     private float a;
     private float b;
     private float t;
@@ -269,6 +270,8 @@ public class BattleIndicator : MonoBehaviour
     {
         // The icon shares one Image for headshot, chest and limb kills; the last caller's sprite
         // wins.
+        IsStartShowTime = false;
+        IconDeleteTime = iconHoldTime;
         ShootImage.sprite = sp;
         var i = 0f;
         //显示图片
@@ -394,6 +397,8 @@ public class BattleIndicator : MonoBehaviour
         {
             // Stops the kill icon sequence once a win or lose page is showing.
             StopCoroutine("ShootHeadTextShow");
+            IsStartShowTime = false;
+            IconDeleteTime = iconHoldTime;
         }
     }
 
@@ -442,6 +447,7 @@ public class BattleIndicator : MonoBehaviour
         // Score formats end in a {0} placeholder filled with the points later.
         commoScore = Localization.Instance.GetText("pub002") + " +{0}";
         headScore = Localization.Instance.GetText("pub003") + " +{0}";
+        iconHoldTime = IconDeleteTime;
         fullenergy = GetComponent<AudioSource>();
         // The audio source starts disabled so it does not play on load.
         fullenergy.enabled = false;
