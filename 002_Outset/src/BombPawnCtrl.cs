@@ -79,9 +79,10 @@ public class BombPawnCtrl : Pawn
 
 	private void Die()
 	{
-		if (!hasDead) {
-            hasDead = true;
+		if (hasDead) {
+            return;
         }
+        hasDead = true;
 
 		if (null != ExplodeEffect)
 		{
@@ -112,7 +113,7 @@ public class BombPawnCtrl : Pawn
 				{
                     BombPawnCtrl bombPawnCtrl = trans.gameObject.GetComponent<BombPawnCtrl>();
 
-                    if (!bombPawnCtrl.hasDead) {
+                    if (bombPawnCtrl != null && !bombPawnCtrl.hasDead) {
                         bombPawnCtrl.Die();
                     }
 				}
