@@ -94,6 +94,8 @@ public class BossAgent_Ball : AIBehaviorAgent {
 
     public override void OnDie(bool isSuicide = false) {
         // Unlike BossAgent, base.OnDie runs while the boss is still in AlivedPawns.
+        CancelInvoke("LeaveHurtState");
+        _isPlayingHurtAnim = false;
         base.OnDie(isSuicide);
 
         if (Pawn.AlivedPawns.Contains(_acOwner))
