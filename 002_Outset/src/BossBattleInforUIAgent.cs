@@ -224,7 +224,7 @@ public class BossBattleInforUIAgent : UIAgent
         else if (num>=10)
         {
             bosspanl.Loricae.SetActive(true);
-            for (int i = 0; i < num ; i++)
+            for (int i = 0; i < 10 ; i++)
             {
                 _breakprogressArray[i]._progressTransform.GetComponent<Image>().color = new Color32(225, 216, 208, 255);
 
