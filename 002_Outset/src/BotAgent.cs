@@ -519,6 +519,7 @@ public class BotAgent : AIBehaviorAgent
 
     protected override void OnDestroy()
     {
+        PVEGameEvents.Instance.OnGameEnd -= OnGameEnd;
         if (Pawn.AlivedPawns.Contains(_acOwner))
         {
             Pawn.AlivedPawns.Remove(_acOwner);
