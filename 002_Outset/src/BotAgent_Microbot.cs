@@ -335,8 +335,9 @@ public class BotAgent_Microbot : BotAgent
             if(_botMoveAgent.NavAgent != null)
             {
                 // Stores the current speed so it can be restored; a second hit while already
-                // stopped would store 0.
-                _hurtSpeed = _botMoveAgent.NavAgent.speed;
+                // stopped keeps the speed stored earlier.
+                if (_botMoveAgent.NavAgent.speed > 0)
+                    _hurtSpeed = _botMoveAgent.NavAgent.speed;
                 _botMoveAgent.NavAgent.speed = 0;
             }
            
@@ -349,7 +350,7 @@ public class BotAgent_Microbot : BotAgent
             // Restarts the timer so repeated hits extend the hurt window instead of ending it
             // early.
             StopCoroutine("LeaveHurtState");
-            StartCoroutine(LeaveHurtState(Callback));
+            StartCoroutine("LeaveHurtState", Callback);
 
         }
        
@@ -532,7 +533,7 @@ public class BotAgent_Microbot : BotAgent
             string waitTime = strs[1];
             Pawn theIntersect = GetNearnestPawnByType(SPawnType.Informer);
             SetTarget(theIntersect);
-            Invoke("KillInformer",float.Parse(waitTime));           
+            Invoke("KillInformer",float.Parse(waitTime, System.Globalization.CultureInfo.InvariantCulture));           
             break;
         }
     }
