@@ -117,7 +117,7 @@ public class ChangeWeaponService
 
                 jd["ec"] = ErrorCode.OK;
                 JsonData syncData = new JsonData();
-                if (achirement == (int)ChangeItemType.ChangeItemWeapon)
+                if (achirement == (int)ChangeItemType.ChangeItemWeapon && newWeapon != null)
                 {
 
                     JsonData wantToEquipWeaponData = new JsonData();
@@ -149,7 +149,7 @@ public class ChangeWeaponService
                 {
                     JsonData wantToEquipSubWeaponData = new JsonData();
                     wantToEquipSubWeaponData["tbl"] = Constant.tbl_player_weapon;
-                    wantToEquipSubWeaponData["data"] = newWeapon.ToString();
+                    wantToEquipSubWeaponData["data"] = newSubWeapon.ToString();
                     updateData.Add(wantToEquipSubWeaponData);
 
                     newWeapon = DAO<T_PlayerWeapon>.GetInfoWithCondition("player_weapon", new object[] { "id", oldSubSkill });
