@@ -14,6 +14,7 @@ public class Chatting : WidgetBase
 
     private IEnumerator _moveAni;
     private IEnumerator _RankAni;
+    [SerializeField]
     private RectTransform ChatPanel;
     private RectTransform _rectTrans;
     public Vector2 OutPsition;
