@@ -30,6 +30,7 @@ public class CheckFight : HConditional
         if (_startFight)
         {
             EventDispatcher.UnRegEvent(EventKeys.OnAttackStart.ToString(), OnAttackStartEvent);
+            _startFight = false;
             // An attack started by this agent itself counts as failure; any other attacker counts
             // as success.
             return _selfFire ? TaskStatus.Failure : TaskStatus.Success;
