@@ -80,6 +80,7 @@ public class CloudSaveService
 		if (!_IsAutoSave) {
 			return;
 		}
+		updateArray = new JsonData();
 		List<T_Player> tplayerInfo = DAO<T_Player>.GetInfosWithCondition (Constant.tbl_player, "id", 39+"");
 
 		List<T_PlayerWeapon> tplayerWeaponInfo = DAO<T_PlayerWeapon>.GetInfosWithCondition (Constant.tbl_player_weapon, "player_id", 39+"");
@@ -116,6 +117,7 @@ public class CloudSaveService
 
 	public void ManualSaveDate()
 	{
+		updateArray = new JsonData();
 		List<T_Player> tplayerInfo = DAO<T_Player>.GetInfosWithCondition (Constant.tbl_player, "id", 39+"");
 
 		List<T_PlayerWeapon> tplayerWeaponInfo = DAO<T_PlayerWeapon>.GetInfosWithCondition (Constant.tbl_player_weapon, "player_id", 39+"");
@@ -153,6 +155,7 @@ public class CloudSaveService
 
 	public void RestManualSaveDate()
 	{
+		updateArray = new JsonData();
 		List<T_Player> tplayerInfo = DAO<T_Player>.GetInfosWithCondition (Constant.tbl_player, "id", 39+"");
 
 		List<T_PlayerWeapon> tplayerWeaponInfo = DAO<T_PlayerWeapon>.GetInfosWithCondition (Constant.tbl_player_weapon, "player_id", 39+"");
