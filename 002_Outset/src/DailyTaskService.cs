@@ -419,7 +419,7 @@ public class DailyTaskService
                     {
                         KillTargetPlayer_DailyTask[i].Param2 += 1;
                     }
-                    if (KillTargetPlayer_DailyTask[i].Param2 >= taskTemplateInfos[j].param2)
+                    if (KillTargetPlayer_DailyTask[i].Param2 >= taskTemplateInfos[j].param2 && KillTargetPlayer_DailyTask[i].Status != (int)DailyTaskStatus.Done)
                     {
                         KillTargetPlayer_DailyTask[i].Status = (int)DailyTaskStatus.ToBeDone;
                     }
