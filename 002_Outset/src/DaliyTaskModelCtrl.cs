@@ -46,9 +46,9 @@ public class DaliyTaskModelCtrl : MonoBehaviour
 
     private void Update()
     {
-        // Once the countdown text is empty it is never refreshed again, because this check runs
-        // before the text is set.
-        if (TimeValue.text != string.Empty)
+        // The countdown is re-read while it is shown, and also while no countdown is known, so a
+        // new one is picked up after the label was cleared.
+        if (TimeValue.text != string.Empty || updateTime == null)
         {
             updateTime = Singleton<StageManager>.Instance.GetTargetRangeTime();
             if (updateTime != null)
