@@ -76,7 +76,7 @@ public class DataStoreSinge : DataStore
 		{
 			valData.Add(conditionValue);
 		}
-		insertVal += string.Join(",", holder.ToArray())+where;
+		insertVal += string.Join(",", holder.ToArray())+(holder2.Count > 0 ? " " + where : "");
 		DBManager.Instance. executeUpdate(insertVal, valData.ToArray());  //更新sqlite的数据库
 
 	}
