@@ -23,6 +23,7 @@ public class Detecting : HUtilityAction
     {
         // Time cap for the look-around, from 2 to 3 seconds.
         detectingTime = UnityEngine.Random.Range(2.0f, 3.0f);
+        time = 0;
         ///  其实是先向右看 再向左看 再面朝正前方
         rotateNum = 2;
         actor = agent.Actor;
