@@ -16,12 +16,14 @@ public class FadeAniUtil : MonoBehaviour
 	{
 		// Fading in always restarts from fully transparent. Fading out starts from the current
 		// alpha.
+		StopAllCoroutines ();
 		_canvasGroup.alpha = 0.0f;
 		StartCoroutine (FadeInAni ());
 	}
 
 	public void FadeOut()
 	{
+		StopAllCoroutines ();
 		StartCoroutine (FadeOutAni ());
 	}
 
