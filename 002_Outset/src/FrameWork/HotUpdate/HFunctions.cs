@@ -138,6 +138,7 @@ namespace FrameWork.HotUpdate
                     OnUpdateFaild(failedobj);
 
                 }
+                process.SetComplete();
             }
             else
             {
