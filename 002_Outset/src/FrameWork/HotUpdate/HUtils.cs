@@ -73,10 +73,17 @@ namespace FrameWork.HotUpdate
 				{
 					case RuntimePlatform.Android:
 						path = "jar:file://" + Application.streamingAssetsPath + "!/assets/";
-						string[] dd = Directory.GetFiles(path, ".*",SearchOption.AllDirectories);
-						for (int i = 0; i < dd.Length; i++)
+						try
 						{
-							Debug.Log("----------" + dd[i]);
+							string[] dd = Directory.GetFiles(path, ".*",SearchOption.AllDirectories);
+							for (int i = 0; i < dd.Length; i++)
+							{
+								Debug.Log("----------" + dd[i]);
+							}
+						}
+						catch (System.Exception e)
+						{
+							Debug.Log("----------" + e.Message);
 						}
 						break;
 					case RuntimePlatform.IPhonePlayer:
