@@ -86,6 +86,10 @@ namespace FrameWork.HotUpdate
                 else
                 {
                     Debug.LogError("ERROR:" + _abDownloadPath);
+                    if (onAssetBundleDownloadComplete != null)
+                    {
+                        onAssetBundleDownloadComplete.Invoke(_abPath);
+                    }
                 }
             }
 
