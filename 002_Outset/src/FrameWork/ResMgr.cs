@@ -34,7 +34,7 @@ namespace FrameWork
         }
         public void ModifyCache(string name, CacheType type, UnityEngine.Object obj)
         {
-            if (!GameCaches.ContainsKey(name))
+            if (GameCaches.ContainsKey(name))
             {
                 var cacheBase = new CacheBase(name, type, obj);
                 GameCaches[name] = cacheBase;
