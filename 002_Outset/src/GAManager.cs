@@ -56,8 +56,9 @@ public class GAManager
             bvgTime = stageTime / (FrameWork.Singleton<StageManager>.Instance.GetWinCountByStageID(stageID));
         }
         SDK.GAEventKey.DirectSendEvent(SDK.GAEventKey.AverageEndTime + stageID, bvgTime);
-        // Stored under the key "Stage"+id while the sum above is read from "StageTime"+id, so the
-        // two keys differ.
+        // The running total is kept under "StageTime"+id, where the sum above is read from; the
+        // average is stored under "Stage"+id.
+        UnityEngine.PlayerPrefs.SetFloat("StageTime" + stageID, stageTime);
         UnityEngine.PlayerPrefs.SetFloat("Stage" + stageID, bvgTime);
         TutorialStageCheck("Tutorial" + stageID);
     }
