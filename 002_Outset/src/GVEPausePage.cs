@@ -15,6 +15,7 @@ public class GVEPausePage : MonoBehaviour {
 	public void Show() {
 		gameObject.SetActive(true);
 		sensitivity = GlobalMiscData.Instance.Sensitivity;
+		slider.value = sensitivity;
 		RefreshSliderText();
 	}
 
