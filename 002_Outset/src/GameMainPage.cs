@@ -88,6 +88,13 @@ public class GameMainPage : PageBase, IPointerUpHandler
         base.OnEnter();
         RefreshData();
         RefreshUI();
+        DOTween.Kill(this);
+        _CityBg.transform.DOKill();
+        if (LeftIcon != null && RightIcon != null)
+        {
+            LeftIcon.DOKill();
+            RightIcon.DOKill();
+        }
         StartRotate();
         IconMove();
         Libaobtn.SetActive(ShowLibaobtn(2));
@@ -213,6 +220,8 @@ public class GameMainPage : PageBase, IPointerUpHandler
         base.OnAwake();
         EventDispatcher.RegEvent("OnRefreshAchievementRed", OnRefreshAchievementRed);
         EventDispatcher.RegEvent(UIEventKeyDef.UI_GameMianPage_RefreshUI, OnRefreshUI);
+        EventDispatcher.RegEvent(UIEventKeyDef.UI_Time_Show, MainADTimeRefresh);
+        EventDispatcher.RegEvent(UIEventKeyDef.UI_Time_Complete_Remove, MainADTimeRefreshComplete);
     }
     // Use this for initialization
     void Start()
@@ -375,7 +384,7 @@ public class GameMainPage : PageBase, IPointerUpHandler
             button.GetComponent<Image>().material = null;
             _dimIcon.GetComponent<Image>().material = null;
         }
-        WeaponData weapon = FrameWork.Singleton<StorageManager>.Instance.GetWeaponData(104024);
+        WeaponData weapon = FrameWork.Singleton<StorageManager>.Instance.GetWeaponData(103024);
         if (weapon != null)
         {
             JieRiObj.SetActive(false);
@@ -530,10 +539,10 @@ public class GameMainPage : PageBase, IPointerUpHandler
 
     public void StartRotate()
     {
-        DOTween.To(() => _rotate[_rotateIndex].eulerAngles, temp => _rotate[_rotateIndex].eulerAngles = temp, new Vector3(0, angles, 0), time).OnComplete(() =>
+        DOTween.To(() => _rotate[_rotateIndex].eulerAngles, temp => _rotate[_rotateIndex].eulerAngles = temp, new Vector3(0, angles, 0), time).SetTarget(this).OnComplete(() =>
         {
             _rotate[_rotateIndex].eulerAngles = new Vector3(0, 0, 0);
-            DOTween.To(() => _rotate[_rotateIndex].eulerAngles, temp => _rotate[_rotateIndex].eulerAngles = temp, new Vector3(0, 0, 0), WaiteTime).OnComplete(() =>
+            DOTween.To(() => _rotate[_rotateIndex].eulerAngles, temp => _rotate[_rotateIndex].eulerAngles = temp, new Vector3(0, 0, 0), WaiteTime).SetTarget(this).OnComplete(() =>
             {
                 _rotateIndex++;
                 if (_rotateIndex == _rotate.Length)

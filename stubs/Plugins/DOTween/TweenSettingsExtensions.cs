@@ -1,4 +1,4 @@
-// Stand-in for DOTween's chained settings (OnComplete, OnRewind, SetUpdate, SetDelay, SetEase, SetId) and Tween.Kill; all accept a null tween, as DOTween's do.
+// Stand-in for DOTween's chained settings (OnComplete, OnRewind, SetUpdate, SetDelay, SetEase, SetId, SetTarget) and Tween.Kill; all accept a null tween, as DOTween's do.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -41,6 +41,12 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object objectId) where T : Tween
         {
             if (t != null) t.id = objectId;
+            return t;
+        }
+
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            if (t != null) t.target = target;
             return t;
         }
 
