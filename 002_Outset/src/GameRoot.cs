@@ -49,7 +49,9 @@ public class GameRoot : MonoBehaviour
                     if (go == null)
                         go = new GameObject("GameRoot");
 
-                    _instance = go.AddComponent<GameRoot>();
+                    _instance = go.GetComponent<GameRoot>();
+                    if (_instance == null)
+                        _instance = go.AddComponent<GameRoot>();
                     _instance.Initialize();
 
                 }
