@@ -24,6 +24,7 @@ public class GameRoutineAnimation : MonoBehaviour
     private static GameRoutineAnimation _instance;
 
     private System.Action End;
+    private List<Coroutine> _playAniRoutines = new List<Coroutine>();
     public static GameRoutineAnimation Instance
     {
         get { return _instance; }
@@ -125,7 +126,7 @@ public class GameRoutineAnimation : MonoBehaviour
                             {
                                 // Stored so SkipAniamtion can call the same callback early.
                                 End = endAni;
-                                StartCoroutine(PlayAni(_time, End));
+                                _playAniRoutines.Add(StartCoroutine(PlayAni(_time, End)));
 
                             }
                     }));
@@ -156,8 +157,8 @@ public class GameRoutineAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs when the clip ends. If a skip already ran, isExcute is false, so this pass only resets
-    /// the flag and does not call the callback or restore state a second time.
+    /// Runs when the clip ends. A skip stops pending passes, so the callback and restore do not
+    /// run a second time.
     /// </summary>
     IEnumerator PlayAni(float _time, Action endAni)
     {
@@ -197,6 +198,10 @@ public class GameRoutineAnimation : MonoBehaviour
             // Set to 0 before the callback runs, so a cutscene started from inside the callback
             // keeps its own ID.
             AnimatorEventIDforEnd = 0;
+            if (End == endAni)
+            {
+                End = null;
+            }
 
             endAni();
             if (player!=null)
@@ -259,15 +264,19 @@ public class GameRoutineAnimation : MonoBehaviour
             // Cleared so a second skip cannot call the callback again.
             End = null;
 
-            // Tells the pending PlayAni pass to skip its cleanup once.
-            isExcute = false;
+            // Pending PlayAni passes are stopped below, so the next cutscene ends normally.
+            isExcute = true;
 
             if (player!=null)
             {
                 player.Render();
             }
 
-            this.StopCoroutine("PlayAni");
+            foreach (Coroutine routine in _playAniRoutines)
+            {
+                StopCoroutine(routine);
+            }
+            _playAniRoutines.Clear();
         }
     }
     
