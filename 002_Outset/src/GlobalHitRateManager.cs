@@ -84,7 +84,7 @@ public class GlobalHitRateManager
             guardtime *= 1 - power_k;
             time_0 += power_k;
             time_1 *= 1 - power_k;
-            startTime = time_1 * power_k;
+            startTime -= time_1 * power_k;
             time_4 *= 1 - power_k;
         }
     }
