@@ -22,10 +22,10 @@ public class HEventTimer
     public Pawn Target
     {
         get { return attachment; }
-        // The setter ignores the given value and clears the attachment.
+        // The setter stores the given value as the attachment.
         set
         {
-            attachment = null;
+            attachment = value;
         }
     }
     public delegate void OnTimeOverDelegate();
