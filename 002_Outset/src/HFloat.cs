@@ -51,8 +51,8 @@ public class HFloat
     public static bool operator ==(HFloat a, HFloat b)
     {
         if (Object.Equals(a, null) && Object.Equals(b, null))
-            return false;
-        return Object.Equals(a, null) || Object.Equals(b, null) || a.Value == b.Value;
+            return true;
+        return !Object.Equals(a, null) && !Object.Equals(b, null) && a.Value == b.Value;
     }
 
     public static bool operator !=(HFloat a, HFloat b)
