@@ -45,7 +45,7 @@ public class HInt
     {
         if (Object.Equals(a, null) && Object.Equals(b, null))
             return false;
-        return Object.Equals(a, null) || Object.Equals(b, null) || a.Value == b.Value;
+        return !Object.Equals(a, null) && !Object.Equals(b, null) && a.Value == b.Value;
     }
 
     public static bool operator !=(HInt a, HInt b)
