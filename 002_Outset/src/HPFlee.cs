@@ -88,7 +88,7 @@ public class HPFlee : Movement
             tmpBuriedPoint = unuseBuriedPointainer[i];
             foreach (Transform item in tmpBuriedPoint.VehiclePointList)
             {
-                if (item.position.y >= buried_pointList[removeindex].VehiclePointList[i].position.y)
+                if (removeindex < buried_pointList.Count && i < buried_pointList[removeindex].VehiclePointList.Count && item.position.y >= buried_pointList[removeindex].VehiclePointList[i].position.y)
                 {
                     // Points at or above the reference height are set to 3 units above that
                     // reference.
