@@ -543,7 +543,7 @@ public class HWeaponBase : HWeapon
                     break;
                 case WeaponBulletType.ArmorBursting:
                     RaycastHit[] hitsAB = Physics.SphereCastAll(hitInfo.point, armorburstingradius,
-                                                           direction);
+                                                           direction, armorburstingradius);
                     // A blast can touch several colliders of the same pawn. Only the first hit per
                     // pawn is kept, so each pawn takes damage once.
                     Dictionary<Pawn, RaycastHit> hitInfoDic = new Dictionary<Pawn, RaycastHit>();
@@ -634,13 +634,13 @@ public class HWeaponBase : HWeapon
 
         if (_direction == 1)
         {
-            angle.y += modifierValue * PVECameraController.Instance.Core.fieldOfView;
+            angle.y += modifierValue;
             if (angle.y > _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView)
                 angle.y = _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView;
         }
         else
         {
-            angle.y -= modifierValue * PVECameraController.Instance.Core.fieldOfView;
+            angle.y -= modifierValue;
             if (angle.y < -1f * _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView)
                 angle.y = -1f * _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView;
         }
