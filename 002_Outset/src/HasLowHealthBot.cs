@@ -21,6 +21,7 @@ public class HasLowHealthBot : HConditional
     public override void OnStart()
     {
         startTime = Time.time;
+        isFindTarget = false;
         // Scans every living pawn once at start, with no team filter; the result is held for the
         // whole duration.
         for (int i = 0, count = Pawn.AlivedPawns.Count; i < count; i++)
