@@ -92,9 +92,9 @@ public class HeartBeatValue : MonoBehaviour
                             sw = true;
                         }
                     }
-                    // Counting up stops, and counting down starts, when current minus one equals
-                    // num. For example start 1 and target 13 gives num 12, so it stops at 13.
-                    if (current -1 == num)
+                    // Counting up stops, and counting down starts, when current reaches target.
+                    // For example start 1 and target 13 gives num 12, so it stops at 13.
+                    if (current == target)
                     {
                         Open = false;
                         on = true;
