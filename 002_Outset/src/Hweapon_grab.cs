@@ -188,7 +188,9 @@ public class Hweapon_grab : HWeaponBase
             }
             if (!owner.IsAlived)
             {
+                ThirdWeaponEffect.gameObject.SetActive(false);
                 RecoveyReload();
+                End();
                 return;
             }
             RaycastHit rst = new RaycastHit();
