@@ -30,6 +30,10 @@ public class IconMove : MonoBehaviour {
 	}
     void OnDisable()
     {
+        this.transform.DOKill();
+        Image img = GetComponent<Image>();
+        if (img != null) img.DOKill();
+        DOTween.Kill(this);
         this.transform.localPosition = pos;
     }
 	// Update is called once per frame
@@ -111,10 +115,10 @@ public class IconMove : MonoBehaviour {
     public void StartRotate()
     {
         // _rotate must have at least one element, or indexing throws.
-        DOTween.To(()=>_rotate[a].eulerAngles,temp=>_rotate[a].eulerAngles=temp,new Vector3(0, angles, 0), time).OnComplete(()=> {
+        DOTween.To(()=>_rotate[a].eulerAngles,temp=>_rotate[a].eulerAngles=temp,new Vector3(0, angles, 0), time).SetTarget(this).OnComplete(()=> {
             _rotate[a].eulerAngles = new Vector3(0, 0, 0);
             // Tweening from zero to zero serves only as a WaiteTime pause.
-            DOTween.To(()=>_rotate[a].eulerAngles, temp=>_rotate[a].eulerAngles=temp, new Vector3(0, 0, 0), WaiteTime).OnComplete(()=> {
+            DOTween.To(()=>_rotate[a].eulerAngles, temp=>_rotate[a].eulerAngles=temp, new Vector3(0, 0, 0), WaiteTime).SetTarget(this).OnComplete(()=> {
                 a++;
                 if (a == _rotate.Length)
                 {
