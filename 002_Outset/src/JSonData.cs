@@ -33,11 +33,25 @@ public class ObjNameData {
 		for (int i=0;i<scriptName.Length;++i)
 		{
 			// Type.GetType with a bare name searches only the calling assembly and core library,
-			// and returns null for any other type.
-			Type type = Type.GetType(scriptName[i]); 
+			// so other loaded assemblies are searched by short name as well.
+			Type type = FindType(scriptName[i]); 
 			obj.AddComponent(type);
 		}
 		return true;
+	}
+	
+	private static Type FindType(string name)
+	{
+		Type type = Type.GetType(name);
+		if (type != null) return type;
+		foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+		{
+			foreach (Type t in asm.GetTypes())
+			{
+				if (t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t)) return t;
+			}
+		}
+		return null;
 	}
 }
 
