@@ -187,7 +187,7 @@ public class LastloginServer
         }
         int now = ToolUtil.getUTCDayNumOfYear();
         int oldlogin = player.Last_login;
-        if (oldlogin < now)
+        if (oldlogin != now)
         {
             DailyTaskService.Instance.InitDailyTaskService(json =>
             {
