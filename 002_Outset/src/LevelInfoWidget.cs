@@ -394,9 +394,14 @@ public class LevelInfoWidget : WidgetBase
         if (_stageSelected.lIndex == 1)
         {
             _stageSelected.cIndex -= 1;
+            List<StageLevel> prevList = DAO<StageLevel>.GetInfosWithSql(string.Format("select * from StageLevel where chapter_id={0} and level=1", _stageSelected.cIndex));
+            if (prevList.Count > 0)
+            {
+                list = prevList;
+            }
         }
-        // count comes from the current chapter, so the wrap assumes the previous chapter has the
-        // same number of stages.
+        // count comes from the previous chapter when wrapping, otherwise from the current
+        // chapter.
         int count = list.Count;
         // With count 10, stage 5 gives 4 and stage 1 gives 0, which the check below turns into 10.
         int lastIndex = _stageSelected.lIndex - 1 - (_stageSelected.lIndex - 1) / count * count;
