@@ -98,7 +98,7 @@ public class LevelPartWidget : WidgetBase
         // chapter, stage number and elite flag together.
         _stage = DAO<Stage>.GetInfoWithSql(string.Format("select * from Stage where chapter_id={0} and no={1} and is_elite={2}",
             _stageLevel.chapter_id, _stageLevel.stage_no, _stageLevel.is_elite));
-        // A missing row is only logged; the first RefreshUI then throws when it reads _stage.no.
+        // A missing row is only logged; RefreshUI then leaves the number, name and icon unset.
         if (_stage == null)
         {
             Debug.Log(string.Format("ChapterId={0} Type={1} stageNo={2} stageElite={3}", _stageLevel.chapter_id, 
@@ -192,7 +192,7 @@ public class LevelPartWidget : WidgetBase
         lockIcon.gameObject.SetActive(false);
 
         // 第一次设置图标
-        if (_isFirstInitUI)
+        if (_isFirstInitUI && _stage != null)
         {
             // Number, name and icon are set only once per widget, so a later Init with another
             // stage level keeps the first stage's text and icon.
