@@ -149,7 +149,8 @@ public class LevelScrollWidget : WidgetBase
         {
             // The previous widget must be deselected before the reference is replaced, or two
             // levels would show as selected.
-            _curSelectedLevelWidget.CancleSelected();
+            if (_curSelectedLevelWidget != null)
+                _curSelectedLevelWidget.CancleSelected();
             _stageSelected.lIndex = stageNo;
             _stageSelected.lType = levelType;
             _curSelectedLevelWidget = _levelWidgetDict[stageLevel.id];
