@@ -74,8 +74,8 @@ public class LevelWidget : WidgetBase
         _stage =
             DAO<Stage>.GetInfoWithSql(
                 string.Format("select * from Stage where chapter_id={0} and no={1} and is_elite={2}", _stageLevel.chapter_id, _stageLevel.stage_no, _stageLevel.is_elite));
-        // A missing Stage row is only logged here; the first RefreshUI still reads _stage's
-        // fields.
+        // A missing Stage row is only logged here; RefreshUI then leaves the number, name and
+        // icon unset.
         if (_stage == null)
             Debug.Log(string.Format("ChapterId={0} Type={1} stageNo={2} stageElite={3}", _stageLevel.chapter_id, _stageLevel.level, _stageLevel.stage_no, _stageLevel.is_elite));
         // Also fills the required level and star counts that are shown when the level is locked.
@@ -152,7 +152,7 @@ public class LevelWidget : WidgetBase
 
         // Number, name and icon never change for a widget, so they are set only on the first
         // refresh.
-        if (_isFirstInitUI)
+        if (_isFirstInitUI && _stage != null)
         {
             _isFirstInitUI = false;
             levelNum.text = _stage.chapter_id + " - " + _stage.no;
