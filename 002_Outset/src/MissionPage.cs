@@ -136,6 +136,7 @@ public class MissionPage : PageBase
 			{
 			ClearDailyData();
 			UpdateDailyData();
+			CreateDailyTaskList();
             
             }
 
@@ -177,7 +178,7 @@ public class MissionPage : PageBase
 		// The content height grows by 205 per daily task plus 10, so 4 tasks give 830.
 		detal.y = 205 * _dailyTasks.Count + 10;
 		cachedRect.sizeDelta = detal;
-		for (int i = 1; i < _dailyTasks.Count; i++)
+		for (int i = 0; i < _dailyTasks.Count; i++)
 			{
 			GameObject cell = CreateTaskCell(_dailyTasks[i].serverData);
 			TaskCell taskCell = cell.GetComponent<TaskCell>();
@@ -207,6 +208,7 @@ public class MissionPage : PageBase
 	private void CreateTaskList()
 		{
 		CreateDailyTaskList();
+		CreateMainTaskList();
 		}
 
 	private void ShowList()
