@@ -7,6 +7,7 @@ using FrameWork;
 public class MultipleStageEndService
 {
 	private static MultipleStageEndService _instance;
+	private static readonly System.Random awardRandom = new System.Random();
 	public static MultipleStageEndService Instance
     {
         get
@@ -574,8 +575,7 @@ public class MultipleStageEndService
         if (random)
         {
             float a = Convert.ToSingle(award1Arr[1]);
-            System.Random ran = new System.Random();
-            double ranDouble = ran.NextDouble();
+            double ranDouble = awardRandom.NextDouble();
             if (ranDouble >= a)
             {
                 return null;
@@ -688,9 +688,9 @@ public class MultipleStageEndService
             data["id"] = propId1;
             data["rev"] = 0;
             T_PlayerMaterial pc = null;
-            if (materialDic.ContainsKey(award1Arr[0]))
+            if (materialDic.ContainsKey(propId1 + ""))
             {
-                materialDic.TryGetValue(award1Arr[0], out pc);
+                materialDic.TryGetValue(propId1 + "", out pc);
             }
             else {
                 pc = DAO<T_PlayerMaterial>.GetInfoWithCondition(Constant.tbl_player_material, "player_id", playerId, "prop_id", propId1);
@@ -709,9 +709,9 @@ public class MultipleStageEndService
                 pc.Count = propCount;
             }
 
-            if (!materialDic.ContainsKey(award1Arr[0]))
+            if (!materialDic.ContainsKey(propId1 + ""))
             {
-                materialDic.Add(award1Arr[0], pc);
+                materialDic.Add(propId1 + "", pc);
             }
             
         }
@@ -743,7 +743,7 @@ public class MultipleStageEndService
                         weaponDic.Add(Convert.ToString(weapon.id), weapon);
                     }
                 }
-                else if (type == 12)
+                else if (itemType == 12)
                 {
                     PropsRev proRev = DAO<PropsRev>.GetInfoWithCondition("PropsRev", "id", revId);
                     if (proRev == null)
@@ -780,8 +780,7 @@ public class MultipleStageEndService
         {
             return propId;
         }
-        System.Random ra = new System.Random();
-        int index = ra.Next(props.Count);
+        int index = awardRandom.Next(props.Count);
         propId = props[index].id;
         return propId;
     }
