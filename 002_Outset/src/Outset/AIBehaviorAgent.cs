@@ -78,6 +78,7 @@ namespace Outset
         private int currentLevel;
         private float _curDetectVal;
         private float _deltaDetectVal = 0.1f;
+        private bool _dieHandled = false;
         public bool BeHit
         {
             get
@@ -270,9 +271,9 @@ namespace Outset
         protected void UpdateDetectingValue_RandomAimX()
         {
             float angleX = 0f, angleY = 0f;
-            // The return value is ignored here; angleY stays 0 when the target is out of vision,
-            // and _target must be non-null because it is dereferenced before any null check.
-            IsTargetInVision(_target.gameObject, ref angleX, ref angleY, true);
+            // The return value is ignored here; angleY stays 0 when the target is out of vision
+            // or when there is no target yet.
+            IsTargetInVision(_target != null ? _target.gameObject : null, ref angleX, ref angleY, true);
 
             AniAgent.AngleVertical = angleY;
             
@@ -490,6 +491,7 @@ namespace Outset
 
         protected override void OnBorn()
         {
+            _dieHandled = false;
             _uiManager = PVEUIManager.Instance;
             if (IsLansquenet)
             {
@@ -559,6 +561,7 @@ namespace Outset
 
         public override void OnDie( bool isSuicide = false )
         {
+            _dieHandled = true;
             if (_curAtkBunker != null)
             {
                 _curAtkBunker.Clear();
@@ -741,7 +744,10 @@ namespace Outset
         {
             if (!_acOwner.IsAlived)
             {
-                OnDie();
+                if (!_dieHandled)
+                {
+                    OnDie();
+                }
                 return;
             }
             _acOwner.SelfUIAgent.ShowPanel();
@@ -2197,7 +2203,7 @@ namespace Outset
             {
 
                 // Looks only at levels beyond the current one, and picks a position that is
-                // already reserved.
+                // not yet reserved.
                 for (int i = currentLevel + 1; i < spawnPos.attackPositionSets.Length; ++i)
                 {
                     AttackPositionSet attPosSet = spawnPos.attackPositionSets[i];
@@ -2207,7 +2213,7 @@ namespace Outset
                         AIAttackPosition pos = attPosSet.attackPositions[j].GetComponent<AIAttackPosition>();
                         if (pos != null)
                         {
-                            if (pos.WillBeUsed && !pos.IsSpecialPos)
+                            if (!pos.WillBeUsed && !pos.IsSpecialPos)
                             {
                                 currentLevel = i;
 
