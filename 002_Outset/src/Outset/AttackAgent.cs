@@ -51,7 +51,10 @@ namespace Outset
                 string name = _currentSkillList._skillSet[i]._skillName;
                 HSkillConfig conf = _currentSkillList._skillSet[i].SkillConfig;
                 SkillData data;
-                skillConfig.TryGetValue(name,out data);
+                if (!skillConfig.TryGetValue(name,out data))
+                {
+                    continue;
+                }
                 conf._damageScale = data.damageScale;
                 conf._cdTime = data.cdTime;
             }
