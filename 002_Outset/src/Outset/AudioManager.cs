@@ -158,9 +158,7 @@ namespace Outset
             {
                 return handler;
             }
-            // The count goes up before a free source is looked for, so it rises even when every
-            // source is busy.
-            IncreaseAudioPlayCount(handler.EffectId);
+            // The count goes up only once a free source has been found for the effect.
 
             // Takes the first source whose slot has no registered handler; once the whole pool is
             // in use, nothing plays.
@@ -170,6 +168,7 @@ namespace Outset
                 {
                     handler.InstanceId = i; 
                     _usedHandlers.Add(i, handler);
+                    IncreaseAudioPlayCount(handler.EffectId);
                     //since we use path to play, so we add a new function
                     PlayEffectWithFullPath(handler.Path, _effectAudiosources[i], isLoop, volumn);
                     break;
@@ -312,6 +311,7 @@ namespace Outset
 
                 if (handler != null)
                 {
+                    DecAudioPlayCount(handler.EffectId);
                     handler.ResetInstance();
                     _usedHandlers.Remove(instance_id);
                 }
