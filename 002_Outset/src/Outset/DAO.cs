@@ -23,6 +23,10 @@ namespace Outset
             tdDictionary = new Dictionary<int, T>();
             List<Dictionary<string, System.Object>> list = new List<Dictionary<string, object>>();
             DBListManager.GameDataObjct.TryGetValue(typeof(T).Name, out list);
+            if (list == null)
+            {
+                return null;
+            }
             for (int i = 0; i < list.Count; i++)
             {
                 T t = new T();
@@ -68,7 +72,7 @@ namespace Outset
                 allInfos.Add(t);
             }
             TableListDic.Add(tableName, allInfos);
-            return allInfos;
+            return new List<T>(allInfos);
         }
 
         public static T GetInfoWithCondition(string tableName, params object[] options)
