@@ -429,14 +429,14 @@ namespace Outset
 						continue;
 					}
 					// Splits at the first '=', so values may contain '='; "key=" gives an empty
-					// word. Each line is trimmed, but the key itself is not.
+					// word. Each line is trimmed, and so is the key.
 					int splitIdx =  line.IndexOf('=');
 					Assert.Be(splitIdx != -1 , 
 						string.Format("[Localization] Language File [{0}.dat] line [{1}] bad format.", this._curLanguage, line)
 					          );
 					string key    = string.Empty;
 					string word   = string.Empty;
-					key  = line.Substring(0, splitIdx).ToLower();
+					key  = line.Substring(0, splitIdx).Trim().ToLower();
 					if (line.Length > splitIdx + 1)
 					{
 						word = line.Substring(splitIdx + 1);
