@@ -192,9 +192,12 @@ public class PVECameraController : MonoBehaviour
 
     private void OnDestroy()
     {
-        _instance = null;
-        // The event was registered only by the surviving instance; if a duplicate is destroyed, it
-        // also clears the static reference.
+        if (_instance == this)
+        {
+            _instance = null;
+        }
+        // The event was registered only by the surviving instance; a destroyed duplicate leaves
+        // the static reference in place.
         UnRegEvent();
     }
 
