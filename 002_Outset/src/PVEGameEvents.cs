@@ -21,14 +21,15 @@ public partial class PVEGameEvents : Singleton<PVEGameEvents>
 
     public static void NotifyGameEndWithResult(bool isWin, GameEventSender sender, GameEventArgs args)
     {
-        // Nothing is raised unless OnGameWin has a subscriber, even for a loss.
+        // Raises OnGameWin or OnGameLose depending on the result, if it has subscribers.
         PVEGameEvents gameEvt = Singleton<PVEGameEvents>.Instance;
-        if (gameEvt != null && gameEvt.OnGameWin != null)
+        if (gameEvt != null)
         {
             if (isWin)
             {
                 Outset.Log.D(Outset.Log.Color.red, "!!!!!!!!!!!!!!!!!OnGameWin" + args.ToString());
-                gameEvt.OnGameWin(sender, args);
+                if (gameEvt.OnGameWin != null)
+                    gameEvt.OnGameWin(sender, args);
                 Outset.Log.D(Outset.Log.Color.red, "!!!!!!!!!!!!!!!!!UnRegisterGameEvent");
             }
             else if (gameEvt.OnGameLose != null)
