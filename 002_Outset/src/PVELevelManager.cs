@@ -219,9 +219,11 @@ public class PVELevelManager : MonoBehaviour
             _taskTempDic.Clear();
             _taskTempDic = null;
         }
-        // OnDestroy clears the static instance unconditionally, including when a duplicate is
-        // destroyed in Awake. Instance can then be null while the first manager is still alive.
-        _instance = null;
+        // A duplicate destroyed in Awake leaves the first manager's instance in place.
+        if (_instance == this)
+        {
+            _instance = null;
+        }
     }
 
     // After load finish
@@ -442,10 +444,10 @@ public class PVELevelManager : MonoBehaviour
     {
         _isBattleProcessing = false;
 
-        // The end time comes from realtimeSinceStartup, but GameStart records the start with
-        // Time.time. GameTime subtracts one from the other, so the "time" sent to the server mixes
-        // two clocks. Time.time is also scaled by the slow-motion changes made in SubTimeScale.
-        _gameEndTime = Time.realtimeSinceStartup;
+        // The end time comes from Time.time, the same clock GameStart uses for the start, so the
+        // "time" sent to the server uses one clock. Time.time is scaled by the slow-motion changes
+        // made in SubTimeScale.
+        _gameEndTime = Time.time;
 
         AIPlayer aip = Outset.ActorManager.Instance.LocalPlayer._aiAgent as AIPlayer;
         // The player is made invulnerable first, so enemies still active this frame cannot change
@@ -519,10 +521,8 @@ public class PVELevelManager : MonoBehaviour
         }
         if (GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.SinglePVE)
         {
-            // The success handler passes the response to TryShowResult before setting
-            // _responseType to Success. The result screen therefore uses whatever response type is
-            // already stored. That is Success on a fresh manager, but after an earlier failure it
-            // is the older error type.
+            // The success handler sets _responseType to Success before passing the response to
+            // TryShowResult, so the result screen reflects this response.
             StageEndService.Instance.stageEnd(param, (JsonData data) => {
                 if (isWin)
                 {
@@ -551,8 +551,8 @@ public class PVELevelManager : MonoBehaviour
 
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 this._responseData = data;
-                this.TryShowResult(RequestFrom.Http, isWin);
                 this._responseType = ResponseType.Success;
+                this.TryShowResult(RequestFrom.Http, isWin);
                 
             }, (int failCode) => {
                 // All three services clear drop ids on every outcome, so drops from this mission
@@ -587,8 +587,8 @@ public class PVELevelManager : MonoBehaviour
 
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 this._responseData = data;
-                this.TryShowResult(RequestFrom.Http, isWin);
                 this._responseType = ResponseType.Success;
+                this.TryShowResult(RequestFrom.Http, isWin);
             }, (int failCode) => {
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 _errorCode = failCode;
@@ -616,8 +616,8 @@ public class PVELevelManager : MonoBehaviour
 
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 this._responseData = data;
-                this.TryShowResult(RequestFrom.Http, isWin);
                 this._responseType = ResponseType.Success;
+                this.TryShowResult(RequestFrom.Http, isWin);
             }, (int failCode) => {
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 _errorCode = failCode;
@@ -648,8 +648,8 @@ public class PVELevelManager : MonoBehaviour
 
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 this._responseData = data;
-                this.TryShowResult(RequestFrom.Http, isWin);
                 this._responseType = ResponseType.Success;
+                this.TryShowResult(RequestFrom.Http, isWin);
             }, (int failCode) => {
                 FrameWork.Singleton<DropDataManager>.Instance.ClearDropIDs();
                 _errorCode = failCode;
