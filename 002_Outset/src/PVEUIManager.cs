@@ -726,7 +726,10 @@ public class PVEUIManager : MonoBehaviour
         // The singleton slot is cleared so that the next battle scene's manager can register in
         // Awake.
         CancelInvoke("HeartBeatingTextChaning");
-        _instance = null;
+        if (_instance == this)
+        {
+            _instance = null;
+        }
     }
 
 
