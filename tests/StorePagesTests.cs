@@ -286,6 +286,9 @@ public class StorePagesTests
     public void GiftPackCountsDownAndPaysItsContentsAfterThePayment()
     {
         Outset.promotion pack = Outset.DAO<Outset.promotion>.GetById(9);
+        // Test setup: a player without the pack's weapon (a pack whose weapon is owned closes at once).
+        DBManager.Instance.executeUpdate("delete from player_weapon where player_id=? and id=102322", Pid);
+        FrameWork.Singleton<StorageManager>.Instance.weaponDict.Remove(102322);
         ((GameMainPage)PM.CurActivePage).poplibao(9);
         Game.Run(2);
         PackagePopPage page = Top<PackagePopPage>();
@@ -302,6 +305,12 @@ public class StorePagesTests
         Assert.True(FrameWork.Singleton<StorageManager>.Instance.weaponDict.ContainsKey(102322));
         Assert.Equal(-1, push.LibaoId);
         Assert.Equal(pack.diamond.ToString(), Top<AchievementsPopPage>().gemText.text);
+        Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PackagePopPage>().Length == 0);
+
+        // The pack again, its weapon now owned: the page closes at once and is not the active gift.
+        ((GameMainPage)PM.CurActivePage).poplibao(9);
+        Game.Run(2);
+        Assert.Equal(-1, push.LibaoId);
         Game.RunUntil(() => PM.popUI.GetComponentsInChildren<PackagePopPage>().Length == 0);
     }
 

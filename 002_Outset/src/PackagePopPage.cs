@@ -144,6 +144,7 @@ public class PackagePopPage : PopPageBase
             // Both branches currently do the same thing; when the featured weapon is already owned
             // the page closes through the base class, skipping this class's cleanup of the gift
             // flags.
+            bool closedOnInit = false;
             if (options.Length > 1)
             {
                 if (pt.weapon == 0)
@@ -156,6 +157,7 @@ public class PackagePopPage : PopPageBase
                     WeaponData wd = FrameWork.Singleton<StorageManager>.Instance.GetWeaponData(GetWeapon);
                     if (wd != null)
                     {
+                        closedOnInit = true;
                         base.Close();
                     }
                     else
@@ -174,6 +176,7 @@ public class PackagePopPage : PopPageBase
                     WeaponData wd = FrameWork.Singleton<StorageManager>.Instance.GetWeaponData(GetWeapon);
                     if (wd != null)
                     {
+                        closedOnInit = true;
                         base.Close();
                     }
                     else
@@ -256,7 +259,7 @@ public class PackagePopPage : PopPageBase
             #endregion
             // Only countdown offers register as the active gift so other screens can find and
             // reopen it; Close clears both values.
-            if (pt.countdown != 0)
+            if (pt.countdown != 0 && !closedOnInit)
             {
                 FrameWork.Singleton<PushgitManager>.Instance.IsHaveLibao = true;
                 FrameWork.Singleton<PushgitManager>.Instance.LibaoId = id;
