@@ -269,15 +269,14 @@ public class PageManager : Singleton<PageManager>
 		if (Input.touchCount > 1){
 			return;
 		}
-		if (IsFirstPage())
+		if (IsFirstPage() || _pageStack.Count == 1)
 		{
 			return;
 		}
 		_curActivePage.TweenExit();
 		DestroyCurPage(() =>
 		{
-			// The current entry is removed before reading the new top; with one entry left, pd is
-			// null and the else branch dereferences it.
+			// The current entry is removed before reading the new top.
 			_pageStack.RemoveAt(_pageStack.Count - 1);
 			PageData pd = GetTopPageData();
 			if (pd != null && pd.isDestroyed)
@@ -565,7 +564,7 @@ public class PageManager : Singleton<PageManager>
 
 	private void DestroyCurPage(System.Action completed)
 	{
-		if (_pageStack.Count <= 0)
+		if (_pageStack.Count <= 0 || _pageStack[_pageStack.Count - 1].page == null)
 		{
 			if (completed != null){
 				completed();
