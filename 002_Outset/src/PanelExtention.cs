@@ -13,10 +13,10 @@ public class PanelExtention : Image
 
     public void InitClickRect(Vector2 center, float width, float height)
     {
-        // Assigning center while the size is still zero places the rect's corner at that point.
-        // Example: a first call with center (100,50), width 40 and height 20 covers x 80–120 and y
-        // 50–70. On later calls the old size shifts the result.
-        _clickRect.center = new Vector2(center.x-width/2, center.y);
+        // The corner is set directly, so every call gives the same rect. Example: center (100,50),
+        // width 40 and height 20 cover x 80–120 and y 50–70.
+        _clickRect.x = center.x - width / 2;
+        _clickRect.y = center.y;
         _clickRect.width = width;
         _clickRect.height = height;
     }
