@@ -61,12 +61,12 @@ public class PropInfo
         this.equipedCount = count;
     }
     /// <summary>
-    /// Add raises equiped, while Reduce lowers count. Neither checks bounds, so count can fall
+    /// Add raises count, while Reduce lowers it. Neither checks bounds, so count can fall
     /// below zero.
     /// </summary>
     public void Add(int added)
     {
-        this.equiped += added;
+        this.count += added;
     }
     public void Reduce(int reduced)
     {
