@@ -57,7 +57,7 @@ public class PvpGameRoutine : MonoBehaviour
         // 4 rather than taken from _pvpMaxBunkerCount1Side.
         int idex = UnityEngine.Random.Range(0, 4);
 
-        string path2 = "Scene_1/Bunkers" + side + sidePos;
+        string path2 = "Scene_1/Bunkers" + side + sidePos + "/Bunker";
 
         Bunker bunker = transform.Find(path2 + idex).GetComponent<Bunker>();
         return bunker;
