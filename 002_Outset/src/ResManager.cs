@@ -255,7 +255,7 @@ public class ResManager
     
     public ResourceRequest LoadAsync<T>(string path) where T : UnityEngine.Object
     {
-        return LoadAsync(path);
+        return Resources.LoadAsync<T>(path);
     }
 
 	/// <summary>
@@ -271,7 +271,7 @@ public class ResManager
 		
 	IEnumerator LoadAsyncCoroutineT<T> (string path, Action<T> callBack) where T : UnityEngine.Object
 	{
-		ResourceRequest rr = Resources.LoadAsync (path);
+		ResourceRequest rr = Resources.LoadAsync<T> (path);
 		yield return rr;
 
 		// With a missing asset or a type mismatch, the callback receives null.

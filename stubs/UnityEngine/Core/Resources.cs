@@ -61,7 +61,14 @@ namespace UnityEngine
 
         public static ResourceRequest LoadAsync(string path)
         {
-            return new ResourceRequest { loaded = Load(path), isDone = true, progress = 1f };
+            return LoadAsync(path, typeof(Object));
+        }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            return new ResourceRequest { loaded = Load(path, type), isDone = true, progress = 1f };
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
