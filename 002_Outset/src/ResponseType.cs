@@ -61,7 +61,7 @@ class HTTPRecordCache
             {
                 isExist = true;
             }
-            else if(reqLog.Equals(NetConfig.URL_EXEC_PLSQL_SETUPLSHOMETRAIN))
+            else if(reqLog.Contains(NetConfig.URL_EXEC_PLSQL_SETUPLSHOMETRAIN))
             {
                 isExist = true;
             }
