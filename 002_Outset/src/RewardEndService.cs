@@ -14,6 +14,7 @@ public class RewardEndService
 {
     #region 数据成员
     private static RewardEndService _instance;
+    private static readonly System.Random awardRandom = new System.Random();
 	#endregion
 
     #region 静态属性
@@ -729,8 +730,7 @@ public class RewardEndService
 		if (random)
 		{
 			float theRa = System.Convert.ToSingle(awd[1]);
-			System.Random ra = new System.Random();
-			double ratio = ra.NextDouble();
+			double ratio = awardRandom.NextDouble();
 			if (ratio >= theRa)
 			{
 				return null;
@@ -843,11 +843,12 @@ public class RewardEndService
 			data["id"] = randomId;
 			data["rev"] = 0;
 			
-			// The dictionary key is the award's prop id, while the record itself holds randomId.
+			// The dictionary key and the record both use randomId.
+			string randomKey = randomId.ToString();
 			T_PlayerMaterial pm = null;
-			if (materialDic.ContainsKey(awd[0]))
+			if (materialDic.ContainsKey(randomKey))
 			{
-				materialDic.TryGetValue(awd[0], out pm);
+				materialDic.TryGetValue(randomKey, out pm);
 			}
 			else
 			{
@@ -866,9 +867,9 @@ public class RewardEndService
 				pm.Count = count;
 			}
 			
-			if (!materialDic.ContainsKey(awd[0]))
+			if (!materialDic.ContainsKey(randomKey))
 			{
-				materialDic.Add(awd[0], pm);
+				materialDic.Add(randomKey, pm);
 			}
 		}
 		else if(type == Constant.random_weapon_from_lootItem)
@@ -906,7 +907,7 @@ public class RewardEndService
                         weaponDic.Add(System.Convert.ToString(playerWeapon.id), playerWeapon);
 					}
 				}
-				else if (type == 12)
+				else if (itemType == 12)
 				{
 					Outset.PropsRev itemRev = Outset.DAO<Outset.PropsRev>.GetInfoWithCondition("PropsRev", "id", itemRevId);
 					if (itemRev == null)
@@ -959,8 +960,7 @@ public class RewardEndService
 			return retId;
 		}
 		
-		System.Random ra = new System.Random();
-		int ranIndex = ra.Next(retPropList.Count);
+		int ranIndex = awardRandom.Next(retPropList.Count);
 		return retPropList[ranIndex].id;
 	}
 
