@@ -133,9 +133,9 @@ public class RocketController : Explosive
         if (others.gameObject.layer == LayerTerrain ||
             others.gameObject.layer == LayerWall)
         {
-            // Only walls are ignored during sleepTime; terrain explodes the rocket even right
+            // Only terrain is ignored during sleepTime; walls explode the rocket even right
             // after launch.
-            if (others.gameObject.layer == LayerWall && _timer < sleepTime)
+            if (others.gameObject.layer == LayerTerrain && _timer < sleepTime)
             {//刚发射时避免碰撞到地面
                 return;
             }
