@@ -67,7 +67,6 @@ namespace SDK
         /// </summary>
         public void SaveFileSuccessCallBack(string result)
         {
-            CloudSaveService.Instance._IsAutoSave=true;
             Debug.Log("Save File SucceedCallBack" + result);
             FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
             if (!CloudSaveService.Instance._IsAutoSave)
