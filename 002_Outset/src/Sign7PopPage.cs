@@ -313,8 +313,11 @@ public class Sign7PopPage : PopPageBase
         {
             Daytext[j].text = string.Format(Outset.Localization.Instance.GetText("sign3"), j + 1);
         }
-        // Throws if no list row matched IsQianDaoOnce, because _award stays null.
-        SniperSDKMgr.GetInstance().gaManager.Sign7Day(_award.id);
+        // Skipped if no list row matched IsQianDaoOnce, because _award stays null.
+        if (_award != null)
+        {
+            SniperSDKMgr.GetInstance().gaManager.Sign7Day(_award.id);
+        }
 
     }
     /// <summary>
@@ -358,7 +361,7 @@ public class Sign7PopPage : PopPageBase
     /// </summary>
     public static string Read()
     {
-        var playerStatus = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, new object[] { "player_id", 39, "type",100 });
+        var playerStatus = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, new object[] { "player_id", UserRoleManager.Instance.userRoleInfo.srvData.id, "type",100 });
 
         if (playerStatus == null)
         {
@@ -374,9 +377,9 @@ public class Sign7PopPage : PopPageBase
         if (playerModule==null)
         {
             Sign7PopPage.Write(new System.DateTime(1970, 1, 1), 0);
-            // The recursive result is discarded, and playerModule stays null when the dereference
-            // below runs.
-            Sign7PopPage.Read();
+            // The status is read again after the write, so the dereference below sees the new
+            // record.
+            playerModule = UserRoleManager.Instance.GetPlayerModuleStatus(100);
         }
 
         return playerModule.int1.ToString() + '/' + playerModule.int2.ToString() + '/' + playerModule.int3.ToString() + '/' + playerModule.int4.ToString();
