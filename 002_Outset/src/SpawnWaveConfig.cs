@@ -533,8 +533,8 @@ public class SpawnWaveConfig
 	}
 	
 	/// <summary>
-	/// Once the key exists this resets it to 0 and returns false, so it is true only when the key
-	/// is missing, and GetInt then returns its default of 0.
+	/// Once the key exists this resets it to 0 and returns false, so it is true only on the first
+	/// call, when the key is missing; that call creates the key.
 	/// </summary>
 	private bool IsNewPlayer{
 	
@@ -545,7 +545,8 @@ public class SpawnWaveConfig
 		       PlayerPrefs.SetInt(key, 0);
 		   }else
 		   {
-		   	   return PlayerPrefs.GetInt(key,0)==1;
+		   	   PlayerPrefs.SetInt(key, 0);
+		   	   return true;
 		   }
 		   return false;
 		}
