@@ -906,9 +906,9 @@ public class SpecialActionEndService
             itemData["rev"] = 0;
 
             T_PlayerMaterial material = null;
-            if (materialDic.ContainsKey(awardStrs1[0]))
+            if (materialDic.ContainsKey(newId + ""))
             {
-                materialDic.TryGetValue(awardStrs1[0], out material);
+                materialDic.TryGetValue(newId + "", out material);
             }
             else
             {
@@ -927,9 +927,9 @@ public class SpecialActionEndService
                 material.Count = val;
             }
 
-            if (!materialDic.ContainsKey(awardStrs1[0]))
+            if (!materialDic.ContainsKey(newId + ""))
             {
-                materialDic.Add(awardStrs1[0], material);
+                materialDic.Add(newId + "", material);
             }
         }
         else if (type == Constant.random_weapon_from_lootItem)
