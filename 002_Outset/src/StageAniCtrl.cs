@@ -43,6 +43,7 @@ public class StageAniCtrl : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     public Image RightBtn;
     public bool IsDrag = true;
     float ChangeChapterCD = 0;
+    bool gridBuilt = false;
     public Material BorW;
 
     public void Enter()
@@ -57,8 +58,9 @@ public class StageAniCtrl : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     /// </summary>
     IEnumerator ChepterUpdate()
     {
-        if (GridPrent.childCount != 2)
+        if (GridPrent.childCount != 2 && !gridBuilt)
         {
+            gridBuilt = true;
             List<Chapter> allInfos = DAO<Chapter>.GetAllInfos("Chapter");
             for (int j = 0; j < 8; j++)
             {
