@@ -12,6 +12,8 @@ public class StageEndService
 {
 	private static StageEndService _instance;
 
+	private static readonly System.Random awardRandom = new System.Random ();
+
 	public static StageEndService Instance
 	{
 		get
@@ -436,6 +438,9 @@ public class StageEndService
 		}
 		catch (Exception ex){
 			Debug.Log("stageEnd Exception:"+ex.Message);
+			JsonData errData = new JsonData();
+			errData["ec"] = (int)ErrorCode.RequestError;
+			DataManager.Instance.handleData (errData,true,false,succ,fail);
 		}
 	}
 	/// <summary>
@@ -648,8 +653,7 @@ public class StageEndService
 
 		if (random) {
 			float randomRate = Convert.ToSingle (propIdNum [1]);
-			System.Random rd = new System.Random ();
-			double randomRateSys = rd.NextDouble ();
+			double randomRateSys = awardRandom.NextDouble ();
 			// A drop is granted only when NextDouble() falls below the rate. A rate of 0.3 grants
 			// about 30% of the time, 0 never grants and 1 always grants.
 			if (randomRateSys >= randomRate) {
@@ -740,8 +744,8 @@ public class StageEndService
 				dd ["id"] = id_t;
 				dd ["rev"] = 0;
 				T_PlayerMaterial ptm =null;
-				if (materialDic.ContainsKey (propIdNum [0])) {
-					materialDic.TryGetValue(propIdNum[0],out ptm);
+				if (materialDic.ContainsKey (id_t.ToString ())) {
+					materialDic.TryGetValue(id_t.ToString (),out ptm);
 				} else {
 					ptm = DAO<T_PlayerMaterial>.GetInfoWithCondition (Constant.tbl_player_material, new object[]{ "player_id", playerId, "prop_id", id_t });
 				}
@@ -753,8 +757,8 @@ public class StageEndService
 					ptm.Prop_id = id_t;
 					ptm.Count = nums;
 				}
-				if (!materialDic.ContainsKey (propIdNum [0])) {
-					materialDic.Add (propIdNum [0], ptm);
+				if (!materialDic.ContainsKey (id_t.ToString ())) {
+					materialDic.Add (id_t.ToString (), ptm);
 				}
 			}
 
@@ -837,8 +841,7 @@ public class StageEndService
 
 			return randomId;
 		} else {
-			System.Random rdm = new System.Random ();
-			int randomInRange = rdm.Next (allMaterialId_t.Count);
+			int randomInRange = awardRandom.Next (allMaterialId_t.Count);
 			return allMaterialId_t [randomInRange].id;
 
 		}
