@@ -82,7 +82,7 @@ public class StageMSChangeCtrl : MonoBehaviour {
         }
         
         // Removing before adding keeps each handler registered once on StageManager even when
-        // OnEnable runs again; these are never removed in OnDisable.
+        // OnEnable runs again; OnDisable removes them from this chapter.
         FrameWork.Singleton<StageManager>.Instance.UnRegistrationDownLoad(Downloading);
         FrameWork.Singleton<StageManager>.Instance.UnRegistrationDownLoadComplete(DownloadEnd);
         FrameWork.Singleton<StageManager>.Instance.UnRegistrationDownLoadFaill(DownLoadFaill);
@@ -259,6 +259,15 @@ public class StageMSChangeCtrl : MonoBehaviour {
         EventDispatcher.UnRegEvent("StageMSChangeCtrl_Clicked", Clicked);
         EventDispatcher.UnRegEvent("StageMSChangeCtrl_RefashUI", _RefashUI);
         EventDispatcher.UnRegEvent("StageMSChangeCtrl_RefashRaycast",RefashRaycast);
+        // Removed from this page's own chapter; the current chapter may already be the next page's.
+        ChapterItem item;
+        if (FrameWork.Singleton<StageManager>.Instance.ChapterItemDic.TryGetValue(chaper, out item))
+        {
+            item.UnRegistrationDownLoad(Downloading);
+            item.UnRegistrationDownLoadComplete(DownloadEnd);
+            item.UnRegistrationDownLoadFail(DownLoadFaill);
+            item.UnRegistrationDownLoadNormal(DownLoadNormal);
+        }
         
     }
 
@@ -360,8 +369,9 @@ public class StageMSChangeCtrl : MonoBehaviour {
             }
             
         }
-        // Dereferences GetChapterDownLoad() without the null check Update uses.
-        if (FrameWork.Singleton<StageManager>.Instance.GetChapterDownLoad().isDownloading == false)
+        // No chapter download object yet counts as not downloading.
+        var chapterDownLoad = FrameWork.Singleton<StageManager>.Instance.GetChapterDownLoad();
+        if (chapterDownLoad == null || chapterDownLoad.isDownloading == false)
         {
             DownText.SetActive(true);
             DownLoding.SetActive(false);
