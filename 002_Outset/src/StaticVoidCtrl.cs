@@ -159,9 +159,9 @@ public static class StaticVoidCtrl
 			  
                 if (particle.main.loop) return -1;//持续时间未知,当有一个粒子为无限时，则表示无限  
                 float len = 0f;  
-                // Without distance-based emission only start delay plus lifetime counts; otherwise
-                // the system's duration can be longer than one particle's lifetime.
-                if (particle.emission.rateOverDistanceMultiplier <= 0)  
+                // Without emission over time (bursts only) start delay plus lifetime counts;
+                // otherwise the system's duration can be longer than one particle's lifetime.
+                if (particle.emissionRate <= 0)  
                 {  
                    len = particle.main.startDelayMultiplier + particle.main.startLifetimeMultiplier;
                 }  
