@@ -99,7 +99,11 @@ public class StoreItemCell : MonoBehaviour
 
 
 
-                if (pt.prop == 0)
+                if (pt.prop == 0 && dd == null)
+                {
+                    this.gameObject.SetActive(false);
+                }
+                else if (pt.prop == 0)
                 {
 
                     WeaponObj.SetActive(true);
@@ -284,6 +288,11 @@ public class StoreItemCell : MonoBehaviour
                     Zlist[j] = Z;
                 }
             }
+        }
+
+        if (Zlist.Count == 0)
+        {
+            return null;
         }
 
         return Zlist[Zlist.Count - 1];
