@@ -81,5 +81,16 @@ public class StoreItemsSubPage : WidgetBase
 		curItemsScroll.gameObject.SetActive(true);
 
 		curItemsScroll.Refresh();
+
+		for (int i = 0; i < subBtnImgs.Length; ++i)
+		{
+			bool selected = i == (int)_curBtnTag;
+			if (i == 0)
+				subBtnImgs[i].sprite = selected ? firstBtnSpriteLight : firstBtnSpriteNormal;
+			else
+				subBtnImgs[i].sprite = selected ? otherBtnSpriteLight : otherBtnSpriteNormal;
+		}
+		for (int i = 0; i < frame.Length; ++i)
+			frame[i].gameObject.SetActive(i == (int)_curBtnTag);
 	}
 }
