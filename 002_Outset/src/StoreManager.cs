@@ -734,6 +734,11 @@ public class T_Player : SqlDataBase
         int lvUpperLimit = DAO<ActorUpgrade>.GetAllInfos("ActorUpgrade").Count;
         while (exp >= needExp)
         {//exp除法运算采用减发 而不是 除法
+            if (level + dLv >= lvUpperLimit)
+            {
+                exp = 0;
+                break;
+            }
             exp -= needExp;
             dLv++;
             aux = DAO<ActorUpgrade>.GetInfoWithCondition("ActorUpgrade", "id", level + dLv);
