@@ -61,9 +61,9 @@ public class SurvivalLeftCtrl : MonoBehaviour {
         if (pi3 != null)
         {
             // TryGetValue sets PropInfo3 to null when the item is not in consumableDict, so the
-            // next line needs the entry to exist.
+            // next line checks for null.
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(pi3.id, out PropInfo3);
-            if (PropInfo3.equipedCount > 0)
+            if (PropInfo3 != null && PropInfo3.equipedCount > 0)
             {
                 stage3.SetActive(true);
                 NoStage3.SetActive(false);
@@ -88,7 +88,7 @@ public class SurvivalLeftCtrl : MonoBehaviour {
         {
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(pi2.id, out PropInfo2);
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(pi1.id, out PropInfo1);
-            if (PropInfo1.equipedCount > 0)
+            if (PropInfo1 != null && PropInfo1.equipedCount > 0)
             {
                 stage1.SetActive(true);
                 NoStage1.SetActive(false);
@@ -101,7 +101,7 @@ public class SurvivalLeftCtrl : MonoBehaviour {
                 NoStage1.SetActive(true);
             }
 
-            if (PropInfo2.equipedCount > 0)
+            if (PropInfo2 != null && PropInfo2.equipedCount > 0)
             {
                 stage2.SetActive(true);
                 NoStage2.SetActive(false);
@@ -119,7 +119,7 @@ public class SurvivalLeftCtrl : MonoBehaviour {
         if (pi1 != null && pi2 == null)
         {
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(pi1.id, out PropInfo1);
-            if (PropInfo1.equipedCount > 0)
+            if (PropInfo1 != null && PropInfo1.equipedCount > 0)
             {
                 stage1.SetActive(true);
                 NoStage1.SetActive(false);
@@ -138,7 +138,7 @@ public class SurvivalLeftCtrl : MonoBehaviour {
         if (pi1 == null && pi2 != null)
         {
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(pi2.id, out PropInfo2);
-            if (PropInfo2.equipedCount > 0)
+            if (PropInfo2 != null && PropInfo2.equipedCount > 0)
             {
                 stage2.SetActive(true);
                 NoStage2.SetActive(false);
