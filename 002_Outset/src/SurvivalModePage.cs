@@ -146,6 +146,7 @@ public class SurvivalModePage : PageBase
 			// options[0] must be a StageSelect. Passing one skips the stored last selection in
 			// PreInit.
 			_stageSelected = (StageSelect)options[0];
+			_stageLevel = FrameWork.Singleton<StageManager>.Instance.GetStageLevelWithStageSelect(_stageSelected);
 			IsNeedRefashStageselect = false;
 		}
 		else
@@ -196,15 +197,15 @@ public class SurvivalModePage : PageBase
 		{
 			_Video.transform.GetComponent<Image>().material = blackorwhite;
 			_Video.transform.GetChild(0).transform.GetComponent<Image>().material = blackorwhite;
-			isVideoButton = true;
+			isVideoButton = false;
 		}
 	}
 
 	public void PlayVideo()
 	{
 		Debug.Log("SurvivalModePage(PlayVideo)");
-		// isVideoButton ends up true in both branches of ReafashVideo, so this check passes once
-		// that method has run.
+		// isVideoButton is true only when ReafashVideo found a video available, so this check
+		// passes only then.
 		if (isVideoButton)
 		{
 			Adunion4Unity.Instance.ShowVideoAd("23");
