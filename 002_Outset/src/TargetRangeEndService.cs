@@ -786,11 +786,10 @@ public class TargetRangeEndService
             data["id"] = randomItemId;
             data["rev"] = Constant.zero;
             T_PlayerMaterial pm = null;
-            // A random material is cached under the award's own id, while a new row uses the
-            // picked id.
-            if (materialDic.ContainsKey(splitData[0]))
+            // A random material is cached and looked up under the picked id.
+            if (materialDic.ContainsKey(randomItemId.ToString()))
             {
-                materialDic.TryGetValue(splitData[0], out pm);
+                materialDic.TryGetValue(randomItemId.ToString(), out pm);
             }
             else
             {
@@ -807,9 +806,9 @@ public class TargetRangeEndService
                 pm.Prop_id = randomItemId;
                 pm.Count = dropNum;
             }
-            if (!materialDic.ContainsKey(splitData[0]))
+            if (!materialDic.ContainsKey(randomItemId.ToString()))
             {
-                materialDic.Add(splitData[0], pm);
+                materialDic.Add(randomItemId.ToString(), pm);
             }
         }
         else if (dropType == Constant.random_weapon_from_lootItem)
@@ -844,7 +843,7 @@ public class TargetRangeEndService
                         weaponDic.Add(System.Convert.ToString(pw.id), pw);
                     }
                 }
-                else if (dropType == 12)
+                else if (type == 12)
                 {
                     Outset.PropsRev pr = (Outset.PropsRev)DAO<Outset.PropsRev>.GetInfoWithCondition("PropsRev", "id", item_rev_id);
                     if (pr == null)
