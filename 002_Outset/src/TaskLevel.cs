@@ -178,7 +178,7 @@ public class TaskLevel : MonoBehaviour
 
     /// <summary>
     /// Does the same pooling synchronously for level 100001. Here a bad row only breaks out of the
-    /// current wave's items, and a failed load is not checked before Instantiate.
+    /// current wave's items, and a failed load only skips that one item.
     /// </summary>
     private void InitBotAddDicV()
     {
@@ -202,6 +202,11 @@ public class TaskLevel : MonoBehaviour
                 string ResPath = Constant.Path_AI + bb.szPrefabPath;
                 UnityEngine.Object tempObj = null;
                 tempObj = ResManager.GetInstance().Load(ResPath);
+                if (tempObj == null)
+                {
+                    Debug.Log(ResPath + " --------------is null!!!");
+                    continue;
+                }
                 obj = Instantiate(tempObj) as GameObject;
                 Debug.Log("VVVVVVVVVVVVVVVVVVVVVVVVV" + Time.time);
                 obj.SetActive(false);
@@ -253,7 +258,10 @@ public class TaskLevel : MonoBehaviour
 
     private void OnDestroy()
     {
-        _instance = null;
+        if (_instance == this)
+        {
+            _instance = null;
+        }
 
         _eventListeners.Clear();
         _eventListeners = null;
@@ -411,6 +419,11 @@ public class TaskLevel : MonoBehaviour
         Quaternion rot = item._spawnPoint.transform.rotation;
         int dbid = item._dbId;
         BotBase bb = DAO<BotBase>.GetById(dbid);
+        if (bb == null)
+        {
+            Outset.Log.E("id {0} enemy's DB  is null ", dbid);
+            return null;
+        }
         UnityEngine.Object TempObj = null;
         if (bb.szPrefabPath.Trim().Equals(string.Empty))
         {
