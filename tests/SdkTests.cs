@@ -111,7 +111,7 @@ public class SdkTests
             Assert.Contains("obey.quiet.ShowApi.showVideo(null, 29)", CallsSince(n));
             Assert.Equal(before, Money());
             Native("AdVedioCallBack", "handleResult", "1,29");
-            int gem = DAO<ActorUpgrade>.GetById(lv + 2).reward;
+            int gem = DAO<ActorUpgrade>.GetById(lv + 1).reward;
             Assert.Equal(before[1] + gem, Money()[1]);
             Native("AdVedioCallBack", "handleResult", "1,29");
             Assert.Equal(before[1] + gem, Money()[1]);

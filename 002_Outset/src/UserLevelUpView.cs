@@ -177,9 +177,9 @@ public class UserLevelUpView : WidgetBase
         Adunion4Unity.Instance.ShowVideoAd("29");      
         AdVedioCallBack.Instance.SetCallback(() =>
         {
-            // The ad bonus reads the reward row for lvTo + 1, not the lvTo row that dimoReward
+            // The ad bonus reads the reward row for lvTo, the same row that dimoReward
             // displays.
-            int Diamond = DAO<ActorUpgrade>.GetById(_lvTo + 1).reward;
+            int Diamond = DAO<ActorUpgrade>.GetById(_lvTo).reward;
             AdvertisingManager.Instance.AutoVideoAdvertisiment(0, Diamond, AdvertisementType.LevelUpDouble, (AddMoney money) =>
             {
                 achievementsPopPage.gameObject.SetActive(true);
