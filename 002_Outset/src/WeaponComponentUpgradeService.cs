@@ -80,6 +80,14 @@ public class WeaponComponentUpgradeService
 
         WeaponPartInfo wpi = DAO<WeaponPartInfo>.GetInfoWithCondition("WeaponPartInfo", "id", weaponPatID);
 
+        if (wpi == null)
+        {
+            result["ec"] = Constant.Code.USER_WEAPON_NOT_EXIT;
+            DataManager.Instance.handleData(result, true, false, succ);
+            HudManager.Instance.HideWaitView();
+            return;
+        }
+
         if (wpi.Level >= 6)
         {
             result["ec"] = Constant.Code.Max_Level_Can_Not_Upgrade;
@@ -90,7 +98,7 @@ public class WeaponComponentUpgradeService
 
         T_PlayerMoney moneyEnt = DAO<T_PlayerMoney>.GetInfoWithCondition("player_money", "player_id", playerId);
 
-        if (moneyEnt == null && weaponEnt == null)
+        if (moneyEnt == null || weaponEnt == null)
         {
             result["ec"] = Constant.Code.USER_WEAPON_NOT_EXIT;
             DataManager.Instance.handleData(result, true, false, succ);
