@@ -32,9 +32,10 @@ public class WeaponDiscount : MonoBehaviour
         tt = DAO<PurchaseItem>.GetAllInfos("PurchaseItem");
         tt.RemoveAll(p=>p.shop_type!=1);
 
-        // Keeps only the first (shop_type 1 count - 1) weapons; RemoveRange throws if that count
-        // exceeds the weapon list.
-        infos.RemoveRange(tt.Count-1, infos.Count - (tt.Count - 1));
+        // Keeps only the first (shop_type 1 count - 1) weapons, clamped to the size of the weapon
+        // list.
+        int keepCount = Mathf.Clamp(tt.Count - 1, 0, infos.Count);
+        infos.RemoveRange(keepCount, infos.Count - keepCount);
 
         int currentlastchapter = FrameWork.Singleton<StageManager>.Instance.GetNewestChapterUnLocked();
 
@@ -71,6 +72,8 @@ public class WeaponDiscount : MonoBehaviour
                 if (userdaimond >= price*0.2f && userdaimond <= price*0.6f)
                 {
                     shuofandong = true;
+                    ShowWeapon = infos[i];
+                    break;
                 }
             }
             // Also requires an owned weapon from this chapter with price_type 1 whose

@@ -35,6 +35,11 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
+        public static int Clamp(int value, int min, int max)
+        {
+            return (int)Clamp((float)value, min, max);
+        }
+
         internal static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
