@@ -213,6 +213,10 @@ public class WeaponDisplayPage: PageBase
         EventDispatcher.RegEvent("WeaponDisplayPage_CloseFreeVipWeapon", CloseFreeVipWeapon);
         EventDispatcher.RegEvent(UIEventKeyDef.UI_Upgrade_TimeComplete_Show, RefashHavelevelUp);
         EventDispatcher.RegEvent(UIEventKeyDef.UI_DisplayWeapon_Refresh, UI_DisplayWeapon_Refresh);
+        if (weapondata != null && weapondata.IsWeaponDownloaded())
+        {
+            StartRotate();
+        }
     }
 
     private object[] UI_DisplayWeapon_Refresh(bool b, params object[] obj)
@@ -232,6 +236,7 @@ public class WeaponDisplayPage: PageBase
         EventDispatcher.UnRegEvent("WeaponDisplayPage_CloseFreeVipWeapon", CloseFreeVipWeapon);
         EventDispatcher.UnRegEvent(UIEventKeyDef.UI_Upgrade_TimeComplete_Show, RefashHavelevelUp);
         _MissBtn.DOKill();
+        DOTween.Kill(this);
     }
 
     /// <summary>
@@ -441,9 +446,10 @@ public class WeaponDisplayPage: PageBase
         // Turns _rotate[a] to the given Y angle over time, snaps it back to zero, holds for
         // WaiteTime, then moves to the next transform. It wraps at the end and restarts itself
         // with no end condition.
-        DOTween.To(()=>  _rotate[a].eulerAngles , temp=> _rotate[a].eulerAngles=temp, new Vector3(0, angles, 0), time).OnComplete(delegate {
+        DOTween.Kill(this);
+        DOTween.To(()=>  _rotate[a].eulerAngles , temp=> _rotate[a].eulerAngles=temp, new Vector3(0, angles, 0), time).SetTarget(this).OnComplete(delegate {
             _rotate[a].eulerAngles = new Vector3(0, 0, 0);
-            DOTween.To(()=> _rotate[a].eulerAngles, temp=> _rotate[a].eulerAngles =temp, new Vector3(0, 0, 0), WaiteTime).OnComplete(delegate {
+            DOTween.To(()=> _rotate[a].eulerAngles, temp=> _rotate[a].eulerAngles =temp, new Vector3(0, 0, 0), WaiteTime).SetTarget(this).OnComplete(delegate {
                 a++;
                 // _rotate must not be empty, or the first tween reads past the array.
                 if (a == _rotate.Length)
