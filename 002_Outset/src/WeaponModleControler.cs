@@ -111,9 +111,9 @@ public class WeaponModleControler
                     }
                 }
                 LoadWeapon(info, assetBundle);
-                if (WeaponPartModleDic.ContainsKey(Levels[i] - 1))
-                    ReturnObj(WeaponPartModleDic[Levels[i] - 1].gameObject);
             }
+            if (WeaponPartModleDic.ContainsKey(Levels[i] - 1))
+                ReturnObj(WeaponPartModleDic[Levels[i] - 1].gameObject);
             if (!WeaponPartModleDic.ContainsKey(Levels[i]))
             {
                 WeaponPartInfo info = weaponpartinfolist.Find((WeaponPartInfo partInfo) => { return partInfo.id == Levels[i]; });
@@ -192,7 +192,7 @@ public class WeaponModleControler
         int keynew = Levels[type-1];
         //旧的物体
         AssetBundle assetBundle = null;
-        if (!WeaponPartModleDic.ContainsKey(keyold))
+        if (!WeaponPartModleDic.ContainsKey(keyold) && weaponpartinfolist.Exists((WeaponPartInfo partInfo) => { return partInfo.id == keyold; }))
         {
             var info = weaponpartinfolist.Find((WeaponPartInfo partInfo) => { return partInfo.id == keyold; });
             if (assetBundle == null)
