@@ -320,6 +320,13 @@ public class WeaponPartInfoPage : PageBase
         EventDispatcher.RegEvent("WeaponPartInfo_RefreshRed", RefreshRed);
         EventDispatcher.RegEvent(UIEventKeyDef.UI_Upgrade_TimeComplete_Show, Refresh);
         textcolor = MoneyText.color;
+        if (BuyBtn != null)
+        {
+            for (int k = 0; k < BuyBtn.Length; k++)
+            {
+                BuyBtn[k].interactable = true;
+            }
+        }
     }
 
     private void Start()
@@ -879,7 +886,7 @@ public class WeaponPartInfoPage : PageBase
                     }
                 }
             }
-            else
+            else if (power_.Count > 0)
             {
                 int id = power_[0].id;
                 partid = id % 100 / 10;
@@ -985,7 +992,7 @@ public class WeaponPartInfoPage : PageBase
             {
                 for (int k = 0; k < BuyBtn.Length; k++)
                 {
-                    BuyBtn[k].interactable = true;
+                    BuyBtn[k].interactable = false;
                 }
             }
             // type records the payment method for PlayParticle, which is triggered later by event.
@@ -1013,6 +1020,13 @@ public class WeaponPartInfoPage : PageBase
                 WeaponComponentUpgradeService.Instance.WeaponComponentUpgrade(dictionary, delegate (JsonData data)
                 {
                     RefreshUI();
+                    if (BuyBtn != null)
+                    {
+                        for (int k = 0; k < BuyBtn.Length; k++)
+                        {
+                            BuyBtn[k].interactable = true;
+                        }
+                    }
                     if(i==1)
                     { 
                         Jewel.gameObject.SetActive(true);
