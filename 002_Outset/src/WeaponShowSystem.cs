@@ -47,6 +47,7 @@ public class WeaponShowSystem : FrameWork.Singleton<WeaponShowSystem>
                 }
             }
         }
+        weaponList = list;
 
     }
 
