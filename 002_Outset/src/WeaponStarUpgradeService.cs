@@ -92,7 +92,10 @@ public class WeaponStarUpgradeService
             return;
         }
 
-        if (wInfo != null && star >= wInfo.star_max)
+        WeaponAppraise wAppraise = DAO<WeaponAppraise>.GetInfoWithCondition("WeaponAppraise", "id", consumeWeaponType == 0 ? pw.appraise : ps.appraise);
+        int decreaseMaxStar = wAppraise != null ? wAppraise.decrease_Maxstar : 0;
+
+        if (wInfo != null && star >= wInfo.star_max - decreaseMaxStar)
         {
             result["ec"] = Constant.Code.CANNOT_UPGRADE_WEAPON_AS_HAVE_MAX;
             DataManager.Instance.handleData(result, true, false, succ);
