@@ -80,8 +80,7 @@ public class WeaponSystemPro : MonoBehaviour
         switch (Number)
         {
             case 0:// 开火频率
-                // Only some cases guard against no equipped weapon and fall back to 0; cases 2, 3,
-                // 5 and 6 read pWeaponData directly.
+                // Every case guards against no equipped weapon and falls back to 0.
                 if (pWeaponData != null)
                 {
                     v1 = pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_FireRate);
@@ -112,7 +111,7 @@ public class WeaponSystemPro : MonoBehaviour
                 att = att2;
                 break;
             case 2:// 装弹数量
-                v1 = pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_BulletCap);
+                v1 = pWeaponData != null ? pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_BulletCap) : 0;
                 v2 = vWeaponData.CalcWeaponProperty(vWeaponData.weaponInfo, (int)Entity_Attribute.Wq_BulletCap);
                 Outset.Attribute att3 = DAO<Outset.Attribute>.GetById(3);
                 rate = att3.max_num;
@@ -120,7 +119,7 @@ public class WeaponSystemPro : MonoBehaviour
                 att = att3;
                 break;
             case 3: // 弹道
-                v1 = pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_ShotRange);
+                v1 = pWeaponData != null ? pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_ShotRange) : 0;
                 v2 = vWeaponData.CalcWeaponProperty(vWeaponData.weaponInfo, (int)Entity_Attribute.Wq_ShotRange);
                 Outset.Attribute att4 = DAO<Outset.Attribute>.GetById(4);
                 rate = att4.max_num;
@@ -143,7 +142,7 @@ public class WeaponSystemPro : MonoBehaviour
                 att = att5;
                 break;
             case 5:
-                v1 = pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_Critical_Hit_Chance);
+                v1 = pWeaponData != null ? pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_Critical_Hit_Chance) : 0;
                 v2 = vWeaponData.CalcWeaponProperty(vWeaponData.weaponInfo, (int)Entity_Attribute.Wq_Critical_Hit_Chance);
                 Outset.Attribute att6 = DAO<Outset.Attribute>.GetById(6);
                 rate = att6.max_num;
@@ -151,7 +150,7 @@ public class WeaponSystemPro : MonoBehaviour
                 att = att6;
                 break;
             case 6:
-                v1 = pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_Critical_Hit_Damage);
+                v1 = pWeaponData != null ? pWeaponData.CalcWeaponProperty(pWeaponData.weaponInfo, (int)Entity_Attribute.Wq_Critical_Hit_Damage) : 0;
                 v2 = vWeaponData.CalcWeaponProperty(vWeaponData.weaponInfo, (int)Entity_Attribute.Wq_Critical_Hit_Damage);
                 Outset.Attribute att7 = DAO<Outset.Attribute>.GetById(7);
                 rate = att7.max_num;
