@@ -117,7 +117,7 @@ public class Weapon_Snipe : HWeaponBase
                 Ray ray = new Ray(_port.position, forward);
                 if (Physics.Raycast(ray, out hit))
                 {
-                    laser.SetPosition(1, 2 * hit.point - laser.transform.position);
+                    laser.SetPosition(1, hit.point);
                 }
                 else
                 {
