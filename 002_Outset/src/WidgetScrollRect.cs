@@ -134,7 +134,8 @@ public class WidgetScrollRect : WidgetBase {
 	object[] Cancl(bool hasCallback, object[] options)
 	{
 		Dictionary<string,object> _weaponLastDic = (Dictionary<string,object>)options [0];
-		_wib.CancleSelected ();
+		if (_wib != null)
+			_wib.CancleSelected ();
 		_wib = weaponWidgetDict [(int)_weaponLastDic ["id"]];
 		return null;
 	}
