@@ -457,19 +457,20 @@ public class WinPage : MonoBehaviour
                     DoubleCoin.text = "+" + totalgold.ToString();
                     ZongCoin = totalgold;
                 }
+                float levelgold = totalgold;
                 if (killAwards != null)
                 {
                     for (int j = 0; j < killAwards.Length; j++)
                     {
                         // The level-award row shows gold minus all kill-award counts, without the
                         // VIP bonus. Example: 100 gold with kill counts 20 and 10 shows +70.
-                        totalgold -= killAwards[j].count;
-                        Debug.Log("temp1:" + totalgold);
+                        levelgold -= killAwards[j].count;
+                        Debug.Log("temp1:" + levelgold);
                     }
                 }
-                Debug.Log("temp1:" + totalgold);
+                Debug.Log("temp1:" + levelgold);
                 LevelAward.text = Localization.Instance.GetText("Settlement19");
-                LevelAwardValue.text = "+" + totalgold;
+                LevelAwardValue.text = "+" + levelgold;
                 MissionText.Key = (FrameWork.Singleton<SectionManager>.Instance.stage.name).ToString();
 
             }
