@@ -36,21 +36,21 @@ IPointerDownHandler,IPointerClickHandler,IDragHandler,IDropHandler
 
         ChangeShowIcon();
         EventDispatcher.RegEvent(UIEventKeyDef.UI_BUY_WEAPON_SUCCESS, OnBuyWeaponSuccess);
-        // Drops the 104024 slide at start when that weapon is already stored, so it is never
+        // Drops the 103024 slide at start when that weapon is already stored, so it is never
         // offered again.
-        if (FrameWork.Singleton<StorageManager>.Instance.GetWeaponData(104024) != null)
+        if (FrameWork.Singleton<StorageManager>.Instance.GetWeaponData(103024) != null)
         {
             Close(jieriobj);
         }
     }
 
     /// <summary>
-    /// options[0] must be a PurchaseItem. A purchase of 104024 removes its slide at runtime.
+    /// options[0] must be a PurchaseItem. A purchase of 103024 removes its slide at runtime.
     /// </summary>
     object[] OnBuyWeaponSuccess(bool hascallback, object[] options)
     {
         Outset.PurchaseItem info = (Outset.PurchaseItem)options[0];
-        if (info != null && info.id == 104024)
+        if (info != null && info.id == 103024)
         {
             Close(jieriobj);
         }
