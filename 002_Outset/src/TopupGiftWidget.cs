@@ -25,18 +25,20 @@ public class TopupGiftWidget : MonoBehaviour
 
     public void FadeIn()
     {
+        StopAllCoroutines();
         group.alpha = 0;
         StartCoroutine(FadeInAni());
     }
 
     public void FadeOut()
     {
+        StopAllCoroutines();
         StartCoroutine(FadeOutAni());
     }
 
     /// <summary>
-    /// Alpha can overshoot 1 for one frame, which CanvasGroup accepts. Starting FadeOut before this
-    /// ends leaves both loops running against each other.
+    /// Alpha can overshoot 1 for one frame, which CanvasGroup accepts. Starting FadeOut stops this
+    /// loop first.
     /// </summary>
     IEnumerator FadeInAni()
     {
