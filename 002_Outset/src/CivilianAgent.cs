@@ -156,10 +156,13 @@ public class CivilianAgent : BotAgent
        GameObject hitPart = null, bool isCrit = false, StrikeType strick = StrikeType.None, float addStrike = 0f, bool needLockBlood =false)
     {
 
-        // A hit on an already dead civilian only runs the death handling again.
+        // A hit on an already dead civilian runs the death handling only if it has not run yet.
         if (!_acOwner.IsAlived)
         {
-            OnDie();
+            if (!_dieHandled)
+            {
+                OnDie();
+            }
             return;
         }
         _acOwner.SelfUIAgent.ShowPanel();

@@ -78,7 +78,7 @@ namespace Outset
         private int currentLevel;
         private float _curDetectVal;
         private float _deltaDetectVal = 0.1f;
-        private bool _dieHandled = false;
+        protected bool _dieHandled = false;
         public bool BeHit
         {
             get
