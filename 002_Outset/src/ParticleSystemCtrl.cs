@@ -112,7 +112,7 @@ public class ParticleSystemCtrl : MonoBehaviour
 
                 float psTime = 0;
 
-                if (ps.emission.rateOverDistanceMultiplier <= 0)
+                if (ps.emissionRate <= 0)
                 {
                     psTime = ps.main.startDelayMultiplier + ps.main.startLifetimeMultiplier;
                 }
