@@ -39,7 +39,7 @@ public class EquipPopPage : PopPageBase {
             item1icon.enabled = true;
             PropInfo _tempInfo = new PropInfo();
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.primarySkill, out _tempInfo);
-            item1num.text = (_tempInfo.count > 999 ? 999 : _tempInfo.count).ToString();
+            item1num.text = (_tempInfo == null ? 0 : (_tempInfo.count > 999 ? 999 : _tempInfo.count)).ToString();
             item1Name.text = Localization.Instance.GetText(DAO<PurchaseItem>.GetById(FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.primarySkill).name);
         }
         else
@@ -55,7 +55,7 @@ public class EquipPopPage : PopPageBase {
             item2icon.enabled = true;
             PropInfo _tempInfo = new PropInfo();
             FrameWork.Singleton<StorageManager>.Instance.consumableDict.TryGetValue(FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.secondarySkill, out _tempInfo);
-            item2num.text = (_tempInfo.count > 999 ? 999 : _tempInfo.count).ToString();
+            item2num.text = (_tempInfo == null ? 0 : (_tempInfo.count > 999 ? 999 : _tempInfo.count)).ToString();
             item2Name.text = Localization.Instance.GetText(DAO<PurchaseItem>.GetById(FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.secondarySkill).name);
         }
         else
