@@ -207,6 +207,11 @@ public class MenuTests
         Assert.Equal(diamond + pt.diamond, Diamond);
         Assert.True(FrameWork.Singleton<StorageManager>.Instance.weaponDict.ContainsKey(103024));
         Top<AchievementsPopPage>();
+        // Back in the lobby from another page, the bought pack's offer stays hidden.
+        Page<GameMainPage>().PageBtnClicked(3);
+        Go("MissionPage");
+        Lobby();
+        Assert.False(Page<GameMainPage>().JieRiObj.activeSelf);
     }
 
     [Fact]
@@ -325,6 +330,7 @@ public class MenuTests
         page.OnDailyButtonClick();
         Assert.True(page.dailyRect.gameObject.activeSelf);
         Func<string, TaskCell> cell = id => page.dailyRect.GetComponentsInChildren<TaskCell>().Single(c => c.name == id);
+        Assert.NotNull(cell("1"));
         Assert.Equal("20/20", cell("2").progressText.text);
         Assert.True(cell("2").OkBtn.gameObject.activeSelf);
         int gold = Gold;

@@ -89,14 +89,42 @@ public class SdkTests
     [Fact]
     public void LevelUpVideoPaysItsDiamondsOnce()
     {
+        LevelUpVideo(Game.Role.lv);
+    }
+
+    // Reaching the top level (the last ActorUpgrade row) the video pays that level's diamonds, and a win at the top level
+    // that brings a level's exp still ends on the win page.
+    [Fact]
+    public void TheTopLevelsVideoPaysAndItsWinsStillEnd()
+    {
+        Dictionary<string, object> saved = DBManager.Instance.execute("select level, exp from player where id=?", Pid)[0];
+        int top = DAO<ActorUpgrade>.GetAllInfos("ActorUpgrade").Count;
+        try
+        {
+            LevelUpVideo(top - 1);
+            Assert.Equal(top, Game.Role.lv);
+            DBManager.Instance.executeUpdate("update player set exp=? where id=?", DAO<ActorUpgrade>.GetById(top).exp - 1, Pid);
+            Pawn bot = Battle.Fight(1, 1);
+            Battle.FireUntil(() => !bot.IsAlived, 40);
+            Battle.LeaveWin(Battle.Won());
+        }
+        finally
+        {
+            DBManager.Instance.executeUpdate("update player set level=?, exp=? where id=?", saved["level"], saved["exp"], Pid);
+            UserRoleManager.Instance.InitUserRoleData();
+            Game.Run(2);
+        }
+    }
+
+    // Test setup: the player at level lv, one point short of the next, and stage 100104 won (the video's condition).
+    static void LevelUpVideo(int lv)
+    {
         Game.Lobby();
         StageManager stages = FrameWork.Singleton<StageManager>.Instance;
         bool won = stages.IsStageLevelWin(100104);
-        // Test setup only: stage 100104 won, and the player one point short of the next level.
         if (!won) DBManager.Instance.executeUpdate("replace into player_stage_level (player_id,stage_level_id,status) values (?,100104,1)", Pid);
         stages.InitStageResultData();
-        int lv = Game.Role.lv;
-        DBManager.Instance.executeUpdate("update player set exp=? where id=?", DAO<ActorUpgrade>.GetById(lv).exp - 1, Pid);
+        DBManager.Instance.executeUpdate("update player set level=?, exp=? where id=?", lv, DAO<ActorUpgrade>.GetById(lv).exp - 1, Pid);
         try
         {
             Pawn bot = Battle.Fight(1, 1);

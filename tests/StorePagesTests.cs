@@ -227,6 +227,13 @@ public class StorePagesTests
         UserRoleManager.Instance.InitUserRoleData();
         Game.Run(2);
         Assert.Equal(0, StoreManager.Instance.IsFreeGoldBuyOne().boughtTimes);
+
+        // A last login late in last year (its day of year above today's) is a new day too.
+        DBManager.Instance.executeUpdate("update player_daily_stats set ggacha_count=1 where player_id=?", Pid);
+        DBManager.Instance.executeUpdate("update player set last_login=? where id=?", ToolUtil.getUTCDayNumOfYear() + 1, Pid);
+        UserRoleManager.Instance.InitUserRoleData();
+        Game.Run(2);
+        Assert.Equal(0, StoreManager.Instance.IsFreeGoldBuyOne().boughtTimes);
     }
 
     [Fact]
