@@ -9,7 +9,7 @@ using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 using static OutsetTests.Battle;
 
-// Issue 8, battle job 4: chapter 1's stage 6 (100106) in a boss mode (its level config's TaskLevel.bossMode),
+// Chapter 1's stage 6 (100106) in a boss mode (its level config's TaskLevel.bossMode),
 // its one enemy a boss agent (BotBase 5, android/ai/Boss_1) with the boss panel, killed by the player's weapon
 // firing at its colliders from the stage page's fight button.
 [Collection("game")]

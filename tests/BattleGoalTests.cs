@@ -9,7 +9,7 @@ using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 using static OutsetTests.Battle;
 
-// Issue 8: stage goals (LevelResult rows of chapter 1 stages 100102-100105) decided in a real battle
+// Stage goals (LevelResult rows of chapter 1 stages 100102-100105) decided in a real battle
 // started from the stage page's fight button, the player's weapon firing at the bots' hit colliders.
 [Collection("game")]
 public class BattleGoalTests
@@ -49,7 +49,7 @@ public class BattleGoalTests
         Lobby();
     }
 
-    // Job 4: the boss (tag 5) in the line of fire dies; the goal counts only it, the soldier aside lives on.
+    // The boss (tag 5) in the line of fire dies; the goal counts only it, the soldier aside lives on.
     [Fact]
     public void KillingTheMarkedBossWinsTheStage()
     {
@@ -64,7 +64,7 @@ public class BattleGoalTests
         LeaveWin(win);
     }
 
-    // Job 5: the boss (tag 5) reaches its escape point; its retreat tree would end in BotAgent.OnRetreatSuccess
+    // The boss (tag 5) reaches its escape point; its retreat tree would end in BotAgent.OnRetreatSuccess
     // (trees do not run here), which is called for it. The escape goal (42) is a fail row.
     [Fact]
     public void TheTargetEscapingLosesTheStage()
@@ -76,7 +76,7 @@ public class BattleGoalTests
         Lost(42);
     }
 
-    // Job 6: the boss (tag 5) stands aside; the player drags the view from the hostage in front onto him and shoots
+    // The boss (tag 5) stands aside; the player drags the view from the hostage in front onto him and shoots
     // him down, sparing the hostage: the stage is won.
     [Fact]
     public void AimingPastTheHostageAtTheBossWinsTheStage()
@@ -93,7 +93,7 @@ public class BattleGoalTests
         LeaveWin(Won());
     }
 
-    // Job 6: the hostage (tag 6, friendly) stands in the line of fire; shooting it down fails the protect goal (43).
+    // The hostage (tag 6, friendly) stands in the line of fire; shooting it down fails the protect goal (43).
     [Fact]
     public void ShootingTheHostageLosesTheStage()
     {
@@ -105,7 +105,7 @@ public class BattleGoalTests
         Lost(43);
     }
 
-    // Job 7: one soldier a wave, each nearer: the first shows its head in the line of fire, the second its
+    // One soldier a wave, each nearer: the first shows its head in the line of fire, the second its
     // legs, the third its chest, the fourth (head 20x weak) its head again, so the hit is an execution.
     [Fact]
     public void PrecisionKillsEarnTheirGoals()
@@ -121,7 +121,7 @@ public class BattleGoalTests
         LeaveWin(win);
     }
 
-    // Job 8: phase 1 ends with its soldier down (31); the move button starts phase 2.
+    // Phase 1 ends with its soldier down (31); the move button starts phase 2.
     static void PhaseTwo()
     {
         EnterStage(3, 1);

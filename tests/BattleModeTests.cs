@@ -9,7 +9,7 @@ using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 using static OutsetTests.Battle;
 
-// Issue 8: the bounty, blacklist and target range modes, each from its own fight button through a won battle (the
+// The bounty, blacklist and target range modes, each from its own fight button through a won battle (the
 // player's weapon shooting the wave down) to its end service, its result page and back to the lobby.
 [Collection("game")]
 public class BattleModeTests

@@ -8,7 +8,7 @@ using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 using static OutsetTests.Battle;
 
-// Issue 8: survive the waves. Stage 100107 sends four soldiers in turn, each wave's all-dead event starting the
+// Survive the waves. Stage 100107 sends four soldiers in turn, each wave's all-dead event starting the
 // next; its win goal (1071, TaskWaveReached, phase 0) counts those events against the number of waves.
 [Collection("game")]
 public class BattleWaveTests

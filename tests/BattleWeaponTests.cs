@@ -9,7 +9,7 @@ using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 using static OutsetTests.Battle;
 
-// Issue 8: skills, scope, weapon handling and explosives in a chapter-2 stage started from the fight button.
+// Skills, scope, weapon handling and explosives in a chapter-2 stage started from the fight button.
 [Collection("game")]
 public class BattleWeaponTests
 {
@@ -59,7 +59,7 @@ public class BattleWeaponTests
         LeaveWin(Won());
     }
 
-    // Job 9: the grenade and medkit equipped in the two item slots show as the battle's item buttons; each tap
+    // The grenade and medkit equipped in the two item slots show as the battle's item buttons; each tap
     // spends one, the stage's "use a grenade" goal wins it, "use a medkit" counts, and the store pays for what was used.
     [Fact]
     public void SkillItemButtonsSpendItemsAndFeedTheirGoals()
@@ -86,7 +86,7 @@ public class BattleWeaponTests
         Equip(3101, 2, 0);
     }
 
-    // Job 9: an RPG (the bazooka item, 3021) and a focus item in the two slots: the focus counts the stage's focus
+    // An RPG (the bazooka item, 3021) and a focus item in the two slots: the focus counts the stage's focus
     // goal and not the RPG goal, the RPG then counts its own; both are star goals, so the fight goes on (it is then
     // aborted from the pause page, unscored).
     [Fact]
@@ -110,7 +110,7 @@ public class BattleWeaponTests
         Equip(3103, 2, 0);
     }
 
-    // Job 9: an ammo box keeps the magazine full for its span (shots spend nothing), then the magazine is as it was
+    // An ammo box keeps the magazine full for its span (shots spend nothing), then the magazine is as it was
     // (less what was fired since).
     [Fact]
     public void AnAmmoBoxGivesEndlessAmmoForItsSpan()
@@ -147,7 +147,7 @@ public class BattleWeaponTests
         control.OnFireUp();
     }
 
-    // Job 10: with a sniper rifle (bought and equipped), the battle starts cleanly; standing opens the scope and taking
+    // With a sniper rifle (bought and equipped), the battle starts cleanly; standing opens the scope and taking
     // cover closes it; the scope sways; a press from cover holds the breath (slow time) and the release only stands up;
     // each shot cycles the bolt; three headshots fill bullet time, whose button slows time for its span; the rifle-only
     // goal counts.
@@ -212,7 +212,7 @@ public class BattleWeaponTests
         }
     }
 
-    // Job 11, with the shotgun: a shot spends a round and counts the shotgun as used, so the rifle-only goal stays open;
+    // With the shotgun: a shot spends a round and counts the shotgun as used, so the rifle-only goal stays open;
     // the reload button hides the fire and reload buttons while the magazine fills from the reserve; a shot from cover
     // stands up and fires at once; the player steps to the bunker on his right and back (the side-step gesture has no
     // handler in the tree, so its methods are called as it would call them).
@@ -258,7 +258,7 @@ public class BattleWeaponTests
         LeaveStage();
     }
 
-    // Job 12: a bomb carrier stands in front of a truck that drove in. A shot blows the carrier up (the bomb goal, a
+    // A bomb carrier stands in front of a truck that drove in. A shot blows the carrier up (the bomb goal, a
     // star) and he is gone; then the truck is shot to a wreck: the vehicle goal wins the stage.
     [Fact]
     public void BlowingUpTheBombCarrierAndTheTruckWinsTheStage()
@@ -274,7 +274,7 @@ public class BattleWeaponTests
         LeaveWin(Won());
     }
 
-    // Job 12: the bomber reaches his spot (the spot's trigger calls him as he walks in; bots do not walk here), his
+    // The bomber reaches his spot (the spot's trigger calls him as he walks in; bots do not walk here), his
     // countdown runs out and the barrel he carries blows: the barrel goal is a fail row, the stage is lost.
     [Fact]
     public void TheBomberBlowingHisBarrelLosesTheStage()

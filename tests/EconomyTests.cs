@@ -39,7 +39,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job01_BuyStoreItemsWithGoldOrDiamonds()
+    public void BuyStoreItemsWithGoldOrDiamonds()
     {
         SetMoney(5000, 500);
         int revives = Count("player_consumable", 3201);
@@ -63,7 +63,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job01_PurchaseErrorsChangeNothing()
+    public void PurchaseErrorsChangeNothing()
     {
         SetMoney(100, 5);
         bool paid = false;
@@ -83,7 +83,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job02_ShopListShowsGoodsInOrderWithBoughtCounts()
+    public void ShopListShowsGoodsInOrderWithBoughtCounts()
     {
         List<int[]> list = null;
         StoreManager.Instance.ReqShopGoodsList(StoreType.Mall, SubStoreType.Box, l => list = l, null);
@@ -91,7 +91,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job03_FreeDrawTimers()
+    public void FreeDrawTimers()
     {
         int now = (int)TimeUtil.GetLocalTS();
         DBManager.Instance.executeUpdate("update player_daily_stats set ggacha_time=?, ggacha_count=1, dgacha_time=0, dgacha_count=0 where player_id=?", now - 60, Pid);
@@ -102,9 +102,9 @@ public class EconomyTests
         Assert.False(StoreManager.Instance.IsFreeDiamondBuyOne().isFree);
     }
 
-    // Issue 4's check: selling an item raises player_money.gold by the item's price.
+    // Selling an item raises player_money.gold by the item's price.
     [Fact]
-    public void Job04_SellingAWeaponRaisesGoldByItsPrice()
+    public void SellingAWeaponRaisesGoldByItsPrice()
     {
         SetMoney(5000, 0);
         StoreManager.Instance.ReqPurchaseGoods(101021, false, 1, null, null);
@@ -119,7 +119,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job04_SellErrors()
+    public void SellErrors()
     {
         int gold = Gold;
         bool sold = false;
@@ -133,7 +133,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job05_BuyGoldWithDiamonds()
+    public void BuyGoldWithDiamonds()
     {
         SetMoney(0, 15);
         GoldBuyService.Instance.GoldBuy(new Dictionary<string, string> { { "type", "0" }, { "pid", Pid.ToString() } }, null);
@@ -143,7 +143,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job06_StarUpgradeConsumesADuplicate()
+    public void StarUpgradeConsumesADuplicate()
     {
         SetMoney(5000, 0);
         int star = Int("select star from player_weapon where id=101031");
@@ -156,7 +156,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job07_WeaponPartUpgradeWithGoldDiamondsTimerAndFinishNow()
+    public void WeaponPartUpgradeWithGoldDiamondsTimerAndFinishNow()
     {
         SetMoney(5000, 500);
         DBManager.Instance.executeUpdate("update player_weapon set lv_rof=0 where id=101031");
@@ -182,7 +182,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job08_DailyTasksResetProgressClaimAndAd()
+    public void DailyTasksResetProgressClaimAndAd()
     {
         PlayerPrefs.SetInt("TaskcellDay", 0);
         DailyTaskService.Instance.InitDailyTaskService(null);     // a new day: all tasks open again, two doubled by ad
@@ -206,7 +206,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job09_AchievementClaimUnlocksItsFollower()
+    public void AchievementClaimUnlocksItsFollower()
     {
         DBManager.Instance.executeUpdate("update player_achivement set status=2, param1=20 where player_id=? and achive_id=10", Pid);
         DBManager.Instance.executeUpdate("update player_achivement set status=0, param1=0 where player_id=? and achive_id=13", Pid);
@@ -219,7 +219,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job10_OpeningAPackGrantsLootAndUsesThePack()
+    public void OpeningAPackGrantsLootAndUsesThePack()
     {
         DBManager.Instance.executeUpdate("replace into player_consumable (player_id,prop_id,count) values (?,2201,2)", Pid);
         JsonData got = null;
@@ -229,7 +229,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job11_SevenDaySignIn()
+    public void SevenDaySignIn()
     {
         int gold = Gold, diamond = Diamond;
         int claims = Int("select int3 from player_module_status where player_id=? and type=1", Pid);
@@ -241,7 +241,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job12_AtmFillsOnWinsAndPaysOutOnlyWhenPaid()
+    public void AtmFillsOnWinsAndPaysOutOnlyWhenPaid()
     {
         DBManager.Instance.executeUpdate("update player_money set diamond=0 where player_id=?", Pid);
         ATMManager atm = ATMManager.Instance;
@@ -264,7 +264,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job13_VipCardAfterTheSubscriptionCallback()
+    public void VipCardAfterTheSubscriptionCallback()
     {
         FrameWork.Commercialization.VipController vip = FrameWork.Commercialization.VipController.Instance;
         VipCardBase changed = null;
@@ -281,7 +281,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job14_RealMoneyPackDoublesOnTheFirstBuy()
+    public void RealMoneyPackDoublesOnTheFirstBuy()
     {
         int diamond = Diamond;
         Action<string> buy = first => DBuyService.Instance.dBuy(new Dictionary<string, string> { { "gp", "102" }, { "playerId", Pid.ToString() }, { "isFirstTime", first } }, null);
@@ -293,7 +293,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job15_PromotionPackGivesMoneyAndWeapon()
+    public void PromotionPackGivesMoneyAndWeapon()
     {
         int gold = Gold, diamond = Diamond;
         PromotionService.Instance.PromotionPurchase(new Dictionary<string, string> {
@@ -305,7 +305,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job16_EnergyCapAndBuyingWithDiamonds()
+    public void EnergyCapAndBuyingWithDiamonds()
     {
         Action<int> add = n => AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", n.ToString() }, { "pid", Pid.ToString() } }, null);
         add(-1000);
@@ -329,7 +329,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job17_StageStartCostsEnergyAndAWinPays()
+    public void StageStartCostsEnergyAndAWinPays()
     {
         AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "num", "1000" }, { "pid", Pid.ToString() } }, null);
         int ep = Int("select ep from player where id=?", Pid);
@@ -354,7 +354,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job18_EquipWeaponAndSkillItemAndSwapSlots()
+    public void EquipWeaponAndSkillItemAndSwapSlots()
     {
         StorageManager storage = FrameWork.Singleton<StorageManager>.Instance;
         PromotionService.Instance.PromotionPurchase(new Dictionary<string, string> { { "playerId", Pid.ToString() }, { "weapon", "102022" } }, null);
@@ -383,7 +383,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job19_LockWeaponAndChangeCostume()
+    public void LockWeaponAndChangeCostume()
     {
         StorageManager storage = FrameWork.Singleton<StorageManager>.Instance;
         storage.ReqWeaponLock(101031, 1, () => { }, null);
@@ -400,7 +400,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Job20_GrantMoneyAndAdRewards()
+    public void GrantMoneyAndAdRewards()
     {
         int gold = Gold, diamond = Diamond;
         CustomAddG.Instance.CustomAdd(new Dictionary<string, string> { { "playerId", Pid.ToString() }, { "Money", "30" }, { "MoneyType", "diamond" } }, null);

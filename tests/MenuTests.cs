@@ -12,7 +12,7 @@ using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 
-// Issue 7: each menu page and pop-up opened through PageManager and driven through the handler its button calls.
+// Each menu page and pop-up opened through PageManager and driven through the handler its button calls.
 [Collection("game")]
 public class MenuTests
 {

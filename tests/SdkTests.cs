@@ -63,7 +63,7 @@ public class SdkTests
         module_state.Instance.UpdateModule_State(p, null, null, null);
     }
 
-    // Job 1: the lobby's free video ("20") pays once on a "1,..." result, nothing on another result.
+    // The lobby's free video ("20") pays once on a "1,..." result, nothing on another result.
     [Fact]
     public void RewardedVideoPaysItsCallerOnceOnAWatchedResult()
     {
@@ -84,7 +84,7 @@ public class SdkTests
         Assert.Equal(paid, Money());
     }
 
-    // Job 1b: a win that levels the player up shows the level-up view, whose video (offered once stage 100104 is won) asks the
+    // A win that levels the player up shows the level-up view, whose video (offered once stage 100104 is won) asks the
     // bridge for video 29; the device's "1,..." answer pays the next level's diamonds once.
     [Fact]
     public void LevelUpVideoPaysItsDiamondsOnce()
@@ -153,7 +153,7 @@ public class SdkTests
         }
     }
 
-    // Job 2: full-screen ads reach the bridge; buying ad removal (vendor pay) records module 401 and stops both the
+    // Full-screen ads reach the bridge; buying ad removal (vendor pay) records module 401 and stops both the
     // manager's interstitials and the vendor's full-screen ads.
     [Fact]
     public void FullScreenAdsShowUntilAdRemovalIsBought()
@@ -191,7 +191,7 @@ public class SdkTests
         }
     }
 
-    // Job 3: vendor pay for the ATM: Pay(0, sku) goes to the native pay API, "1,<id>,<sku>" pays out the ATM's diamonds once.
+    // Vendor pay for the ATM: Pay(0, sku) goes to the native pay API, "1,<id>,<sku>" pays out the ATM's diamonds once.
     [Fact]
     public void VendorPayForTheAtmPaysOutItsDiamonds()
     {
@@ -211,7 +211,7 @@ public class SdkTests
         Assert.Equal(before[1] + 40, Money()[1]);
     }
 
-    // Job 4: billing purchase, subscription and restore answer through the UACommunication callbacks only.
+    // Billing purchase, subscription and restore answer through the UACommunication callbacks only.
     [Fact]
     public void BillingPurchaseSubscriptionAndRestoreComeBackThroughUACommunication()
     {
@@ -248,7 +248,7 @@ public class SdkTests
         Assert.Contains(pack.google_play, StoreManager.Instance.RecoervySku);
     }
 
-    // Job 5: GA, Adjust and Umeng events reach their SDK classes on the bridge.
+    // GA, Adjust and Umeng events reach their SDK classes on the bridge.
     [Fact]
     public void AnalyticsEventsReachTheirSdkClasses()
     {
@@ -265,7 +265,7 @@ public class SdkTests
         Assert.Contains(Pkg + ".UmengSDK.TracePay(0.99, 0, 100)", made);
     }
 
-    // Job 6: GetNetTime goes through NetWorkHttp to the time server; with the server down the failure callback runs.
+    // GetNetTime goes through NetWorkHttp to the time server; with the server down the failure callback runs.
     [Fact]
     public void NetworkTimeComesFromTheTimeServerAndFailsWhenItIsDown()
     {
@@ -291,7 +291,7 @@ public class SdkTests
         finally { NetTimeService.TimeUrl = saved; }
     }
 
-    // Job 7: the settings' save button, once confirmed, hands the tables' JSON to the cloud; its sync button asks the device
+    // The settings' save button, once confirmed, hands the tables' JSON to the cloud; its sync button asks the device
     // for the save, and the device's answer replays it over later changes.
     [Fact]
     public void CloudSaveStoresThePlayerTablesAndLoadRestoresThem()
@@ -329,7 +329,7 @@ public class SdkTests
         }
     }
 
-    // Job 8a: a queued chapter download goes DownloadMgr -> MultiDownloader -> HttpDownloadItem, resuming a part file with Range.
+    // A queued chapter download goes DownloadMgr -> MultiDownloader -> HttpDownloadItem, resuming a part file with Range.
     [Fact]
     public void QueuedChapterDownloadsFromTheCdnResumingAPartFile()
     {
@@ -372,7 +372,7 @@ public class SdkTests
         }
     }
 
-    // Job 8c: a chapter whose file is missing on the CDN ends unmarked, and the chapter queued after it downloads.
+    // A chapter whose file is missing on the CDN ends unmarked, and the chapter queued after it downloads.
     [Fact]
     public void AMissingFileFailsItsChapterAndTheNextChapterDownloads()
     {
@@ -410,7 +410,7 @@ public class SdkTests
         }
     }
 
-    // Job 8b: GameLauncher takes the version endpoint's answer and fetches that version's hot files.
+    // GameLauncher takes the version endpoint's answer and fetches that version's hot files.
     [Fact]
     public void LauncherTakesTheServerVersionAndFetchesItsHotFiles()
     {
@@ -451,7 +451,7 @@ public class SdkTests
         }
     }
 
-    // Job 9: auto-login asks the native side to sign in; the player counts as signed in only once the native side says so,
+    // Auto-login asks the native side to sign in; the player counts as signed in only once the native side says so,
     // and an empty cloud save completes the login callback.
     [Fact]
     public void SignInWaitsForTheNativeSide()

@@ -9,7 +9,7 @@ using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 
-// Issue 7: stage select, the blacklist intro, the energy pop-up and the sub-tutorials, driven through their buttons' handlers.
+// Stage select, the blacklist intro, the energy pop-up and the sub-tutorials, driven through their buttons' handlers.
 // No battle is started: every fight is tried without the energy it needs.
 [Collection("game")]
 public class StagePagesTests : IDisposable

@@ -9,7 +9,7 @@ using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 
-// Issue 7, shop side: the store, piggy bank, VIP, gift-pack and offer pop-ups, each driven through the handler its button calls.
+// Shop side: the store, piggy bank, VIP, gift-pack and offer pop-ups, each driven through the handler its button calls.
 [Collection("game")]
 public class StorePagesTests
 {

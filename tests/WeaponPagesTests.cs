@@ -9,7 +9,7 @@ using Xunit;
 using Assert = Xunit.Assert;
 using static OutsetTests.Game;
 
-// Issue 7, the weapon side: the pre-battle hub, the weapon system, the part upgrade page (with its
+// The weapon side: the pre-battle hub, the weapon system, the part upgrade page (with its
 // sub-tutorial) and the items page, each driven through the handler its button calls.
 [Collection("game")]
 public class WeaponPagesTests
