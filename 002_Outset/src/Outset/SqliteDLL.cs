@@ -31,7 +31,7 @@ namespace Outset
         /// Library name that DllImport resolves on the first call. Changing it changes which native
         /// binary is loaded.
         /// </summary>
-        private const string SQLCIPHERDLL = "samuel";
+        private const string SQLCIPHERDLL = "sqlcipher";
 
         [DllImport(SQLCIPHERDLL)]
         public static extern int sqlite3_open(string filename, out System.IntPtr db);
