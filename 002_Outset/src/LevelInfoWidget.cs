@@ -394,7 +394,7 @@ public class LevelInfoWidget : WidgetBase
         if (_stageSelected.lIndex == 1)
         {
             _stageSelected.cIndex -= 1;
-            List<StageLevel> prevList = DAO<StageLevel>.GetInfosWithSql(string.Format("select * from StageLevel where chapter_id={0} and level=1", _stageSelected.cIndex));
+            List<StageLevel> prevList = DAO<StageLevel>.GetInfosWithSqlPrepare("select * from StageLevel where chapter_id=? and level=1", _stageSelected.cIndex);
             if (prevList.Count > 0)
             {
                 list = prevList;
