@@ -37,7 +37,11 @@ namespace UnityEngine
 
         public static int Clamp(int value, int min, int max)
         {
-            return (int)Clamp((float)value, min, max);
+            if (value < min)
+            {
+                return min;
+            }
+            return value > max ? max : value;
         }
 
         internal static float Clamp01(float value)
