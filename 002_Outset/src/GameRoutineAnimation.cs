@@ -264,9 +264,6 @@ public class GameRoutineAnimation : MonoBehaviour
             // Cleared so a second skip cannot call the callback again.
             End = null;
 
-            // Pending PlayAni passes are stopped below, so the next cutscene ends normally.
-            isExcute = true;
-
             if (player!=null)
             {
                 player.Render();
