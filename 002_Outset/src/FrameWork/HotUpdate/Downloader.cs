@@ -26,7 +26,7 @@ namespace FrameWork.HotUpdate
         public long currentSize;
 
         // the resource CDN's address; a host may point it elsewhere
-        public static string CDN_URL = "http://res-cdn.example/";
+        public static string CDN_URL = "https://res-cdn.example/";
 
         //在线下载地址
         public string url { get; set; }

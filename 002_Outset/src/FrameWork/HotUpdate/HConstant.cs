@@ -6,7 +6,7 @@ namespace FrameWork.HotUpdate
         public const string GAME_NAME = "Sniper";
         public const string Game_Version = "gameVersion";//游戏版本号
         public const string Game_Default_Version = "0.0.1";//游戏本地初始版本号
-        public static string WEB_ASSETS_BUNDLE_URL = "http://hotdata.example/";//服务器下载地址，可直接访问
+        public static string WEB_ASSETS_BUNDLE_URL = "https://hotdata.example/";//服务器下载地址，可直接访问
         public const string VERSION_TXT = "version.txt";
         public static string SERVIER_GAME_VERSION = string.Empty;//服务器游戏版本号
         public static string SERVICE_GAME_VERSION_URL = "https://version-api.example/main";
