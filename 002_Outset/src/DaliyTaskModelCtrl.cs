@@ -108,7 +108,7 @@ public class DaliyTaskModelCtrl : MonoBehaviour
     private void DownloadEnd(string obj)
     {
         // Fight is enabled only when no countdown is running.
-        if (updateTime == null)
+        if (updateTime == null || updateTime.timeState == TimeState.Complete)
         {
             fightBtn.interactable = true;
         }
