@@ -372,13 +372,17 @@ public class SdkTests
         }
     }
 
-    // A chapter whose file is missing on the CDN ends unmarked, and the chapter queued after it downloads.
+    // A chapter whose file is missing on the CDN, or whose download list is missing, ends unmarked, and the
+    // chapter queued after it downloads; once its list is there, the same chapter downloads when asked again.
     [Fact]
-    public void AMissingFileFailsItsChapterAndTheNextChapterDownloads()
+    public void AMissingFileOrListFailsItsChapterAndTheNextChapterDownloads()
     {
         string root = Path.Combine(Path.GetTempPath(), "outset-cdn-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), "chapter_sdkok"));
-        File.WriteAllText(Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), "chapter_sdkok", "a.ab"), "ok");
+        foreach (string name in new[] { "chapter_sdkok", "chapter_sdknolist" })
+        {
+            Directory.CreateDirectory(Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), name));
+            File.WriteAllText(Path.Combine(root, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform(), name, "a.ab"), "ok");
+        }
         string lists = Path.Combine(Resources.Root, "DownloadList");
         File.WriteAllText(Path.Combine(lists, "chapter_sdkgone"), "chapter_sdkgone/x.ab|0|10");
         File.WriteAllText(Path.Combine(lists, "chapter_sdkok"), "chapter_sdkok/a.ab|0|2");
@@ -389,9 +393,15 @@ public class SdkTests
             {
                 Downloader.CDN_URL = server.Url;
                 MultiDownloader next = new MultiDownloader("chapter_sdkok", DownLoadType.Chapter);
+                MultiDownloader noList = new MultiDownloader("chapter_sdknolist", DownLoadType.Chapter);
                 FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(new MultiDownloader("chapter_sdkgone", DownLoadType.Chapter));
+                FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(noList);
                 FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(next);
                 Until(() => next.isAllDownloadComplete);
+                Assert.False(HUtils.IsDownloaded("chapter_sdknolist"));
+                File.WriteAllText(Path.Combine(lists, "chapter_sdknolist"), "chapter_sdknolist/a.ab|0|2");
+                FrameWork.Singleton<DownloadMgr>.Instance.DownloadQueue.Enqueue(noList);
+                Until(() => HUtils.IsDownloaded("chapter_sdknolist"));
             }
             Assert.False(HUtils.IsDownloaded("chapter_sdkgone"));
             Assert.True(HUtils.IsDownloaded("chapter_sdkok"));
@@ -400,7 +410,7 @@ public class SdkTests
         finally
         {
             Downloader.CDN_URL = cdn;
-            foreach (string name in new[] { "chapter_sdkgone", "chapter_sdkok" })
+            foreach (string name in new[] { "chapter_sdkgone", "chapter_sdkok", "chapter_sdknolist" })
             {
                 PlayerPrefs.DeleteKey(name);
                 File.Delete(Path.Combine(lists, name));

@@ -197,12 +197,16 @@ namespace FrameWork.HotUpdate
                         return;
                     };
                     Singleton<HudManager>.Instance.PopSimplePopView(popOption);
+                    isAllDownloadComplete = true;
+                    isDownloading = false;
                 }
 
             }
             else
             {
                 Debug.LogError("下载列表不存在：" + path);
+                isAllDownloadComplete = true;
+                isDownloading = false;
             }
         }
         public void StartDownLoadFile()
@@ -219,8 +223,8 @@ namespace FrameWork.HotUpdate
             MultiDownloader downloader = Singleton<DownloadMgr>.Instance.GetDownloadingDownloader(assetName);
             if (downloader == null && !isDownloading)
             {
-                InitDownloadList(path);
                 isDownloading = true;
+                InitDownloadList(path);
             }
         }
 
