@@ -420,7 +420,8 @@ public class SdkTests
         }
     }
 
-    // GameLauncher takes the version endpoint's answer and fetches that version's hot files.
+    // GameLauncher takes the version endpoint's answer and fetches that version's hot files; a failed version
+    // request still lets the launch finish.
     [Fact]
     public void LauncherTakesTheServerVersionAndFetchesItsHotFiles()
     {
@@ -438,9 +439,13 @@ public class SdkTests
         {
             using (FileServer server = new FileServer(root))
             {
-                HConstant.SERVICE_GAME_VERSION_URL = server.Url + "version";
+                HConstant.SERVICE_GAME_VERSION_URL = server.Url + "no-version";
                 HConstant.WEB_ASSETS_BUNDLE_URL = server.Url;
                 Downloader.CDN_URL = server.Url;
+                HConstant.SERVIER_GAME_VERSION = string.Empty;
+                FrameWork.AsyncLoadProcess failed = new GameLauncher().StartUp();
+                Until(() => failed.IsDone);
+                HConstant.SERVICE_GAME_VERSION_URL = server.Url + "version";
                 HConstant.SERVIER_GAME_VERSION = string.Empty;
                 FrameWork.AsyncLoadProcess launch = new GameLauncher().StartUp();
                 Until(() => launch.IsDone);

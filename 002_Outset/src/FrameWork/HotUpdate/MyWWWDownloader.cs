@@ -26,15 +26,16 @@ namespace FrameWork.HotUpdate
 			if (www.error == null)
 			{
                 Debug.Log("游戏最新版本获取完毕：" + www.text);
-				// Only a successful response sets the version and completes the process.
+				// Only a successful response sets the version.
 				HConstant.SERVIER_GAME_VERSION = www.text;
 
 				process.SetComplete();
 			}
 			else
 			{
-				// On error the process never completes and the cached version is left unchanged.
+				// On error the process completes too, and the cached version is left unchanged.
 				Debug.Log("下载异常：" + www.error);
+				process.SetComplete();
 			}
 		}
 	}
