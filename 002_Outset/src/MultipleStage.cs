@@ -30,8 +30,8 @@ public class MultipleStage
         TPlayerMultipleStageList = Tps;
         stage_level_id = Tps.Stage_Level_ID;
         count = Tps.Count;
-        win = Tps.Count;
-        lose = Tps.Count;
+        win = Tps.Win;
+        lose = Tps.Lose;
 
         MultipleStageLevel = DAO<StageLevel>.GetById(stage_level_id);
     }
