@@ -35,6 +35,7 @@ public class BattleWaveTests
             Assert.Equal(wave, goal.CompleteCount);
             Assert.False(goal.IsComplete);
             Assert.False(FrameWork.Singleton<TaskManager>.Instance.GameOverChecked);
+            if (wave > 1) bot.ConfigData.level = 2;  // the last two bots: a level the score table has no row for
             FireUntil(() => !bot.IsAlived, 60);
             // Each kill takes the battle rank a step up (B at the first score, SSS at the fourth kill).
             Assert.Equal(wave + 2, PVEGameManager.Instance.DataManager.RankLevel);

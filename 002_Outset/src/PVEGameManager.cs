@@ -241,12 +241,11 @@ public class PVEGameManager : Singleton<PVEGameManager>
         }
 
         LeveLScore battleData;
-        // A null result from DAO is also added to the cache; after that Add throws for the same
-        // level.
+        // A level without a score row is cached as a row of zero scores.
         cache.TryGetValue(victim.ConfigData.level, out battleData);
         if (battleData == null)
         {
-            battleData = DAO<LeveLScore>.GetById(victim.ConfigData.level);
+            battleData = DAO<LeveLScore>.GetById(victim.ConfigData.level) ?? new LeveLScore();
             cache.Add(victim.ConfigData.level, battleData);
         }
 
@@ -342,7 +341,7 @@ public class PVEGameManager : Singleton<PVEGameManager>
             cache.TryGetValue(victim.ConfigData.level, out battleData);
             if (battleData == null)
             {
-                battleData = DAO<LeveLScore>.GetById(victim.ConfigData.level);
+                battleData = DAO<LeveLScore>.GetById(victim.ConfigData.level) ?? new LeveLScore();
                 cache.Add(victim.ConfigData.level, battleData);
             }
             // Computed but not used in this method.
