@@ -35,7 +35,7 @@ public class PlayerMouduleStatusService
             DataManager.Instance.handleData(retData, true, false, succ, null);
             return;
         }
-        T_PlayerMouduleStatus tpms = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, "player_id", playerIdS);
+        T_PlayerMouduleStatus tpms = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, "player_id", playerIdS, "type", typeS);
 
         if (tpms == null)
         {
@@ -43,8 +43,8 @@ public class PlayerMouduleStatusService
             DataManager.Instance.handleData(retData, true, false, succ, null);
             return;
         }
-        tpms.Type = 20;
-        tpms.Int1 = 1;
+        tpms.Type = Convert.ToInt32(typeS);
+        tpms.Int1 = Convert.ToInt32(int1S);
         tpms.Int2 = 0;
         tpms.Int3 = 0;
         tpms.Int4 = 0;
