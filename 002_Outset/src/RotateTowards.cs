@@ -40,6 +40,6 @@ public class RotateTowards : HAction
 
         transform.rotation = Quaternion.RotateTowards(transform.rotation, rotation, maxLookAtRotationDelta);
 
-        return TaskStatus.Success;
+        return TaskStatus.Running;
     }
 }
