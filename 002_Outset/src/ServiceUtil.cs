@@ -279,7 +279,7 @@ public class ServiceUtil
 																		pae.Status = Constant.achieve_finish;
 																}
 														} else if (param1 < achi.param1) {
-																pae.Param1 = step;
+																pae.Param1 = param1;
 														}
 														updateAchiveList.Add (pae);
 												}
@@ -428,7 +428,7 @@ public class ServiceUtil
 										break;
 								}
 								T_PlayerWeapon pw = generateWeaponByWeaponIdAndPropsrev (playerId, awards_1 [0], pv);
-								weaponDic.Add (Convert.ToString (pw.id), pw); 
+								weaponDic [Convert.ToString (pw.id)] = pw; 
 						}
 
 				} else if (propsType == 12) {
@@ -438,7 +438,7 @@ public class ServiceUtil
 						}
 						for (int i =0; i<awards_1[1]; i++) {
 								T_PlayerSkill pw = generateSkillBySkillIdAndPropsrev (playerId, awd, pv);
-								weaponSkillDic.Add (Convert.ToString (pw.id), pw);
+								weaponSkillDic [Convert.ToString (pw.id)] = pw;
 						}
 				} else if (propsType == 0) {
 						if (awards_1 [0] == 900001) {
