@@ -172,7 +172,7 @@ public class WaitUseSkill : HAction
                         SwitchNextState(UseSkillState.Finish, 0);
                     }
 
-                    if (_aiAgent.CanUseSkillByType((SkillType)skillType))
+                    if (_aiAgent.CanUseSkillByType((SkillType)_currentSkillType))
                     {
                         switch (_currentSkillType)
                         {
