@@ -72,8 +72,7 @@ public class GAManager
     public void ConsumGem(int gem)
     {
         int stageLevel = FrameWork.Singleton<StageManager>.Instance.GetMaxStageLevelIdWinned();
-        // Gem spending is sent under the ConsumeGold key.
-        SDK.GAEventKey.DirectSendEvent(SDK.GAEventKey.ConsumeGold + stageLevel, gem);
+        SDK.GAEventKey.DirectSendEvent(SDK.GAEventKey.ConsumeGem + stageLevel, gem);
     }
 
     public void ConsumCoin()

@@ -16,6 +16,7 @@ namespace SDK
         public const string HoldBreathUse = "HoldBreathUse";
         public const string AverageEndTime = "AverageEndTime";
         public const string ConsumeGold = "ConsumeGold";
+        public const string ConsumeGem = "ConsumeGem";
         public const string ConsumeCoin = "ConsumeCoin";
         public const string FirstConsumeCoin = "FirstConsumeCoin";
         public const string UseUpEp = "UseUpEp";
