@@ -19,7 +19,6 @@ public class Idle : HUtilityAction
     {
         // IdleTimes needs at least two entries, read as minimum and maximum.
         randomTime = UnityEngine.Random.Range(agent.IdleTimes[0], agent.IdleTimes[1]);
-        agent.PlayIdle = false;
         if (agent.PlayIdle && agent.IdleAnimatorTrigger != AnimatorHash.Trigger_None)
         {
             randomTime = 3f;
