@@ -116,6 +116,12 @@ public class EconomyTests
         Assert.Equal(gold + 50, Gold);
         Assert.Equal(0, Int("select count(*) from player_weapon where id=101021"));
         AssertShownMoney();
+        // a sold decoration leaves the bag
+        gold = Gold;
+        SellItemService.Instance.sellItem(new Dictionary<string, string> { { "pid", Pid.ToString() }, { "id", "205001" }, { "cnt", "1" } }, null);
+        Assert.Equal(gold + 50, Gold);
+        Assert.Equal(0, Count("player_decoration", 205001));
+        DBManager.Instance.executeUpdate("update player_decoration set count=1 where player_id=? and prop_id=205001", Pid);
     }
 
     [Fact]

@@ -105,6 +105,20 @@ public class SellItemService{
 			}
 			
 
+		} else if (type == 4) {
+			T_PlayerFragment pf = DAO<T_PlayerFragment>.GetInfoWithCondition (Constant.tbl_player_fragment, "player_id", playerId, "prop_id", propId);
+			pf.Count = pf.Count - count;
+			JsonData jpf = new JsonData ();
+			jpf ["tbl"] = Constant.tbl_player_fragment;
+			jpf ["data"] = pf.ToString ();
+			updatedJson.Add (jpf);
+		} else if (type == 8) {
+			T_PlayerDecoration pd = DAO<T_PlayerDecoration>.GetInfoWithCondition (Constant.tbl_player_decoration, "player_id", playerId, "prop_id", propId);
+			pd.Count = pd.Count - count;
+			JsonData jpd = new JsonData ();
+			jpd ["tbl"] = Constant.tbl_player_decoration;
+			jpd ["data"] = pd.ToString ();
+			updatedJson.Add (jpd);
 		} else if (type == 1) {
 			int weaponLid = int.Parse (localId);
 			T_PlayerWeapon pm = DAO<T_PlayerWeapon>.GetInfoWithCondition (Constant.tbl_player_weapon, "id", weaponLid);
