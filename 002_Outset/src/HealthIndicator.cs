@@ -112,7 +112,7 @@ public class HealthIndicator : MonoBehaviour
         if (HpRed != null)
         {
             HpRed.GetComponent<CanvasGroup>().alpha = (1 - curHp / totalHp) * 0.5f;
-            if(curHp/totalHp <= 0.7f)
+            if(curHp/totalHp <= 0.7f && ActorManager.Instance.LocalPlayer._aiAgent._sndEffect != null)
             {
                 ActorManager.Instance.LocalPlayer._aiAgent._sndEffect.PlayInjured();
             }
