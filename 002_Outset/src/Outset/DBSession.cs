@@ -243,8 +243,7 @@ namespace Outset
 
         public string ColumnString(IntPtr stmHandle, int col)
         {
-            // PtrToStringAnsi does not decode UTF-8, so non-ASCII text may be misread.
-            return (Marshal.PtrToStringAnsi(ColumnText(stmHandle, col)));
+            return (Marshal.PtrToStringUTF8(ColumnText(stmHandle, col)));
         }
 
         public byte[] ColumnBytes(IntPtr stmHandle, int col)
