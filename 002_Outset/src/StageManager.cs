@@ -352,9 +352,8 @@ public class StageManager : Singleton<StageManager>
 
 	public int GetChapterIndexWithStageLeveId(int stageLevelId)
 	{
-		// This divides by 10000 while ids are built as 100000 + chapter*100 + stage, so 100207
-		// gives 10 here rather than chapter 2.
-		return (stageLevelId / 10000);
+		// Ids are built as 100000 + chapter*100 + stage, so 100207 gives chapter 2.
+		return (stageLevelId % 1000 / 100);
 	}
 
 	public int GetChapterDifficultWithStageLevelId(int stageLevelId)
