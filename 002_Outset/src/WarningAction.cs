@@ -19,6 +19,8 @@ public class WarningAction : HAction
     public override void OnStart()
     {
         _st = Time.time;
+        _hasEnterWarning = false;
+        _hasShow = false;
     }
     
     private void EnterGuardState()
