@@ -1090,7 +1090,7 @@ public class StageManager : Singleton<StageManager>
 	}
 
 	public TimeState GetTargetRangeTimeState(){
-		return FrameWork.Singleton<TimeManager>.Instance.GetUpdateTime(1).timeState;
+		return FrameWork.Singleton<TimeManager>.Instance.GetUpdateTime(Constant.DailyTaskModTimeID).timeState;
 	}
 	public int GetMultipStageWinnedAtChapterCount(int chapterID)
 	{
