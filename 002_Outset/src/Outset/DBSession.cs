@@ -138,10 +138,11 @@ namespace Outset
 
         public void Close()
         {
-            // The handle is not reset here, so IsOpen stays true after Close.
+            // The handle is reset, so IsOpen is false after Close and the session can open again.
             if (IsOpen())
             {
                 SqliteDLL.sqlite3_close(_connection);
+                _connection = IntPtr.Zero;
             }
         }
 
