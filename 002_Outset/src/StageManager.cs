@@ -525,10 +525,9 @@ public class StageManager : Singleton<StageManager>
         List<StageLevel> allNoLocks = new List<StageLevel>();
         allNoLocks = DAO<StageLevel>.GetAllInfos("StageLevel");
         List<Chapter> chapters = DAO<Chapter>.GetAllInfos("Chapter");
-        int index = 0;
+        int index = MaxChapterNum;
         // Starts at index 2, so the first two chapters in the list are never checked for
-        // downloads; index stays 0 if every later chapter is downloaded, which limits reward
-        // stages to chapter 0.
+        // downloads; index stays MaxChapterNum if every later chapter is downloaded.
         for(int i = 2;i<chapters.Count;i++)
         {
 			string str = string.Concat("chapter", chapters[i].id);
@@ -678,7 +677,8 @@ public class StageManager : Singleton<StageManager>
 		int result = 0;
 		foreach (var item in stageResultDict)
 		{
-			if (item.Value.IsStageWin()&&CurChapterID==(item.Value.GetStageLeveId()/10000))
+			// Story stage ids are 100000 + chapter*100 + stage; other modes' ids give no chapter here.
+			if (item.Value.IsStageWin()&&CurChapterID==(item.Value.GetStageLeveId()-100000)/100)
 			{
 				result++;
 			}
@@ -691,7 +691,7 @@ public class StageManager : Singleton<StageManager>
 		int result = 0;
 		foreach (var item in stageResultDict)
 		{
-			if (item.Value.IsStageWin())
+			if (item.Value.IsStageWin() && chapterID == (item.Value.GetStageLeveId() - 100000) / 100)
 			{
 				result++;
 			}
