@@ -11,6 +11,7 @@ public class Constant{
         public const int OK = 0;
         public const int DATA_WRONG = 10000;
         public const int NO_GOLD_CANNOT_UPGRADE = 104;
+        public const int NO_DIAMOND_CANNOT_UPGRADE = 105;
         public const int USER_WEAPON_NOT_EXIT = 401;
         public const int CANNOT_UPGRADE_WEAPON_AS_HAVE_MAX = 404;
         public const int WEAPON_UPGRADE_CONSUME_NUM_WRONG = 405;

@@ -151,6 +151,14 @@ public class WeaponComponentUpgradeService
         {
             moneyEnt.Diamond = moneyEnt.Diamond - wpi.cost_gem;
 
+            if (moneyEnt.Diamond < 0)
+            {
+                result["ec"] = Constant.Code.NO_DIAMOND_CANNOT_UPGRADE;
+                DataManager.Instance.handleData(result, true, false, succ);
+                HudManager.Instance.HideWaitView();
+                return;
+            }
+
             if (data != null)
             {
                 if (wpi.time <= 0)
