@@ -30,12 +30,15 @@ public class BattleTests
     // The player walks in to his bunker, where the HUD shows its fire button; the shotgun fires while the button is held
     // and stops when it is let go; the button's presses shoot the wave down.
     // The kill's drop (the bot's loot pack, 11) pays the item its row names, and the win page's gold line is the gold paid.
+    // The bot's direction indicator is taken off the HUD when it dies.
     [Fact]
     public void ShootingTheWaveDownWinsTheStage()
     {
         int gold = Role.gold;
         Pawn bot = Fight(1, 1);
         bot.ConfigData.DropRate = 1f;   // test setup: the kill's drop roll comes up
+        Transform indicators = PVEUIManager.Instance.indicator.damageFromIndicator.transform;
+        int shown = indicators.childCount;
         TapBriefingAway();
         AIPlayer player = (AIPlayer)ActorManager.Instance.LocalPlayer._aiAgent;
         GameObject fire = PVEUIManager.Instance.control.bottom.btn_Fire.gameObject;
@@ -49,6 +52,7 @@ public class BattleTests
         Assert.False(player.IsFiring);
         FireUntil(() => !bot.IsAlived, 40);
         WinPage win = Won();
+        Assert.Equal(shown - 1, indicators.childCount);   // the killed bot's direction indicator goes with it
         Assert.Equal(1L, System.Convert.ToInt64(StageRow()[0]["status"]));
         Assert.True(Role.gold > gold);
         Assert.Equal("+" + (Role.gold - gold), Shown<UnityEngine.UI.Text>(win, "GoldText").text);

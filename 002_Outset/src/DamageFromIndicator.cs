@@ -234,6 +234,7 @@ public class DamageFromIndicator : MonoBehaviour
     {
         if (_DamageFromIndicator.ContainsKey(enemy))
         {
+            Destroy(_DamageFromIndicator[enemy]);
             _DamageFromIndicator.Remove(enemy);
         }
     }
