@@ -296,9 +296,8 @@ public class AniAgent : MonoBehaviour, HLAgent
             return;
         }
 
-        // Only layers 0..2 can be read here; an Animator with more layers would overrun the
-        // arrays.
-        for (int i = 0; i < animator.layerCount; i++)
+        // Only layers 0..2 are tracked; further layers of the Animator are left to it.
+        for (int i = 0; i < animator.layerCount && i < _frameCount.Length; i++)
         {
             // Transition frames are not counted, so the countdown only runs while the layer is
             // stable.
